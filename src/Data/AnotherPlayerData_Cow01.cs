@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Messages;
+
+using SkillTable = System.Collections.Generic.Dictionary<Data.SKILL_TYPE, Messages.Message_Attack.AtkType>;
+
+namespace Data
+{
+	/// <summary>
+	/// Fixed ally parameters for Cow01; it has the highest stamina value of the three allies, 2.
+	/// </summary>
+	public class AnotherPlayerData_Cow01
+	{
+		/// <summary>
+		/// 味方攻撃力
+		/// </summary>
+		public const int BasicParamPOW = 0;
+		/// <summary>
+		/// 味方体力
+		/// </summary>
+		public const int BasicParamVIT = 2;
+		/// <summary>
+		/// 味方素早さ
+		/// </summary>
+		public const int BasicParamSPR = 0;
+		/// <summary>
+		/// 味方会心値
+		/// </summary>
+		public const int BasicParamKAI = 0;
+		/// <summary>
+		/// 味方通常技
+		/// </summary>
+		public const SKILL_TYPE AttackSkill = SKILL_TYPE.AN01_COW_TURN;
+		/// <summary>
+		/// 味方必殺技
+		/// </summary>
+		public const SKILL_TYPE SpecialSkill = SKILL_TYPE.AS01_COW_RUSH;
+	}
+}

@@ -1,0 +1,130 @@
+namespace Data
+{
+	/// <summary>
+	/// Static holder for the active character; per-character state lives in PlayerData instances,
+	/// which this class only routes to.
+	/// </summary>
+	public class PlayerDataManager
+	{
+		private static PLAYER_CHARACTER _CurrentCharacter = PLAYER_CHARACTER.Cat01;
+
+		/// <summary>
+		/// NONE means "use the current character". Any value outside the four cases returns null,
+		/// so callers must check.
+		/// </summary>
+		public static PlayerData GetDataInstance(PLAYER_CHARACTER character = PLAYER_CHARACTER.NONE)
+		{
+			PlayerData playerData = null;
+			if (character == PLAYER_CHARACTER.NONE)
+			{
+				character = _CurrentCharacter;
+			}
+			switch (character)
+			{
+				case PLAYER_CHARACTER.Cat01:
+				case PLAYER_CHARACTER.Fox01:
+				case PLAYER_CHARACTER.Cow01:
+				case PLAYER_CHARACTER.Penguin01:
+				{
+					playerData = PlayerData.GetInstance(character);
+					break;
+				}
+			}
+			return playerData;
+		}
+
+		public static PLAYER_CHARACTER GetCurrentPlayerCharacter()
+		{
+			return PlayerDataManager._CurrentCharacter;
+		}
+
+		/// <summary>
+		/// Cat01 is always owned, whatever its PlayableCharacter stock says.
+		/// </summary>
+		public static bool IsHaveCharacter(PLAYER_CHARACTER character)
+		{
+			if (character == PLAYER_CHARACTER.Cat01)
+			{
+				return true;
+			}
+			if (PlayerData.GetInstance(character).GetItemStock(ITEM_TYPE.PlayableCharacter) > 0)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Loops over enum values 0 to 3 and assumes those are exactly the four characters; adding
+		/// a character without widening the loop leaves it out of this count.
+		/// </summary>
+		public static bool IsHaveAnotherCharacter()
+		{
+			int num = 0;
+			for (int i = 0; i < 4; i++)
+			{
+				PLAYER_CHARACTER character = (PLAYER_CHARACTER)i;
+				if (character != PLAYER_CHARACTER.Cat01)
+				{
+					num += PlayerData.GetInstance(character).GetItemStock(ITEM_TYPE.PlayableCharacter);
+				}
+			}
+			if (num != 0)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Offered only while the player owns nothing but Cat01 and has cleared course index 2 with
+		/// Cat01 at least once.
+		/// </summary>
+		public static bool IsHaveFreeGetCharacter()
+		{
+			if (IsHaveAnotherCharacter())
+			{
+				return false;
+			}
+			if (PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).CourseClearNum[2] > 0)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Rejects NONE, PLAYER_MAX and anything beyond them, so the current character is always a
+		/// real one.
+		/// </summary>
+		public static bool ChangePlayerCharater(PLAYER_CHARACTER character)
+		{
+			if (character <= PLAYER_CHARACTER.NONE || character >= PLAYER_CHARACTER.PLAYER_MAX)
+			{
+				return false;
+			}
+			_CurrentCharacter = character;
+			return true;
+		}
+
+		/// <summary>
+		/// Each character's PlayerData loads separately; a new character must be added here and in
+		/// UpdateSave.
+		/// </summary>
+		public static void UpdateLoad()
+		{
+			PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).UpdateLoad();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Fox01).UpdateLoad();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Cow01).UpdateLoad();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Penguin01).UpdateLoad();
+		}
+
+		public static void UpdateSave()
+		{
+			PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).UpdateSave();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Fox01).UpdateSave();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Cow01).UpdateSave();
+			PlayerData.GetInstance(PLAYER_CHARACTER.Penguin01).UpdateSave();
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace Draw
+{
+	public class FadeScaleControl : MonoBehaviour
+	{
+		// Use this for initialization
+		void Start()
+		{
+			// 画面サイズにGUITextureを合わせる
+            float x = Screen.width;
+            float y = Screen.height; 
+			// Sized once at Start, so later screen size changes are not followed.
+			GetComponent<GUITexture>().pixelInset = new Rect(0f, 0f, x, y);
+			transform.position = new Vector3(0f, 0f, 0f);
+		}
+	}
+
+	/// <summary>
+	/// Also runs in the editor, so the layer applies outside Play mode.
+	/// </summary>
+	[ExecuteInEditMode]
+	public class Layer3d : MonoBehaviour
+	{
+		[SerializeField] string m_SortingLayerName = "Default";
+
+		public void Start()
+		{
+			GetComponent<Renderer>().sortingLayerName = m_SortingLayerName;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+using Common;
+
+namespace Draw {
+	/// <summary>
+	/// テクスチャ監理。各モードごとに必要な画像はツール側で用意すし、
+	/// 必要なタイミングで動的に読み込むようにする
+	/// 主に起動中にインスペクタから参照出来ない動的な変更に利用する
+	/// </summary>
+	public class TextureResource {
+		// UIで参照したりはしない。使用時にDrawTimerで貼り付かせて使ってもらう。
+
+		/// <summary>
+		/// Loadeds the specified file_name.
+		/// </summary>
+		/// <returns>The specified.</returns>
+		/// <param name="file_name">TextureAtras name.</param>
+		public static Sprite Load( string file_name){
+			// file_name is a path under a Resources folder without extension; null comes back when
+			// nothing matches.
+			Sprite sp = Resources.Load<Sprite>(file_name);
+			return sp;
+		}
+		/// <summary>
+		/// Loadeds the specified file_name.
+		/// </summary>
+		/// <returns>The specified.</returns>
+		/// <param name="file_name">TextureAtras name.</param>
+		/// <param name="sprite_idx">TextureAtras index.</param>
+		public static Sprite LoadAtlas( string file_name, int sprite_idx){
+			if( sprite_idx < 0 ){
+				return null;
+			}
+			// Frames are found by name, e.g. "hero" with index 3 looks for "hero_3".
+			var name = file_name + "_" + sprite_idx.ToString ();
+			Sprite sp = LoadAtlas(file_name,name);
+			return sp;
+		}
+		/// <summary>
+		/// Loadeds the specified file_name.
+		/// </summary>
+		/// <returns>The specified.</returns>
+		/// <param name="file_name">TextureAtras name.</param>
+		/// <param name="sprite_name">TextureAtras name.</param>
+		public static Sprite LoadAtlas( string file_name, string sprite_name){
+
+			// Every sprite in the file is loaded on each call; null is returned when no name
+			// matches exactly.
+			Sprite[] sp = Resources.LoadAll<Sprite>( file_name );
+			Sprite img = System.Array.Find(sp,sprite => sprite.name.Equals(sprite_name));
+			return img;
+		}
+	}
+}
