@@ -1,6 +1,6 @@
 using UnityEngine;
 using Data;
-using Lib.Audio;
+using static Lib.Audio;
 using System;
 using GoogleMobileAds.Api;
 namespace BoxCourse

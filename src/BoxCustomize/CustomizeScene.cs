@@ -3,7 +3,7 @@ using UnityEngine;
 
 using Draw;
 using Data;
-using Lib.Audio;
+using static Lib.Audio;
 
 namespace BoxCustomize
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Messages;
-using EntityRepresentation;
 
 namespace BoxGame
 {

@@ -7,7 +7,7 @@ using GoogleMobileAds;
 using GoogleMobileAds.Api;
 using Analyze;
 using Draw;
-using Lib.Audio;
+using static Lib.Audio;
 
 namespace BoxGame
 {

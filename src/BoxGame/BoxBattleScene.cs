@@ -1,5 +1,5 @@
 using UnityEngine;
-using Lib.Audio;
+using static Lib.Audio;
 using UnityEngine.UI;
 using Scene;
 using SNSSimulator;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Data;
-using BoxGame.Draw;
+using Draw;
 
 
 namespace BoxGame

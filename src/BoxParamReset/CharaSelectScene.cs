@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Scene;
-using UI.Utility;
 using Data;
 
 namespace BoxParamReset

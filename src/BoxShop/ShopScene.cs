@@ -2,9 +2,7 @@ using UnityEngine;
 
 using Scene;
 
-using NC.InfoDisplay;
 
-using BoxCommon;
 
 namespace BoxShop {
     /// <summary>

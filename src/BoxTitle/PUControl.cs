@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using BoxCommon;
 
 namespace BoxTitle{
 /// <summary>

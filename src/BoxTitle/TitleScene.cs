@@ -4,7 +4,6 @@ using Scene;
 
 using NC.InfoDisplay;
 
-using BoxCommon;
 
 namespace BoxTitle {
     /// <summary>

@@ -4,7 +4,6 @@ using Scene;
 
 using Extend;
 
-using BoxCommon;
 
 using UI;
 

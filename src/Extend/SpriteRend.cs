@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Common;
-using Define;
 using Draw;
 
 namespace Extend

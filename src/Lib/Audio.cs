@@ -85,7 +85,7 @@ namespace Lib
             /// <summary>
             /// Music fades in and out over 1 second by default.
             /// </summary>
-            public static stOption BGMDefault(bool bLoop)
+            public static stOption BGMDefault(bool bLoop = false)
             {
                 return new stOption(bLoop);
 
@@ -94,7 +94,7 @@ namespace Lib
             /// <summary>
             /// Sound effects start and stop at once by default, because both fade times are 0.
             /// </summary>
-            public static stOption SEDefault(bool bLoop)
+            public static stOption SEDefault(bool bLoop = false)
             {
                 return new stOption(bLoop)
                 {

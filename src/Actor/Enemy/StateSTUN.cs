@@ -1,6 +1,7 @@
 using UnityEngine;
 using Messages;
 using FSM;
+using BoxGame;
 
 namespace Actor.Enemy {
 	// スタン

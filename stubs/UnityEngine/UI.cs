@@ -1,0 +1,68 @@
+// A plain stand-in for Unity's engine (UnityEngine.UI and UnityEngine.EventSystems): the uGUI components the
+// game sets; they keep their values and nothing is drawn. A Button's onClick is raised by Press().
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public class UnityEvent
+	{
+		readonly List<UnityAction> m_Calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) { m_Calls.Add(call); }
+		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
+		public void RemoveAllListeners() { m_Calls.Clear(); }
+		public void Invoke() { foreach (var c in m_Calls.ToArray()) c(); }
+	}
+}
+
+namespace UnityEngine
+{
+	public class RectTransform : Transform
+	{
+		public Vector2 anchoredPosition, sizeDelta, anchorMin, anchorMax, pivot;
+	}
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public class Canvas : Behaviour
+	{
+		public RenderMode renderMode;
+		public int sortingOrder;
+		public Camera worldCamera;
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : MonoBehaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public Material material;
+	}
+	public class MaskableGraphic : Graphic { }
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public Font font;
+		public TextAnchor alignment;
+		public FontStyle fontStyle;
+	}
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+		public void SetNativeSize() { }
+	}
+	public class RawImage : MaskableGraphic { public Texture texture; }
+	public class Selectable : MonoBehaviour { public bool interactable = true; }
+	public struct SpriteState { public Sprite highlightedSprite, pressedSprite, disabledSprite; }
+	public class Button : Selectable
+	{
+		public SpriteState spriteState;
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		// For the host and tests: a tap on the button.
+		public void Press() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+	}
+}
