@@ -40,6 +40,12 @@ public class DialogManager : MonoBehaviour {
         NUM,
     }
 
+	// ダイアログの結果: the buttons every dialog callback switches on (Common.Define.eButton).
+	public enum DIALOG_RESULT {
+		OK = Common.Define.eButton.YesNoDialog_Yes,
+		CANCEL = Common.Define.eButton.YesNoDialog_No,
+	}
+
 	#region UNITY_FUNCS
 	// Update is called once per frame
 	void Update () {

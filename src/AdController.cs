@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// The component of the scene object "ExternalAdManager": outside ads run from the end of a scene's fade-in
+/// until the scene is left.
+/// </summary>
+public class AdController : MonoBehaviour
+{
+	private bool m_Managing;
+
+	public void StartAdManage()
+	{
+		m_Managing = true;
+	}
+
+	public void StopAdManage()
+	{
+		m_Managing = false;
+	}
+}
