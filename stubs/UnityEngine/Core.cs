@@ -314,10 +314,10 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool m_Awoken, m_Started;
+		internal bool m_Awoken, m_Started, m_OnEnableCalled;
 		internal List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-		internal override void OnCloned() { m_Awoken = m_Started = false; m_Coroutines = new List<Coroutine>(); }
+		internal override void OnCloned() { m_Awoken = m_Started = m_OnEnableCalled = false; m_Coroutines = new List<Coroutine>(); }
 
 		internal void Activated()
 		{
@@ -327,17 +327,19 @@ namespace UnityEngine
 				StandIn.Frames.s_Behaviours.Add(this);
 				Call("Awake", null);
 			}
-			if (enabled && gameObject.activeInHierarchy) Call("OnEnable", null);
+			if (enabled && gameObject.activeInHierarchy && !m_OnEnableCalled) { m_OnEnableCalled = true; Call("OnEnable", null); }
 		}
+		// A behaviour disabled keeps its coroutines; one whose object is deactivated loses them.
 		internal void Disabled()
 		{
-			StopAllCoroutines();
-			Call("OnDisable", null);
+			if (!gameObject.activeInHierarchy || m_Destroyed) StopAllCoroutines();
+			if (m_OnEnableCalled) { m_OnEnableCalled = false; Call("OnDisable", null); }
 		}
 		internal void Destroyed()
 		{
 			if (m_Destroyed) return;
-			if (isActiveAndEnabled) Disabled();
+			StopAllCoroutines();
+			Disabled();
 			if (m_Awoken) Call("OnDestroy", null);
 			m_Destroyed = true;
 			StandIn.Frames.s_Behaviours.Remove(this);
@@ -520,7 +522,6 @@ namespace UnityEngine.StandIn
 		// The host builds a scene by name; it returns false for a name it doesn't know.
 		public static Func<string, bool> SceneBuilder;
 		public static float FrameSeconds = 1f / 60f;
-		public static int FrameCount { get; private set; }
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
@@ -547,7 +548,6 @@ namespace UnityEngine.StandIn
 		// that the frame asked for.
 		public static void Step()
 		{
-			FrameCount++;
 			Time.Advance(FrameSeconds);
 			Input.BeginFrame();
 			foreach (var b in Live()) if (!b.m_Started) { b.m_Started = true; b.Call("Start", null); }
@@ -559,7 +559,7 @@ namespace UnityEngine.StandIn
 			foreach (var b in Live()) if (b.m_Started) b.Call("Update", null);
 			foreach (var b in s_Behaviours.ToArray())
 			{
-				if (!b.isActiveAndEnabled) continue;
+				if (b.m_Destroyed || !b.gameObject.activeInHierarchy) continue;
 				foreach (var c in b.m_Coroutines.ToArray()) c.Step();
 				b.m_Coroutines.RemoveAll(c => c.m_Done);
 			}
