@@ -22,14 +22,14 @@ namespace Data
 		/// Indexed [race, entry]; each race row holds one record per entry slot, created once and
 		/// reset in place rather than replaced.
 		/// </summary>
-		private PastTime[,]	 m_PastTime = new PastTime[(int)eRace.RaceMaxNum, ENTRY_MAX];
+		private PastTime[,]	 m_PastTime = new PastTime[(int)eRace.Num, ENTRY_MAX];
 		private PastTime	 m_SelfRecord = new PastTime();
 		
 		/// <summary>
 		/// Per race, position r holds the entry index ranked r+1; unused positions stay
 		/// ENTRY_IDX_NONE.
 		/// </summary>
-		private	int[,]		 m_SortedRank = new int[(int)eRace.RaceMaxNum, ENTRY_MAX];
+		private	int[,]		 m_SortedRank = new int[(int)eRace.Num, ENTRY_MAX];
 		
 		// 今勝負している種目
 		private eRace		 m_NowRace = eRace.None;
@@ -40,7 +40,7 @@ namespace Data
 			// 記録変数の初期化
 			for(int i = 0; i < ENTRY_MAX; i++)
 			{
-				for(int j = 0; j < ((int)eRace.RaceMaxNum); j++)
+				for(int j = 0; j < ((int)eRace.Num); j++)
 				{
 					m_PastTime[j, i] = new PastTime();
 				}
@@ -79,7 +79,7 @@ namespace Data
 				// cleared, so rankings can point at slots that are now empty.
 				if(resetRec == true)
 				{
-					for(int race_idx = 0; race_idx < (int)eRace.RaceMaxNum; race_idx++)
+					for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++)
 					{
 						m_PastTime[race_idx, entry_idx].Reset();
 						m_SortedRank[race_idx, entry_idx] = ENTRY_IDX_NONE;
@@ -228,7 +228,7 @@ namespace Data
 			if(entry_idx < 0 || entry_idx >= ENTRY_MAX) return ENTRY_IDX_NONE;
 
 			int top_rank_num = 0;
-			for(eRace race = eRace.Primary; race <= eRace.Bonus; race++)
+			for(eRace race = eRace.Primary; race <= eRace.End; race++)
 			{
 				// A first place reached through a foul is not counted; a communication win is
 				// counted, since it is not a foul.

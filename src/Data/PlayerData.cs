@@ -243,22 +243,22 @@ namespace Data {
             switch (character)
             {
                 case PLAYER_CHARACTER.Cat01:
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX] = (int)SKILL_TYPE.N00_PUNCH;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK] = (int)SKILL_TYPE.N00_PUNCH;
                     // Cat01 starts with no special skill equipped; the other characters start with
                     // their own special skill.
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX] = (int)SKILL_TYPE.DEFAULT_NOT_SELECTED;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK] = (int)SKILL_TYPE.NONE;
                     break;
                 case PLAYER_CHARACTER.Fox01:
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX] = (int)SKILL_TYPE.N04_FOX_ATTACK;
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX] = (int)SKILL_TYPE.S04_FOX_FUSEN;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK] = (int)SKILL_TYPE.AN00_FOX_COMBO;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK] = (int)SKILL_TYPE.AS00_FOX_KASANE;
                     break;
                 case PLAYER_CHARACTER.Cow01:
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX] = (int)SKILL_TYPE.N05_COW_ATTACK;
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX] = (int)SKILL_TYPE.S05_COW_HEAL;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK] = (int)SKILL_TYPE.AN01_COW_TURN;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK] = (int)SKILL_TYPE.AS01_COW_RUSH;
                     break;
                 case PLAYER_CHARACTER.Penguin01:
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX] = (int)SKILL_TYPE.N06_PENGUIN_ATTACK;
-                    sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX] = (int)SKILL_TYPE.S06_PENGUIN_NAGE;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK] = (int)SKILL_TYPE.AN02_PNG_ZUSTUKI;
+                    sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK] = (int)SKILL_TYPE.AS02_PNG_ASUKA;
                     break;
             }
         }
@@ -774,7 +774,7 @@ namespace Data {
         /// プレイヤーが勝ったかどうか
         /// </summary>
         private bool _WinCheck(GAME_RESULT _result) {
-            if (_result == GAME_RESULT.WIN || _result == GAME_RESULT.WIN_TKO || _result == GAME_RESULT.WIN_JUDGE) {
+            if (_result == GAME_RESULT.WIN_KO || _result == GAME_RESULT.WIN_TKO || _result == GAME_RESULT.WIN_JUDGE) {
                 return true;
             }
             return false;
@@ -1081,26 +1081,26 @@ namespace Data {
         
         public SKILL_TYPE EquippedNormalAttack {
             get {
-                return (SKILL_TYPE)this._sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX];
+                return (SKILL_TYPE)this._sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK];
             }
             set {
                 // Values outside the normal-attack range are ignored silently.
-                if ((int)value < (int)SKILL_TYPE.BASE_NORMAL_ATTACK || (int)value > (int)SKILL_TYPE.NORMAL_END) {
+                if ((int)value < (int)SKILL_TYPE.N_START || (int)value > (int)SKILL_TYPE.N_END) {
                     return;
                 }
-                this._sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.NORMAL_INDEX] = (int)value;
+                this._sData._EquippedSkillID[(int)EQUIP_TYPE.NORMAL_ATTACK] = (int)value;
             }
         }
 
         public SKILL_TYPE EquippedSpecialAttack {
             get {
-                return (SKILL_TYPE)this._sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX];
+                return (SKILL_TYPE)this._sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK];
             }
             set {
-                if ((int)value < (int)SKILL_TYPE.BASE_SPECIAL_ATTACK || (int)value > (int)SKILL_TYPE.SPECIAL_END) {
+                if ((int)value < (int)SKILL_TYPE.S_START || (int)value > (int)SKILL_TYPE.S_END) {
                     return;
                 }
-                this._sData._EquippedSkillID[(int)SKILL_GROUP_INDEX.SPECIAL_INDEX] = (int)value;
+                this._sData._EquippedSkillID[(int)EQUIP_TYPE.SPECIAL_ATTACK] = (int)value;
             }
         }
 

@@ -94,12 +94,12 @@ namespace Data
 		}
 
 		/// <summary>
-		/// Rejects NONE, PLAYER_MAX and anything beyond them, so the current character is always a
+		/// Rejects NONE, NUM and anything beyond them, so the current character is always a
 		/// real one.
 		/// </summary>
 		public static bool ChangePlayerCharater(PLAYER_CHARACTER character)
 		{
-			if (character <= PLAYER_CHARACTER.NONE || character >= PLAYER_CHARACTER.PLAYER_MAX)
+			if (character <= PLAYER_CHARACTER.NONE || character >= PLAYER_CHARACTER.NUM)
 			{
 				return false;
 			}

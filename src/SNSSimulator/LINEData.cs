@@ -11,7 +11,7 @@ namespace SNSSimulator
 
 
 		/// <summary>
-		/// Holds one slot per handmade stamp, at index stamp minus START_HANDMADE, so that range
+		/// Holds one slot per handmade stamp, at index stamp minus ComicStart, so that range
 		/// must span at most 10 values.
 		/// </summary>
 		public bool[] m_bComicFlag = new bool[10];
@@ -38,22 +38,22 @@ namespace SNSSimulator
 		public bool CheckComicFlag( eStamp stamp )
 		{
 			// Stamps outside the range read as false.
-			if( (int)stamp < (int)eStamp.START_HANDMADE || (int)stamp > (int)eStamp.END_HANDMADE )
+			if( (int)stamp < (int)eStamp.ComicStart || (int)stamp > (int)eStamp.ComicEnd )
 			{
 				return false;
 			}
-			int i = (int)stamp - (int)eStamp.START_HANDMADE;
+			int i = (int)stamp - (int)eStamp.ComicStart;
 			return m_bComicFlag[i];
 		}
 
 		public bool SetComicFlag( eStamp stamp, bool tf )
 		{
 			// For an out-of-range stamp, nothing is stored and false is returned.
-			if( (int)stamp < (int)eStamp.START_HANDMADE || (int)stamp > (int)eStamp.END_HANDMADE )
+			if( (int)stamp < (int)eStamp.ComicStart || (int)stamp > (int)eStamp.ComicEnd )
 			{
 				return false;
 			}
-			int i = (int)stamp - (int)eStamp.START_HANDMADE;
+			int i = (int)stamp - (int)eStamp.ComicStart;
 			m_bComicFlag[i] = tf;
 			return true;
 		}
