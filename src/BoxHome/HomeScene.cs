@@ -384,11 +384,11 @@ namespace BoxHome
 			//-----------------------------------------------------------
 			//必殺技カスタマイズ、弱攻撃カスタマイズボタン
 			UI.Button equipbtn = null;
-			// NONE is the default fighter: its attack and special buttons show the equipped skills
+			// Skills belong to the main fighter: its attack and special buttons show the equipped skills
 			// and can be tapped.
 			Data.SKILL_TYPE skillType = Data.SKILL_TYPE.NONE;
 			string spriteName = string.Empty;
-			if( pc == Data.PLAYER_CHARACTER.NONE )
+			if( pc == Data.PLAYER_CHARACTER.MainChara )
 			{
 				equipbtn = this._InitBtn( "BtnChangeAttack", _ButtonCallback );
 				skillType = Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).EquippedNormalAttack;
@@ -464,7 +464,7 @@ namespace BoxHome
 			Debug_Log_OnScreen.PushLog("GetBGMState:" + m_AudioManager.GetBGMState(Lib.Audio.eBGMChannel.CH0) , LOGOUTPUT ) ;
 			// Home BGM starts only when channel 0 is idle, so music already playing from the last
 			// scene carries on without a restart.
-			if( m_AudioManager.GetBGMState(Lib.Audio.eBGMChannel.CH0) == Lib.Audio.eBGMState.IDLE )
+			if( m_AudioManager.GetBGMState(Lib.Audio.eBGMChannel.CH0) == Lib.Audio.eState.Stop )
 			{
 				Lib.Audio.stOption option = Lib.Audio.stOption.BGMDefault();
 				option.m_FadeInTime 		= 0.7f ;

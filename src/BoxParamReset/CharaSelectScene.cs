@@ -118,6 +118,7 @@ namespace BoxParamReset
 
         public override void Start()
         {
+            _InitBtn("Btn/BtnBack", _ButtonCallback);
 			// The fighter on entry is stored so OnDestroy can tell whether the player switched.
 			_entrySelectedChara = PlayerDataManager.GetCurrentPlayerCharacter();
 			_localSelect = (int)_entrySelectedChara;

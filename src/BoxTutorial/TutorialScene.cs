@@ -276,7 +276,7 @@ namespace BoxTutorial {
 	        BoxCollider2D[] SclickCollider = gameObject.transform.Find("Main Frame").GetComponents<BoxCollider2D>();
             foreach (BoxCollider2D it in SclickCollider)
             {
-                if (Common.InputCheck.GetInput(it) == Common.InputCheck.INPUT_RESULT.RESULT_SCLICK)
+                if (Common.InputCheck.GetInput(it) == Common.InputCheck.eType.OK)
                 {
 					// The frame has left and right colliders; a tap on the one offset to the left
 					// goes back, any other goes forward.
