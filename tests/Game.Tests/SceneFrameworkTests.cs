@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	[Collection("Engine")]
+	public class SceneFrameworkTests : IDisposable
+	{
+		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+
+		public SceneFrameworkTests()
+		{
+			Frames.Reset();
+			Environment.SetEnvironmentVariable("http_proxy", null);
+		}
+
+		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+
+		[Fact]
+		public void FadeCameraIsFadingForTheFadeTimeOnly()
+		{
+			var fade = SingletonMonoBehaviour<FadeCamera>.Instance;
+			fade.FadeIn(0.5f);
+			Frames.Run(25);
+			Assert.True(fade.fading);
+			Frames.Run(10);
+			Assert.False(fade.fading);
+		}
+
+		[Fact]
+		public void TitleBannersShowTheOtherAppsAndATapOpensItsPage()
+		{
+			var top = Banner("ImageAppliTop");
+			var bottom = Banner("ImageAppliBottom");
+			using (var web = new LocalWeb(true))
+			{
+				Environment.SetEnvironmentVariable("http_proxy", web.Proxy);
+				new GameObject("NCInfoManager").AddComponent<NC.InfoDisplay.InformationControl>().ShowNCInfo(false);
+				RunUntil(() => top.sprite != null && bottom.sprite != null);
+			}
+			Assert.EndsWith("app01.png", top.sprite.name);
+			Assert.EndsWith("app02.png", bottom.sprite.name);
+			bottom.GetComponent<UnityEngine.UI.Button>().Press();
+			Assert.Equal("http://store.example/app/sample-app-two", Application.s_OpenedURLs.Last());
+		}
+
+		static UnityEngine.UI.Image Banner(string name)
+		{
+			return new GameObject(name, typeof(UnityEngine.UI.Button)).AddComponent<UnityEngine.UI.Image>();
+		}
+
+		// Runs frames until the answer from the local server has come (the request runs on its own thread).
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 500 && !done(); i++)
+			{
+				Frames.Step();
+				Thread.Sleep(5);
+			}
+		}
+
+		// The web stand-in on 127.0.0.1 for one test, reached as the proxy: it answers the file of
+		// stubs/Server/www for the host and path asked, or 404; made with answer false, it never answers.
+		sealed class LocalWeb : IDisposable
+		{
+			readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+
+			public LocalWeb(bool answer)
+			{
+				m_Listener.Start();
+				if (answer) new Thread(Serve) { IsBackground = true }.Start();
+			}
+
+			public string Proxy { get { return "http://127.0.0.1:" + ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+			void Serve()
+			{
+				var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+				while (!Directory.Exists(Path.Combine(dir.FullName, "stubs/Server/www"))) dir = dir.Parent;
+				string root = Path.Combine(dir.FullName, "stubs/Server/www");
+				try
+				{
+					while (true)
+					{
+						using (var client = m_Listener.AcceptTcpClient())
+						using (var stream = client.GetStream())
+						{
+							var reader = new StreamReader(stream, Encoding.ASCII);
+							var uri = new Uri(reader.ReadLine().Split(' ')[1]);
+							while (reader.ReadLine() != "") { }
+							string file = Path.Combine(root, uri.Host + uri.AbsolutePath);
+							byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+							byte[] head = Encoding.ASCII.GetBytes((File.Exists(file) ? "HTTP/1.0 200 OK" : "HTTP/1.0 404 Not Found")
+								+ "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+							stream.Write(head, 0, head.Length);
+							stream.Write(body, 0, body.Length);
+						}
+					}
+				}
+				catch (SocketException) { }
+				catch (ObjectDisposedException) { }
+			}
+
+			public void Dispose() { m_Listener.Stop(); }
+		}
+	}
+}
