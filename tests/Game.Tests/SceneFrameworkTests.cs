@@ -37,6 +37,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RedFadeGoesBackAndForthUntilStopped()
+		{
+			var red = new GameObject("Red_Fade").AddComponent<Draw.ScreenFadeEffector>();
+			var sprite = red.GetComponent<SpriteRenderer>();
+			sprite.color = new Color(1f, 0f, 0f, 0f);
+			red.OnFadeOut();
+			Frames.Run(30);
+			Assert.Equal(1f, sprite.color.a, 3);
+			Frames.Run(15);
+			Assert.Equal(0.5f, sprite.color.a, 1);
+			red.StopFadeLoop();
+			Frames.Run(15);
+			Assert.Equal(0.5f, sprite.color.a, 1);
+		}
+
+		[Fact]
 		public void TitleBannersShowTheOtherAppsAndATapOpensItsPage()
 		{
 			var top = Banner("ImageAppliTop");
