@@ -43,7 +43,7 @@ namespace Actor
                     // Positive result is a hit, -1 a just guard, anything else a normal guard.
                     if( result > 0 ){
                         entity.ChangeState( PlayerControl.States.DAMAGE );
-                        if( atk.Type == Message_Attack.AtkType.Normal ){
+                        if( atk.Type == Message_Attack.AtkType.NormalLow ){
                             entity.CameraCtl.Shake( CameraControl.SHAKE_TYPE.Low );
                         }
                         if( atk.Type == Message_Attack.AtkType.NormalHi ){

@@ -167,7 +167,7 @@ namespace BoxGame
         /// <summary>
         /// 次のフレームのバトルのステップ.
         /// </summary>
-        private STEP next_step = STEP.NONE;
+        private STEP next_step = STEP.IDLE;
         /// <summary>
         /// 予約されたステップ.
         /// </summary>
@@ -231,7 +231,7 @@ namespace BoxGame
         /// <summary>
         /// 上げたレベルアップパラメータ
         /// </summary>
-        private int[] _upParamCount = new int[(int)ABILITY_TYPE.PLAYERPARAMMAX];
+        private int[] _upParamCount = new int[(int)ABILITY_TYPE.NUM];
 
         /// <summary>
         /// 配置されているボタン保存用.

@@ -606,7 +606,7 @@ namespace BoxGame
 						if(_playerBattleResult.IsNextStageExist == true) {
 							
 							// 続けるならばロード画面へ
-							if (resultMgr.NextSceneReserve == BattleResultControl.NEXTSCENE.CONTINUE) {
+							if (resultMgr.NextSceneReserve == BattleResultControl.NEXTSCENE.CONTINUE || resultMgr.NextSceneReserve == BattleResultControl.NEXTSCENE.NEXTGAME) {
 								// スタミナ消費処理を行ってからロード画面へ
 								COURSE_TYPE ct = PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentCourse;
 								StaminaData.GetInstance().DownStamina(ct, PlayerDataManager.GetCurrentPlayerCharacter());
@@ -1255,7 +1255,7 @@ namespace BoxGame
 			// The normal player gets the clear scene on the first clear of any course. Other
 			// characters get it only on the first clear of the HEAVY course. A clear count of
 			// exactly 1 marks the first clear.
-			if (PlayerDataManager.GetCurrentPlayerCharacter() == PLAYER_CHARACTER.PLAYER_NORMAL) {
+			if (PlayerDataManager.GetCurrentPlayerCharacter() == PLAYER_CHARACTER.MainChara) {
 				if (battleresult.IsCourseClear == true &&
 				    PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CourseClearNum[(int)battleresult.CourseType] == 1) {
 					returnValue = true;

@@ -20,6 +20,7 @@ namespace Data
 		/// Only Cow01 uses sweat type 1; the rest use 0.
 		/// </summary>
 		public static Dictionary<PLAYER_CHARACTER, int> PCtypeToSweatType;
+		public enum SWEAT_TYPE { Small = 0 }
 
 		static PlayerVariousCData()
 		{

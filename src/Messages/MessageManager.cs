@@ -139,6 +139,11 @@ namespace Messages{
             IsBlowUp        = 1 << 2,
             IsSlam          = 1 << 3,
             IsKezuri        = 1 << 4,
+            IsKesigumui     = 1 << 5,
+            IsBlind         = 1 << 6,
+            IsDrunk         = 1 << 7,
+            IsMotazuki      = 1 << 8,
+            IsKorobi        = 1 << 9,
         };
 
         //攻撃の種類

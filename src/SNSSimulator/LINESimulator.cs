@@ -63,7 +63,7 @@ namespace SNSSimulator
 
 		public static bool IsSystem(eID id)					{ if((id == eID.System) || (id == eID.StorySystem))	return true;	return false; }
 		public static bool IsJudge(eID id)					{ return false; }
-		public static bool IsPlayer(eID id)					{ if(id == eID.Player)					return true;	return false; }
+		public static bool IsPlayer(eID id)					{ if(id == eID.FighterCat)					return true;	return false; }
 		public static bool IsNPC(eID id)					{ return false;}
 		public static bool IsAthlete(eID id)				{ return false;}
 		public static bool IsNamed(eID id)					{ if((id == eID.None) || (id == eID.System) || (id == eID.StorySystem))	return false;	return true; }

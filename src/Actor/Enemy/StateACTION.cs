@@ -684,7 +684,7 @@ namespace Actor.Enemy
 						// イベントコールカウントアップ
 						comboCount++;
 						// 攻撃
-						if (anim_ev.Type == Messages.Message_AnimationEvent.EventType.Do_Attack)
+						if (anim_ev.Type == Messages.Message_AnimationEvent.EventType.Attack)
 						{
 							entity.AttackToPlayer(reserved_AtkType);
 
@@ -720,7 +720,7 @@ namespace Actor.Enemy
 						
 						Messages.Message_AnimationEvent anim_ev = (Messages.Message_AnimationEvent)msg.MsgObj;
 						// 攻撃
-						if (anim_ev.Type == Messages.Message_AnimationEvent.EventType.Do_Attack)
+						if (anim_ev.Type == Messages.Message_AnimationEvent.EventType.Attack)
 						{
 							entity.AttackToPlayer(reserved_AtkType);
 
@@ -834,7 +834,7 @@ namespace Actor.Enemy
 					break;
 
 				case SNSSimulator.eID.FighterFox:
-					if (entity.CData.ST_AIType == AI_Type.Blowfishu) 
+					if (entity.CData.ST_AIType == AI_Type.Beginner) 
 					{
 						_DecisionFirstAction_Fox01_B();		
 					}
@@ -845,7 +845,7 @@ namespace Actor.Enemy
 					break;
 
 				case SNSSimulator.eID.FighterSaru:
-					if (entity.CData.ST_AIType == AI_Type.Blowfishu) 
+					if (entity.CData.ST_AIType == AI_Type.Beginner) 
 					{
 						_DecisionFirstAction_Saru01_B();	
 					}
@@ -856,8 +856,8 @@ namespace Actor.Enemy
 					break;
 
 				case SNSSimulator.eID.FighterDog:
-					// Blowfishu is checked first, then Light; any other type falls through to M.
-					if (entity.CData.ST_AIType == AI_Type.Blowfishu) 
+					// Beginner is checked first, then Light; any other type falls through to M.
+					if (entity.CData.ST_AIType == AI_Type.Beginner) 
 					{
 						_DecisionFirstAction_Dog01_B();		
 					}

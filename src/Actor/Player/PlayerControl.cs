@@ -134,7 +134,7 @@ public class PlayerControl : ActorControlBase
 		CharaObj.transform.parent.Find("Shadow").localScale = shadowScale;
 		
 		//汗のスケール変更
-		if(PlayerVariousCData.PCtypeToSweatType[PlayerDataManager.GetCurrentPlayerCharacter()] == PlayerVariousCData.SWEAT_TYPE.Small)
+		if((PlayerVariousCData.SWEAT_TYPE)PlayerVariousCData.PCtypeToSweatType[PlayerDataManager.GetCurrentPlayerCharacter()] == PlayerVariousCData.SWEAT_TYPE.Small)
 		{
 			SweatEffectRend = CharaObj.transform.Find("EffectPointSweat/effect_Sweat").GetComponent<SpriteRenderer>();
 		}

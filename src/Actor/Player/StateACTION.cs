@@ -668,7 +668,7 @@ namespace Actor.Player
 					Messages.Message_AnimationEvent Btn = (Messages.Message_AnimationEvent)msg.MsgObj;
 					switch (Btn.Type)
 					{
-						case Messages.Message_AnimationEvent.AnimationEventType.HitAttack:
+						case Messages.Message_AnimationEvent.EventType.Attack:
 							
 
 							// The skill is taken from the last one started, not from the equipped
