@@ -20,10 +20,36 @@ namespace Game.Tests
 		public SceneFrameworkTests()
 		{
 			Frames.Reset();
+			Lib.Audio.DestroyInstance();
+			Analyze.PlayerAnalyzer.DestroyInstance();
 			Environment.SetEnvironmentVariable("http_proxy", null);
 		}
 
 		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+
+		[Fact]
+		public void LicenceGoesBackToTitleOnlyInMainModeAndAfterTheFadeOut()
+		{
+			var back = new GameObject("BtnBack", typeof(BoxCollider2D));
+			back.transform.SetParent(new GameObject("Btn").transform);
+			back.AddComponent<UI.Button>().ID = 0;
+			new GameObject("LicenseScene").AddComponent<BoxLicense.LicenseScene>();
+			int asked = SceneManager.s_Requested.Count;
+
+			Frames.Run(10);
+			Push(back);
+			Frames.Run(60);
+			Assert.False(CancelSoundPlaying());
+			Assert.Equal(asked, SceneManager.s_Requested.Count);
+
+			Push(back);
+			Frames.Step();
+			Assert.True(CancelSoundPlaying());
+			Assert.True(SingletonMonoBehaviour<FadeCamera>.Instance.fading);
+			Assert.Equal(asked, SceneManager.s_Requested.Count);
+			Frames.Run(30);
+			Assert.Equal("BoxingTitle", SceneManager.s_Requested.Last());
+		}
 
 		[Fact]
 		public void FadeCameraIsFadingForTheFadeTimeOnly()
@@ -34,6 +60,45 @@ namespace Game.Tests
 			Assert.True(fade.fading);
 			Frames.Run(10);
 			Assert.False(fade.fading);
+		}
+
+		[Fact]
+		public void NoticeListServedThroughTheProxyShowsInTheInfoDialog()
+		{
+			new GameObject("DialogManager").AddComponent<DialogManager>().NCInfoDialogObj = InfoDialogPrefab();
+			var info = new GameObject("Home").AddComponent<TALNOVIO.InfoPopup.InformationControl>();
+			using (var web = new LocalWeb(true))
+			{
+				Environment.SetEnvironmentVariable("http_proxy", web.Proxy);
+				info.ShowInformation(0);
+				RunUntil(() => Texts().Contains("Welcome"));
+			}
+			Assert.Contains("This is a sample notice from the local stand-in server.", Texts());
+		}
+
+		[Fact]
+		public void NoticeListFailsOnADeadAddressAndOnNoAnswerInTime()
+		{
+			var info = new GameObject("Home").AddComponent<TALNOVIO.InfoPopup.InformationControl>();
+			int failed = 0;
+			info.GetInfoFailed = () => failed++;
+			var dead = new TcpListener(IPAddress.Loopback, 0);
+			dead.Start();
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)dead.LocalEndpoint).Port);
+			dead.Stop();
+			info.ShowInformation(0);
+			RunUntil(() => failed > 0);
+			Assert.Equal(1, failed);
+
+			using (var web = new LocalWeb(false))
+			{
+				Environment.SetEnvironmentVariable("http_proxy", web.Proxy);
+				info.ShowInformation(0);
+				Frames.Run(9 * 60);
+				Assert.Equal(1, failed);
+				Frames.Run(2 * 60);
+				Assert.Equal(2, failed);
+			}
 		}
 
 		[Fact]
@@ -69,9 +134,42 @@ namespace Game.Tests
 			Assert.Equal("http://store.example/app/sample-app-two", Application.s_OpenedURLs.Last());
 		}
 
+		static void Push(GameObject button)
+		{
+			button.SendMessage("OnMouseDown");
+			button.SendMessage("OnMouseUp");
+		}
+
+		static bool CancelSoundPlaying()
+		{
+			return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == "Common01");
+		}
+
+		static string[] Texts() { return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
+
 		static UnityEngine.UI.Image Banner(string name)
 		{
 			return new GameObject(name, typeof(UnityEngine.UI.Button)).AddComponent<UnityEngine.UI.Image>();
+		}
+
+		// The info dialog prefab as the dialog looks itself up.
+		static GameObject InfoDialogPrefab()
+		{
+			var dialog = new GameObject("InfoDialog", typeof(Canvas), typeof(WWWTimeOut));
+			var panel = Child(dialog, "Panel");
+			Child(panel, "TextTitle").AddComponent<UnityEngine.UI.Text>();
+			var center = Child(panel, "ImageCenter");
+			Child(center, "TextMessage").AddComponent<UnityEngine.UI.Text>();
+			Child(center, "ImageInfo").AddComponent<UnityEngine.UI.Image>();
+			dialog.AddComponent<TALNOVIO.InfoPopup.InformationDialog>().Panel = panel;
+			return dialog;
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			return go;
 		}
 
 		// Runs frames until the answer from the local server has come (the request runs on its own thread).
