@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using Data;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	[Collection("Engine")]
+	public class SaveDataTests : IDisposable
+	{
+		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid().ToString("N"));
+
+		public SaveDataTests()
+		{
+			Frames.Reset();
+			Lib.Audio.DestroyInstance();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
+			DataRulesTests.FreshFighters();
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+		}
+
+		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
+
+		[Fact]
+		public void ProgressAndOptionsSavedAreReadBackFromTheEncryptedFile()
+		{
+			var slm = SaveLoadManager.GetInstance();
+			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
+			var baseTime = new DateTime(2020, 1, 2, 3, 4, 5);
+			cat.Exp = 500;
+			cat.SetGameStart(COURSE_TYPE.BEGINNER, STAGE_TYPE.STAGE_01);
+			cat.SetBattleResult(GAME_RESULT.WIN_KO, 0, 1);
+			cat.CurrentStamina = 2;
+			cat.BaseStaminaTime = baseTime;
+			cat.PlayerDataSave();
+			Audio.mute = true;
+			Common.Flick.CurrentFlickSensitivityLevel = 1;
+			slm.SaveOption();
+			PlayerDataManager.ChangePlayerCharater(PLAYER_CHARACTER.Fox01);
+			slm.SaveSelectedChara();
+
+			string file = File.ReadAllText(Path.Combine(m_Dir, "XmlData.bin"));
+			Assert.DoesNotContain("<", file);
+			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlBackUp.bin")));
+
+			// Forget everything in memory, then read the file as the next run's title scene does.
+			DataRulesTests.FreshFighters();
+			Audio.mute = false;
+			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
+			slm.Load();
+
+			cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
+			Assert.True(slm.IsLoaded());
+			Assert.Equal(578, cat.Exp);
+			Assert.Equal(1, cat.GetStageClearNum(COURSE_TYPE.BEGINNER, STAGE_TYPE.STAGE_01));
+			Assert.Equal(3, cat.GetStageStarNum(COURSE_TYPE.BEGINNER, STAGE_TYPE.STAGE_01));
+			Assert.Equal(2, cat.CurrentStamina);
+			Assert.Equal(baseTime, cat.BaseStaminaTime);
+			Assert.Equal(PLAYER_CHARACTER.Fox01, PlayerDataManager.GetCurrentPlayerCharacter());
+			Assert.True(Audio.mute);
+			Assert.Equal(1, Common.Flick.CurrentFlickSensitivityLevel);
+		}
+
+		[Fact]
+		public void WithoutASaveFileTheFightersKeepTheirFreshData()
+		{
+			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
+			SaveLoadManager.GetInstance().Load();
+			Assert.True(SaveLoadManager.GetInstance().IsLoaded());
+			Assert.Equal(0, cat.Exp);
+			Assert.Equal(StaminaData.StaminaMAX, cat.CurrentStamina);
+		}
+	}
+}
