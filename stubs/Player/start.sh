@@ -12,4 +12,4 @@ mono stubs/Server/bin/Debug/net48/Server.exe "$PORT" > >(sed -u 's/^/[server] /'
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT
 for i in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null && break; sleep 0.2; done
-http_proxy="http://127.0.0.1:$PORT" mono stubs/Player/bin/Debug/net48/Player.exe "$@"
+http_proxy="http://127.0.0.1:$PORT" mono --debug stubs/Player/bin/Debug/net48/Player.exe "$@"
