@@ -242,6 +242,13 @@ namespace UnityEngine
 			s_All.Remove(this);
 		}
 
+		// Resources.AddPrefab: the template leaves the scene and its copies start active.
+		internal void MakeAsset()
+		{
+			foreach (var t in GetComponentsInChildren<Transform>(true)) s_All.Remove(t.gameObject);
+			m_ActiveSelf = true;
+		}
+
 		internal GameObject CloneTree(Transform parent)
 		{
 			var copy = new GameObject(name);
@@ -592,6 +599,7 @@ namespace UnityEngine.StandIn
 			s_AfterFrame = null;
 			Time.Reset();
 			Input.Clear();
+			Resources.ClearPrefabs();
 		}
 	}
 }

@@ -203,9 +203,17 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// Art comes back as a blank placeholder named after its path; a prefab or anything else is null.
+		// Prefabs: there are no asset files, so a host or test registers a template built while inactive;
+		// it is taken out of the scene (its scripts never run) and Instantiate makes the live copies.
+		static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
+		public static void AddPrefab(string path, GameObject template) { template.MakeAsset(); s_Prefabs[path] = template; }
+		internal static void ClearPrefabs() { s_Prefabs.Clear(); }
+
+		// Art comes back as a blank placeholder named after its path; a registered prefab as itself; anything else is null.
 		public static Object Load(string path, Type type)
 		{
+			GameObject prefab;
+			if (s_Prefabs.TryGetValue(path, out prefab) && type.IsInstanceOfType(prefab)) return prefab;
 			Object o = null;
 			if (type == typeof(Sprite)) o = Sprite.Create(new Texture2D(4, 4) { name = path }, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
 			else if (type == typeof(Texture2D) || type == typeof(Texture)) o = new Texture2D(4, 4);
@@ -214,7 +222,7 @@ namespace UnityEngine
 			if (o != null) o.name = Path.GetFileName(path);
 			return o;
 		}
-		public static Object Load(string path) { return null; }
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
