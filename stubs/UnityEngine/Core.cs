@@ -537,7 +537,8 @@ namespace UnityEngine.StandIn
 			if (s_Methods.TryGetValue(key, out m)) return m;
 			for (var t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+					.Where(x => x.Name == name && x.GetParameters().Length <= 1)
+					.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 			return s_Methods[key] = m;
 		}
 
@@ -557,6 +558,7 @@ namespace UnityEngine.StandIn
 		{
 			Time.Advance(FrameSeconds);
 			Input.BeginFrame();
+			SendMouseEvents();
 			foreach (var b in Live()) if (!b.m_Started) { b.m_Started = true; b.Call("Start", null); }
 			foreach (var t in s_Timers.Where(t => t.at <= Time.time).ToList())
 			{
@@ -577,6 +579,31 @@ namespace UnityEngine.StandIn
 			var after = s_AfterFrame;
 			s_AfterFrame = null;
 			if (after != null) after();
+		}
+
+		static GameObject s_MouseOver, s_MouseDownOn;
+
+		// As the engine does: OnMouseEnter/Exit/Down/Up to the object whose 2D collider is under the mouse,
+		// seen through the main camera; OnMouseUp goes to the object that had the press.
+		static void SendMouseEvents()
+		{
+			var cam = Camera.main;
+			var hit = cam == null ? null : Physics2D.OverlapPoint(cam.ScreenToWorldPoint(Input.mousePosition));
+			var over = hit == null ? null : hit.gameObject;
+			if (over != s_MouseOver)
+			{
+				if (s_MouseOver) s_MouseOver.SendMessage("OnMouseExit");
+				if (over) over.SendMessage("OnMouseEnter");
+				s_MouseOver = over;
+			}
+			if (Input.GetMouseButtonDown(0) && over) { s_MouseDownOn = over; over.SendMessage("OnMouseDown"); }
+			if (Input.GetMouseButtonUp(0) && s_MouseDownOn)
+			{
+				var pressed = s_MouseDownOn;
+				s_MouseDownOn = null;
+				pressed.SendMessage("OnMouseUp");
+				if (pressed == over) pressed.SendMessage("OnMouseUpAsButton");
+			}
 		}
 
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
