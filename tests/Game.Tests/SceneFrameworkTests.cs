@@ -173,7 +173,7 @@ namespace Game.Tests
 		}
 
 		// Runs frames until the answer from the local server has come (the request runs on its own thread).
-		static void RunUntil(Func<bool> done)
+		internal static void RunUntil(Func<bool> done)
 		{
 			for (int i = 0; i < 500 && !done(); i++)
 			{
@@ -184,9 +184,11 @@ namespace Game.Tests
 
 		// The web stand-in on 127.0.0.1 for one test, reached as the proxy: it answers the file of
 		// stubs/Server/www for the host and path asked, or 404; made with answer false, it never answers.
-		sealed class LocalWeb : IDisposable
+		// A POST's host, path and form body are kept in Posts.
+		internal sealed class LocalWeb : IDisposable
 		{
 			readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+			public readonly System.Collections.Concurrent.ConcurrentQueue<string> Posts = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
 			public LocalWeb(bool answer)
 			{
@@ -210,7 +212,12 @@ namespace Game.Tests
 						{
 							var reader = new StreamReader(stream, Encoding.ASCII);
 							var uri = new Uri(reader.ReadLine().Split(' ')[1]);
-							while (reader.ReadLine() != "") { }
+							int length = 0;
+							for (string line; (line = reader.ReadLine()) != "";)
+								if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15));
+							var form = new char[length];
+							reader.ReadBlock(form, 0, length);
+							if (length > 0) Posts.Enqueue(uri.Host + uri.AbsolutePath + "?" + new string(form));
 							string file = Path.Combine(root, uri.Host + uri.AbsolutePath);
 							byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
 							byte[] head = Encoding.ASCII.GetBytes((File.Exists(file) ? "HTTP/1.0 200 OK" : "HTTP/1.0 404 Not Found")
