@@ -144,9 +144,9 @@ namespace BoxClear
         {
 			_InitBtn("Btn/BtnNext", _ButtonCallback);
 
-			// Sets a fixed starting background, which the SpriteChanger may replace in AfterClear
-			// mode.
-			Data.PLAYER_CHARACTER chara = Data.PLAYER_CHARACTER.Cow01;
+			// Starts with the selected fighter's background, which the SpriteChanger may replace in
+			// AfterClear mode.
+			Data.PLAYER_CHARACTER chara = Data.PlayerDataManager.GetCurrentPlayerCharacter();
 			this._rendererSelectedChara.sprite = this._arrayChara[(int)chara];
 
 			Text textClear = GameObject.Find("Canvas/Text").GetComponent<Text>();
