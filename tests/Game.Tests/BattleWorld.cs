@@ -171,7 +171,7 @@ namespace Game.Tests
 		}
 
 		// A prefab's template: built inactive, so its scripts don't run, then registered.
-		static GameObject Template(string name, params Type[] components)
+		internal static GameObject Template(string name, params Type[] components)
 		{
 			var go = new GameObject(name);
 			go.SetActive(false);
