@@ -127,9 +127,15 @@ namespace UnityEngine
 				float ex = Math.Abs(sx) >= 1 ? Math.Sign(sx) * 90f : (float)Math.Asin(sx) * Mathf.Rad2Deg;
 				float ey = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
 				float ez = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
-				return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
+				return new Vector3(MakePositive(ex), MakePositive(ey), MakePositive(ez));
 			}
 			set { this = Euler(value); }
+		}
+		// As the engine does: angles come back in [0, 360), but one within 0.0001 rad of a whole turn reads as about 0.
+		static float MakePositive(float a)
+		{
+			const float flip = -0.0001f * Mathf.Rad2Deg;
+			return a < flip ? a + 360f : a > 360f + flip ? a - 360f : a;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
