@@ -153,8 +153,8 @@ namespace Game.Tests
 		}
 
 		// Makes (or finds) the object at a path of names, adding components to its last one.
-		static GameObject Make(string path, params Type[] components) { return Make(null, path, components); }
-		static GameObject Make(GameObject root, string path, params Type[] components)
+		internal static GameObject Make(string path, params Type[] components) { return Make(null, path, components); }
+		internal static GameObject Make(GameObject root, string path, params Type[] components)
 		{
 			Transform parent = root == null ? null : root.transform;
 			GameObject go = null;
@@ -171,14 +171,14 @@ namespace Game.Tests
 		}
 
 		// A prefab's template: built inactive, so its scripts don't run, then registered.
-		static GameObject Template(string name, params Type[] components)
+		internal static GameObject Template(string name, params Type[] components)
 		{
 			var go = new GameObject(name);
 			go.SetActive(false);
 			foreach (var c in components) go.AddComponent(c);
 			return go;
 		}
-		static GameObject Prefab(string path, params Type[] components)
+		internal static GameObject Prefab(string path, params Type[] components)
 		{
 			var go = Template(Path.GetFileName(path), components);
 			Resources.AddPrefab(path, go);
