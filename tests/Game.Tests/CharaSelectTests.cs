@@ -36,10 +36,11 @@ namespace Game.Tests
 			StandInStore.SetPaying(false);
 		}
 
-		// The scene is left (its OnDestroy saves) before the test folder goes.
+		// The scene is left (its OnDestroy saves) before the test folder goes; Cat is the fighter again.
 		internal static void EndMenu(string dir, string proxy)
 		{
 			Frames.Reset();
+			DataRulesTests.FreshFighters();
 			StandInStore.SetPaying(false);
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 			Environment.SetEnvironmentVariable("http_proxy", proxy);
