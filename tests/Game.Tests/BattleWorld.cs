@@ -178,7 +178,7 @@ namespace Game.Tests
 			foreach (var c in components) go.AddComponent(c);
 			return go;
 		}
-		static GameObject Prefab(string path, params Type[] components)
+		internal static GameObject Prefab(string path, params Type[] components)
 		{
 			var go = Template(Path.GetFileName(path), components);
 			Resources.AddPrefab(path, go);
