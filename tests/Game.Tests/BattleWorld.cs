@@ -153,7 +153,7 @@ namespace Game.Tests
 		}
 
 		// Makes (or finds) the object at a path of names, adding components to its last one.
-		static GameObject Make(string path, params Type[] components) { return Make(null, path, components); }
+		internal static GameObject Make(string path, params Type[] components) { return Make(null, path, components); }
 		static GameObject Make(GameObject root, string path, params Type[] components)
 		{
 			Transform parent = root == null ? null : root.transform;

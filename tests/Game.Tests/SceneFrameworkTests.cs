@@ -153,7 +153,7 @@ namespace Game.Tests
 		}
 
 		// The info dialog prefab as the dialog looks itself up.
-		static GameObject InfoDialogPrefab()
+		internal static GameObject InfoDialogPrefab()
 		{
 			var dialog = new GameObject("InfoDialog", typeof(Canvas), typeof(WWWTimeOut));
 			var panel = Child(dialog, "Panel");
@@ -173,7 +173,7 @@ namespace Game.Tests
 		}
 
 		// Runs frames until the answer from the local server has come (the request runs on its own thread).
-		static void RunUntil(Func<bool> done)
+		internal static void RunUntil(Func<bool> done)
 		{
 			for (int i = 0; i < 500 && !done(); i++)
 			{
@@ -184,7 +184,7 @@ namespace Game.Tests
 
 		// The web stand-in on 127.0.0.1 for one test, reached as the proxy: it answers the file of
 		// stubs/Server/www for the host and path asked, or 404; made with answer false, it never answers.
-		sealed class LocalWeb : IDisposable
+		internal sealed class LocalWeb : IDisposable
 		{
 			readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
 
