@@ -148,40 +148,23 @@ namespace Game.Tests
 		public static DialogManager Manager()
 		{
 			var mgr = new GameObject("DialogManager").AddComponent<DialogManager>();
-			var yn = Prefab<YesNoDialogControl>("YesNoDialog", (d, panel) => { d.Panel = panel; d.Images = d.BtnImages = d.BtnPressedImages = new Sprite[0]; });
-			mgr.YesNoDialogObj = yn.gameObject;
+			mgr.YesNoDialogObj = Prefab<YesNoDialogControl>("YesNoDialog", (d, panel) => { d.Panel = panel; d.Images = d.BtnImages = d.BtnPressedImages = new Sprite[0]; }).gameObject;
 			mgr.OKDialogObj = Prefab<OKDialogControl>("OKDialog", (d, panel) => { d.Panel = panel; d.Images = new Sprite[0]; }).gameObject;
-			mgr.StaminaDialogObj = Prefab<StaminaDialogControl>("StaminaDialog", (d, panel) => { d.Panel = panel; Child(Child(panel, "ImageKakaku"), "Text").AddComponent<UnityEngine.UI.Text>(); }).gameObject;
+			mgr.StaminaDialogObj = Prefab<StaminaDialogControl>("StaminaDialog", (d, panel) => d.Panel = panel).gameObject;
 			return mgr;
 		}
 
-		// Built inactive so its scripts don't run, then made an asset: its copies start active.
+		// Its parts as the dialog scripts look them up; registered as a prefab, so its copies start active.
 		static T Prefab<T>(string name, Action<T, GameObject> set) where T : MonoBehaviour
 		{
-			var go = new GameObject(name, typeof(Canvas));
-			go.SetActive(false);
-			var d = go.AddComponent<T>();
-			set(d, Parts(go));
+			var go = BattleWorld.Template(name, typeof(Canvas), typeof(T));
+			BattleWorld.Make(go, "Panel/Text", typeof(UnityEngine.UI.Text));
+			BattleWorld.Make(go, "Panel/ImageChara", typeof(UnityEngine.UI.Image));
+			BattleWorld.Make(go, "Panel/ButtonOK", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+			BattleWorld.Make(go, "Panel/ImageKakaku/Text", typeof(UnityEngine.UI.Text));
+			set(go.GetComponent<T>(), go.transform.Find("Panel").gameObject);
 			Resources.AddPrefab("Prefabs/Dialog/" + name, go);
-			return d;
-		}
-
-		static GameObject Parts(GameObject dialog)
-		{
-			var panel = Child(dialog, "Panel");
-			Child(panel, "Text").AddComponent<UnityEngine.UI.Text>();
-			Child(panel, "ImageChara").AddComponent<UnityEngine.UI.Image>();
-			var btn = Child(panel, "ButtonOK");
-			btn.AddComponent<UnityEngine.UI.Image>();
-			btn.AddComponent<UnityEngine.UI.Button>();
-			return panel;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
+			return go.GetComponent<T>();
 		}
 
 		// The text of the dialog on screen, once it shows.
