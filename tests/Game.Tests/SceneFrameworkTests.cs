@@ -153,7 +153,7 @@ namespace Game.Tests
 		}
 
 		// The info dialog prefab as the dialog looks itself up.
-		static GameObject InfoDialogPrefab()
+		internal static GameObject InfoDialogPrefab()
 		{
 			var dialog = new GameObject("InfoDialog", typeof(Canvas), typeof(WWWTimeOut));
 			var panel = Child(dialog, "Panel");

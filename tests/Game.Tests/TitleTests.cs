@@ -143,8 +143,7 @@ namespace Game.Tests
 		[Fact]
 		public void RestoreClosesThePopupWithANoticeAndLicenceLeavesTheTitle()
 		{
-			var dialogs = new GameObject("DialogManager").AddComponent<DialogManager>();
-			dialogs.OKDialogObj = OKDialogPrefab();
+			Dialogs.Manager();
 			TitleWorld.Run();
 			BattleWorld.Tap("Btn/BtnOption");
 			Frames.Step();
@@ -162,19 +161,6 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("ImageAppliTop"));
 			Frames.Run(30);
 			Assert.Equal(new[] { "BoxingLicense" }, SceneManager.s_Requested);
-		}
-
-		// The OK dialog as OKDialogControl looks itself up.
-		static GameObject OKDialogPrefab()
-		{
-			var dialog = BattleWorld.Template("OKDialog", typeof(Canvas));
-			BattleWorld.Make(dialog, "Panel/Text", typeof(UnityEngine.UI.Text));
-			BattleWorld.Make(dialog, "Panel/ImageChara", typeof(UnityEngine.UI.Image));
-			var control = dialog.AddComponent<OKDialogControl>();
-			control.Panel = dialog.transform.Find("Panel").gameObject;
-			control.Images = new Sprite[0];
-			Resources.AddPrefab("Prefabs/Dialog/OKDialog", dialog);
-			return dialog;
 		}
 	}
 }
