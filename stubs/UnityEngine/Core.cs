@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal bool m_Destroyed;
 		public virtual string name { get; set; }
 
-		public int GetInstanceID() { return m_ID; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && m_Destroyed); }
 		public override int GetHashCode() { return m_ID; }
@@ -117,7 +116,6 @@ namespace UnityEngine
 		{
 			get { return m_ActiveSelf && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -185,15 +183,6 @@ namespace UnityEngine
 			list.AddRange(go.m_Components.OfType<T>());
 			foreach (var child in go.transform.m_Children) Collect(child.gameObject, includeInactive, list);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.parent)
-			{
-				var c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
@@ -219,12 +208,6 @@ namespace UnityEngine
 				if (match && (!name.StartsWith("/") || t.parent == null)) return go;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return s_All.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 
 		internal void DestroyTree()
@@ -276,7 +259,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
@@ -284,7 +266,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 
@@ -383,15 +364,6 @@ namespace UnityEngine
 			var p = m.GetParameters();
 			return StartCoroutine((IEnumerator)m.Invoke(this, p.Length == 0 ? null : new[] { value }));
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var c in m_Coroutines) if (c.m_Stack.Count > 0 && c.m_Stack.Last() == routine) c.m_Done = true;
-		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var c in m_Coroutines) if (c.m_Method == methodName) c.m_Done = true;
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (var c in m_Coroutines) c.m_Done = true;
@@ -402,15 +374,7 @@ namespace UnityEngine
 		{
 			StandIn.Frames.Later(time, () => { if (this) Call(methodName, null); }, this, methodName);
 		}
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			StandIn.Frames.Later(time, () => { if (this) { Call(methodName, null); InvokeRepeating(methodName, repeatRate, repeatRate); } }, this, methodName);
-		}
-		public void CancelInvoke() { StandIn.Frames.Cancel(this, null); }
-		public void CancelInvoke(string methodName) { StandIn.Frames.Cancel(this, methodName); }
-		public bool IsInvoking(string methodName) { return StandIn.Frames.IsPending(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[Flags]
@@ -422,8 +386,6 @@ namespace UnityEngine
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -504,13 +466,6 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 	public sealed class HideInInspector : Attribute { }
 	public sealed class ExecuteInEditMode : Attribute { }
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	public sealed class DisallowMultipleComponent : Attribute { }
 }
 
 namespace UnityEngine.StandIn

@@ -59,5 +59,4 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-	public static class GameCenterPlatform { }
 }

@@ -12,21 +12,16 @@ namespace UnityEngine
 		static float s_TimeScale = 1f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static int frameCount { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value; } }
 
 		internal static void Advance(float seconds)
 		{
-			frameCount++;
-			unscaledDeltaTime = seconds;
-			unscaledTime += seconds;
+			realtimeSinceStartup += seconds;
 			deltaTime = seconds * s_TimeScale;
 			time += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; frameCount = 0; s_TimeScale = 1f; }
+		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; s_TimeScale = 1f; }
 	}
 
 	public static class Debug
@@ -43,7 +38,6 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { Japanese, English, Unknown }
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
 
 	public static class Application
 	{
@@ -51,7 +45,6 @@ namespace UnityEngine
 		public static string identifier { get { return "com.example.boxing"; } }
 		public static string version { get { return StandIn.PlayerSettings.bundleVersion; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
 		public static string persistentDataPath
 		{
@@ -97,11 +90,8 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 	public enum KeyCode { None, Escape, Return, Space, Backspace }
 
@@ -116,8 +106,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get { return s_Touches; } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static bool multiTouchEnabled { get; set; }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
@@ -135,7 +123,6 @@ namespace UnityEngine
 			s_Next.Add(() => { mousePosition = position; s_Mouse[button] = false; s_MouseUp[button] = true; });
 		}
 		public static void PressKey(KeyCode key) { s_Next.Add(() => { s_Keys.Add(key); s_KeysDown.Add(key); }); }
-		public static void ReleaseKey(KeyCode key) { s_Next.Add(() => { s_Keys.Remove(key); s_KeysUp.Add(key); }); }
 		public static void SetTouches(params Touch[] touches) { s_Next.Add(() => s_Touches = touches); }
 
 		internal static void BeginFrame()
@@ -183,23 +170,18 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
 	}
 	public class AudioClip : Object { public float length { get { return 1f; } } }
-	public class Font : Object { public Material material = new Material((Shader)null); }
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+	public class Font : Object { public Material material = new Material(); }
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Shader shader;
-		public Texture mainTexture;
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { color = source.color; shader = source.shader; mainTexture = source.mainTexture; m_Colors = new Dictionary<string, Color>(source.m_Colors); }
+		public Material() { }
+		public Material(Material source) { color = source.color; m_Colors = new Dictionary<string, Color>(source.m_Colors); }
 		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
 		public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
 		public void SetTextureOffset(string name, Vector2 offset) { m_Offsets[name] = offset; }
-		public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
 	}
-	public class TextAsset : Object { public string text = ""; }
 
 	public static class Resources
 	{

@@ -1,4 +1,4 @@
-// A plain stand-in for Unity's engine (UnityEngine.UI and UnityEngine.EventSystems): the uGUI components the
+// A plain stand-in for Unity's engine (UnityEngine.UI, UnityEngine.Events): the uGUI components the
 // game sets; they keep their values and nothing is drawn. A Button's onClick is raised by Press().
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 		public void RemoveAllListeners() { m_Calls.Clear(); }
 		public void Invoke() { foreach (var c in m_Calls.ToArray()) c(); }
 	}
@@ -18,14 +17,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine
 {
-	public class RectTransform : Transform
-	{
-		public Vector2 anchoredPosition, sizeDelta, anchorMin, anchorMax, pivot;
-	}
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode;
 		public int sortingOrder;
 		public Camera worldCamera;
 	}
@@ -36,25 +29,18 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public Material material;
 	}
-	public class MaskableGraphic : Graphic { }
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 		public int fontSize = 14;
 		public Font font;
-		public TextAnchor alignment;
-		public FontStyle fontStyle;
 	}
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public void SetNativeSize() { }
 	}
-	public class RawImage : MaskableGraphic { public Texture texture; }
 	public class Selectable : MonoBehaviour { public bool interactable = true; }
 	public struct SpriteState { public Sprite highlightedSprite, pressedSprite, disabledSprite; }
 	public class Button : Selectable
