@@ -230,7 +230,7 @@ namespace Common
 			}
 			
 			//2点タッチ.
-			if( Input.touchCount >= 2 )
+			if( Input.touchCount == 2 )
 			{
 				//判定ポイント内でのタッチかどうか.
 				Vector2 pos2d0 = Camera.main.ScreenToWorldPoint ( Input.touches[0].position );
