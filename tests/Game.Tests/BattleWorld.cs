@@ -32,7 +32,10 @@ namespace Game.Tests
 			PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).UpdateLoad();
 			PlayerDataManager.GetDataInstance().SetGameStart(course, stage);
 
-			Make("LINE Simulator", typeof(SNSSimulator.LINESimulator)).GetComponent<SNSSimulator.LINESimulator>().enabled = false;	// its bubbles are prefabs this world lacks
+			var line = Make("LINE Simulator", typeof(SNSSimulator.LINESimulator)).GetComponent<SNSSimulator.LINESimulator>();
+			line.m_MsgPrefab = line.m_MsgSelfPrefab = Bubble("LINEMessage", typeof(SNSSimulator.LINEMessage));
+			line.m_StampPrefab = line.m_StampSelfPrefab = Bubble("LINEStamp", typeof(SNSSimulator.LINEStamp));
+			line.m_AnnouncePrefab = Bubble("LINEAnnounce", typeof(SNSSimulator.LINEAnnounce));
 			Make("Main Camera", typeof(Camera), typeof(Common.CameraControl));
 			foreach (var side in new[] { "Player", "Enemy" })
 			{
@@ -60,8 +63,12 @@ namespace Game.Tests
 			Make("AnnounceTypo", typeof(Animator));
 			Make("AnnounceTypo/Typo", typeof(TypogenicText));
 			Make("StampPanel");
+			Make("SPPanel/FlickGuide", typeof(SpriteRenderer));
+			Make("SPPanel/Typo-SPATTACK", typeof(MeshRenderer), typeof(Draw.BlinkTypo));
+			Make("SPPanel/StampButtonSP", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Common.Flick), typeof(StampButtonSP))
+				.GetComponent<Common.Flick>().rules = new[] { new Common.FlickCallBackRule() };	// deg 0: an upward flick
 
-			var stamp = Template("StampButton", typeof(StampButton));
+			var stamp = Template("StampButton", typeof(StampButton), typeof(CircleCollider2D));
 			Make(stamp, "StampIcon", typeof(SpriteRenderer));
 			Resources.AddPrefab("Prefabs/BoxGame/StampButton", stamp);
 			var result = Template("ResultDisplay");
@@ -101,7 +108,7 @@ namespace Game.Tests
 			Controller = new GameObject("GameController");
 			Controller.SetActive(false);
 			Scene = Controller.AddComponent<BoxBattleScene>();
-			foreach (var t in new[] { typeof(Messages.MessageManager), typeof(StampPanelManager), typeof(AnnounceManager), typeof(BattleResultControl), typeof(BattleSoundManager) })
+			foreach (var t in new[] { typeof(Messages.MessageManager), typeof(StampPanelManager), typeof(AnnounceManager), typeof(BattleResultControl), typeof(BattleSoundManager), typeof(BoxBattlePauser) })
 				Controller.AddComponent(t);
 			Controller.GetComponent<StampPanelManager>().StampButton = new[] { stamp, stamp };
 			Controller.GetComponent<BattleResultControl>().ResultDisplayObjectPrefab = result;
@@ -167,6 +174,15 @@ namespace Game.Tests
 			}
 			foreach (var c in components) go.AddComponent(c);
 			foreach (var c in go.GetComponents<Draw.SpriteChanger>()) c.blockSprites = new Sprite[0];
+			return go;
+		}
+
+		// A chat bubble with the parts LINEMessage, LINEStamp and LINEAnnounce look up.
+		static GameObject Bubble(string name, Type type)
+		{
+			var go = Prefab("Prefabs/SNSSimulator/" + name, type, typeof(Extend.Trans));
+			foreach (var p in new[] { "Face Icon", "Word Icon", "Stamp", "Frame" }) Make(go, p, typeof(SpriteRenderer));
+			foreach (var p in new[] { "SNS Text1", "SNS Text2", "SNS Text3", "Main Text1", "Main Text2", "Name Text", "Receipt Text", "Time Text" }) Make(go, p, typeof(TextMesh));
 			return go;
 		}
 

@@ -149,6 +149,7 @@ namespace Game.Tests
 		{
 			var mgr = new GameObject("DialogManager").AddComponent<DialogManager>();
 			mgr.YesNoDialogObj = Prefab<YesNoDialogControl>("YesNoDialog", (d, panel) => { d.Panel = panel; d.Images = d.BtnImages = d.BtnPressedImages = new Sprite[0]; }).gameObject;
+			mgr.GiveUpDialogObj = mgr.YesNoDialogObj;	// the battle's give-up dialog: a yes/no dialog of its own look
 			mgr.OKDialogObj = Prefab<OKDialogControl>("OKDialog", (d, panel) => { d.Panel = panel; d.Images = new Sprite[0]; }).gameObject;
 			mgr.StaminaDialogObj = Prefab<StaminaDialogControl>("StaminaDialog", (d, panel) => d.Panel = panel).gameObject;
 			return mgr;
