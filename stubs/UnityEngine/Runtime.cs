@@ -30,7 +30,12 @@ namespace UnityEngine
 		public static void Log(object message) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogException(Exception e) { Write("Exception: ", e); }
+		// The script's own frames only, without the engine's reflection call that ran it.
+		public static void LogException(Exception e)
+		{
+			var frames = (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains("System.Reflection.") && !l.Contains("(wrapper "));
+			Write("Exception: ", e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", frames));
+		}
 		static void Write(string kind, object message)
 		{
 			Console.WriteLine(kind + (message == null ? "Null" : message.ToString()));
