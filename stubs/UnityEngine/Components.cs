@@ -14,7 +14,6 @@ namespace UnityEngine
 		Material m_Material;
 		public Material material { get { return m_Material ?? (m_Material = new Material()); } set { m_Material = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal override void OnCloned() { if (m_Material != null) m_Material = new Material(m_Material); }
 	}
 
@@ -22,15 +21,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public override Bounds bounds
-		{
-			get
-			{
-				if (sprite == null) return new Bounds(transform.position, Vector3.zero);
-				var s = Vector3.Scale(sprite.bounds.size, transform.lossyScale);
-				return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), 0));
-			}
-		}
 	}
 	public class MeshRenderer : Renderer { }
 
@@ -53,7 +43,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		public float time;
 		public void Play() { isPlaying = clip != null; time = 0f; }
@@ -69,7 +59,6 @@ namespace UnityEngine
 		public string currentState { get; private set; }
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 		public void Play(string stateName) { currentState = stateName; }
-		public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(currentState); }
 	}
 	public struct AnimatorStateInfo
@@ -81,11 +70,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public bool Play() { isPlaying = false; return true; }
-		public bool Play(string animation) { isPlaying = false; return true; }
-		public void Stop() { isPlaying = false; }
-		public bool IsPlaying(string name) { return false; }
+		public bool Play() { return true; }
 	}
 
 	public class ParticleSystem : Component
@@ -111,7 +96,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 6.4f;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main
 		{
@@ -161,7 +145,6 @@ namespace UnityEngine
 			return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.Contains(point))
 				.OrderBy(c => c.transform.position.z).FirstOrDefault();
 		}
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask) { return OverlapPoint(point); }
 	}
 
 	public class GUIContent
@@ -210,7 +193,6 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image) { return Clicked(position); }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Box(Rect position, string text) { }
 	}
 	public class GUILayoutOption { }
 	public static class GUILayout

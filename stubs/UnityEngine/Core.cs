@@ -96,7 +96,6 @@ namespace UnityEngine
 		internal bool m_DontDestroy;
 		bool m_ActiveSelf = true;
 		public string tag = "Untagged";
-		public int layer;
 		public HideFlags hideFlags;
 
 		public GameObject() : this("New Game Object") { }
@@ -147,8 +146,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { req.m_Type0, req.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(req.m_Type) == null) AddComponent(req.m_Type);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
 			m_Components.Add(c);
@@ -237,7 +235,6 @@ namespace UnityEngine
 			var copy = new GameObject(name);
 			copy.m_ActiveSelf = false;
 			copy.tag = tag;
-			copy.layer = layer;
 			copy.transform.CopyFrom(transform);
 			copy.transform.SetParent(parent, false);
 			foreach (var c in m_Components.Skip(1))
@@ -357,28 +354,15 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = StandIn.Frames.FindMethod(GetType(), methodName);
-			var p = m.GetParameters();
-			return StartCoroutine((IEnumerator)m.Invoke(this, p.Length == 0 ? null : new[] { value }));
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (var c in m_Coroutines) c.m_Done = true;
 			m_Coroutines.Clear();
 		}
-
-		public void Invoke(string methodName, float time)
-		{
-			StandIn.Frames.Later(time, () => { if (this) Call(methodName, null); }, this, methodName);
-		}
-
 	}
 
 	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { None = 0, HideInHierarchy = 1 }
 
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction
@@ -400,7 +384,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : (allowSceneActivation ? 0f : 0.9f); } }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	// A running coroutine: a stack of nested IEnumerators, advanced once a frame by the frame driver.
@@ -408,7 +391,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly List<IEnumerator> m_Stack = new List<IEnumerator>();
-		internal readonly string m_Method;
 		internal bool m_Done;
 		object m_Wait;
 		float m_WaitUntil;
@@ -417,7 +399,6 @@ namespace UnityEngine
 		{
 			m_Owner = owner;
 			m_Stack.Add(routine);
-			m_Method = routine.GetType().Name.Split('>')[0].TrimStart('<');
 		}
 
 		bool Waiting()
@@ -459,9 +440,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		internal Type m_Type;
+		public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
 	}
 	public sealed class SerializeField : Attribute { }
 	public sealed class HideInInspector : Attribute { }
@@ -479,7 +459,7 @@ namespace UnityEngine.StandIn
 		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 		internal static Action s_AfterFrame;
 
-		sealed class Timer { public float at; public Action action; public object owner; public string name; }
+		sealed class Timer { public float at; public Action action; }
 
 		// The host builds a scene by name; it returns false for a name it doesn't know.
 		public static Func<string, bool> SceneBuilder;
@@ -497,15 +477,10 @@ namespace UnityEngine.StandIn
 			return s_Methods[key] = m;
 		}
 
-		internal static void Later(float seconds, Action action, object owner = null, string name = null)
+		internal static void Later(float seconds, Action action)
 		{
-			s_Timers.Add(new Timer { at = Time.time + seconds, action = action, owner = owner, name = name });
+			s_Timers.Add(new Timer { at = Time.time + seconds, action = action });
 		}
-		internal static void Cancel(object owner, string name)
-		{
-			s_Timers.RemoveAll(t => t.owner == owner && (name == null || t.name == name));
-		}
-		internal static bool IsPending(object owner, string name) { return s_Timers.Any(t => t.owner == owner && t.name == name); }
 
 		// Runs one frame: Start, Update, coroutines, LateUpdate, OnGUI, then the destroys and scene loads
 		// that the frame asked for.

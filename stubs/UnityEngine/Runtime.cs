@@ -42,7 +42,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { Japanese, English, Unknown }
+	public enum SystemLanguage { Japanese }
 
 	public static class Application
 	{
@@ -68,14 +68,14 @@ namespace UnityEngine
 		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 720;
 		public static int height { get; set; } = 1280;
 		public static float dpi { get { return 320f; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public static class SystemInfo
@@ -92,13 +92,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Stationary, Ended }
 	public struct Touch
 	{
 		public Vector2 position;
 		public TouchPhase phase;
 	}
-	public enum KeyCode { None, Escape, Return, Space, Backspace }
+	public enum KeyCode { None, Escape }
 
 	// Mouse, touches and keys, set by the host or a test through StandIn.Frames before a frame.
 	public static class Input
@@ -160,21 +160,16 @@ namespace UnityEngine
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
 		}
-		public void Apply() { }
 	}
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / 100f, rect.height / 100f, 0)); } }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+			return new Sprite { name = texture.name };
 		}
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
 	}
-	public class AudioClip : Object { public float length { get { return 1f; } } }
+	public class AudioClip : Object { }
 	public class Font : Object { public Material material = new Material(); }
 	public class Material : Object
 	{

@@ -6,12 +6,11 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
 	{
-		static Scene s_Active = new Scene { name = "", buildIndex = -1 };
+		static Scene s_Active = new Scene { name = "" };
 		// The scenes asked for, oldest first: what a test reads.
 		public static readonly System.Collections.Generic.List<string> s_Requested = new System.Collections.Generic.List<string>();
 
@@ -45,7 +44,7 @@ namespace UnityEngine.SceneManagement
 			var builder = StandIn.Frames.SceneBuilder;
 			if (builder == null) return false;
 			StandIn.Frames.ClearScene();
-			s_Active = new Scene { name = sceneName, buildIndex = s_Active.buildIndex + 1 };
+			s_Active = new Scene { name = sceneName };
 			return builder(sceneName);
 		}
 	}

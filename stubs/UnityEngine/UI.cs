@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 	public class Selectable : MonoBehaviour { public bool interactable = true; }
-	public struct SpriteState { public Sprite highlightedSprite, pressedSprite, disabledSprite; }
+	public struct SpriteState { public Sprite pressedSprite; }
 	public class Button : Selectable
 	{
 		public SpriteState spriteState;

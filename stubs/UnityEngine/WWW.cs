@@ -19,10 +19,6 @@ namespace UnityEngine
 		}
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public byte[] data { get { return Encoding.UTF8.GetBytes(m_Body.ToString()); } }
-		public Dictionary<string, string> headers
-		{
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-		}
 	}
 
 	public class WWW : CustomYieldInstruction, IDisposable
