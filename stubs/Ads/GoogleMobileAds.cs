@@ -19,11 +19,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class Reward : EventArgs
-	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
-	}
+	public class Reward : EventArgs { }
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
@@ -50,7 +46,7 @@ namespace GoogleMobileAds.Api
 		{
 			Frames.Later(0f, () =>
 			{
-				if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+				if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
 				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 			});
 		}

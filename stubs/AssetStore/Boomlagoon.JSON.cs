@@ -17,7 +17,6 @@ namespace Boomlagoon.JSON
 	{
 		readonly JArray m_Array;
 		internal JSONArray(JArray array) { m_Array = array; }
-		public int Length { get { return m_Array.Count; } }
 		public IEnumerator<JSONValue> GetEnumerator() { foreach (var t in m_Array) yield return new JSONValue(t); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
