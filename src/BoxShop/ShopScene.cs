@@ -2,6 +2,7 @@ using UnityEngine;
 
 using Scene;
 
+using NC.InfoDisplay;
 
 
 namespace BoxShop {
