@@ -6,15 +6,11 @@ using UnityEngine;
 /// </summary>
 public class AdController : MonoBehaviour
 {
-	private bool m_Managing;
-
 	public void StartAdManage()
 	{
-		m_Managing = true;
 	}
 
 	public void StopAdManage()
 	{
-		m_Managing = false;
 	}
 }
