@@ -21,10 +21,7 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs { }
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class CustomNativeEventArgs : EventArgs { }
 
