@@ -51,25 +51,24 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)CloneObject(original, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			var o = CloneObject(original, null);
+			var o = CloneObject(original);
 			var t = (o as GameObject)?.transform ?? (o as Component)?.transform;
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return (T)o;
 		}
-		public static Object Instantiate(Object original) { return CloneObject(original, null); }
+		public static Object Instantiate(Object original) { return CloneObject(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
-		static Object CloneObject(Object original, Transform parent)
+		static Object CloneObject(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var go = original as GameObject;
 			var comp = original as Component;
 			if (go == null && comp == null) return (Object)original.MemberwiseClone();
-			var copy = (go ?? comp.gameObject).CloneTree(parent);
+			var copy = (go ?? comp.gameObject).CloneTree(null);
 			if (go != null) return copy;
 			int index = comp.gameObject.m_Components.IndexOf(comp);
 			return copy.m_Components[index];
