@@ -189,9 +189,6 @@ namespace UnityEngine
 			return r.Contains(new Vector2(p.x, Screen.height - p.y));
 		}
 		public static bool Button(Rect position, string text) { return Clicked(position); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position); }
-		public static bool Button(Rect position, Texture image) { return Clicked(position); }
-		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 	public class GUILayoutOption { }
