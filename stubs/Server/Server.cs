@@ -80,13 +80,13 @@ static class Server
 					Log("POST " + host + path + " " + DecodeForm(Encoding.UTF8.GetString(body)));
 					Answer(stream, 200, "text/plain", new byte[0]);
 				}
-				else if (method == "GET" || method == "HEAD")
+				else if (method == "GET")
 				{
 					string file = Path.Combine(s_Root, host, path.TrimStart('/'));
 					bool found = !path.Contains("..") && !host.Contains("..") && host.IndexOfAny(new[] { '/', '\\' }) < 0 && File.Exists(file);
 					Log(method + " " + host + path + (found ? " 200" : " 404"));
-					if (found) Answer(stream, 200, ContentType(file), File.ReadAllBytes(file), method == "HEAD");
-					else Answer(stream, 404, "text/plain", Encoding.ASCII.GetBytes("Not Found\n"), method == "HEAD");
+					if (found) Answer(stream, 200, ContentType(file), File.ReadAllBytes(file));
+					else Answer(stream, 404, "text/plain", Encoding.ASCII.GetBytes("Not Found\n"));
 				}
 				else Answer(stream, 405, "text/plain", new byte[0]);
 			}
@@ -130,13 +130,13 @@ static class Server
 		}
 	}
 
-	static void Answer(Stream stream, int status, string type, byte[] body, bool headOnly = false)
+	static void Answer(Stream stream, int status, string type, byte[] body)
 	{
 		string reason = status == 200 ? "OK" : status == 404 ? "Not Found" : status == 405 ? "Method Not Allowed" : "Bad Request";
 		string head = "HTTP/1.1 " + status + " " + reason + "\r\nContent-Type: " + type + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n";
 		byte[] bytes = Encoding.ASCII.GetBytes(head);
 		stream.Write(bytes, 0, bytes.Length);
-		if (!headOnly) stream.Write(body, 0, body.Length);
+		stream.Write(body, 0, body.Length);
 		stream.Flush();
 	}
 
