@@ -12,7 +12,7 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class AnalyticsTests : IDisposable
 	{
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 		readonly SceneFrameworkTests.LocalWeb m_Web = new SceneFrameworkTests.LocalWeb(true);
 
 		public AnalyticsTests()
@@ -27,7 +27,7 @@ namespace Game.Tests
 		{
 			Frames.SceneBuilder = null;
 			m_Web.Dispose();
-			Environment.SetEnvironmentVariable("http_proxy", m_Proxy);
+			m_Folder.Dispose();
 		}
 
 		// The posted forms, decoded, once count of them have come.

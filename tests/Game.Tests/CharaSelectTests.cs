@@ -16,20 +16,17 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class CharaSelectTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
-		public CharaSelectTests() { FreshMenu(m_Dir); }
-		public void Dispose() { EndMenu(m_Dir, m_Proxy); }
+		public CharaSelectTests() { FreshMenu(); }
+		public void Dispose() { EndMenu(m_Folder); }
 
-		// A menu scene's start: fresh fighters, the save read (none yet) into a test folder, no web, an unpaid store.
-		internal static void FreshMenu(string dir)
+		// A menu scene's start (in a test's own folder, no web): fresh fighters, the save read (none yet), an unpaid store.
+		internal static void FreshMenu()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 			DataRulesTests.FreshFighters();
 			SaveLoadManager.GetInstance().Load();
 			PistonIAPManager.INSTANCE = null;
@@ -37,14 +34,12 @@ namespace Game.Tests
 		}
 
 		// The scene is left (its OnDestroy saves) before the test folder goes; Cat is the fighter again.
-		internal static void EndMenu(string dir, string proxy)
+		internal static void EndMenu(TestFolder folder)
 		{
 			Frames.Reset();
 			DataRulesTests.FreshFighters();
 			StandInStore.SetPaying(false);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			Environment.SetEnvironmentVariable("http_proxy", proxy);
-			if (Directory.Exists(dir)) Directory.Delete(dir, true);
+			folder.Dispose();
 		}
 
 		// The back button as SceneBase._InitBtn finds it, and the inspector's operation guard prefab.

@@ -16,7 +16,7 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class LoadingClearTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "loading-" + Guid.NewGuid().ToString("N"));
+		readonly TestFolder m_Folder = new TestFolder();
 		string m_Built;
 
 		public LoadingClearTests()
@@ -25,7 +25,6 @@ namespace Game.Tests
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
 			SceneManager.s_Requested.Clear();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
 			DataRulesTests.FreshFighters();
 			Frames.SceneBuilder = name => { m_Built = name; return true; };
 		}
@@ -33,8 +32,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Frames.SceneBuilder = null;
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+			m_Folder.Dispose();
 		}
 
 		static readonly Sprite[] Charas = Sprites("chara", 4);
@@ -93,7 +91,7 @@ namespace Game.Tests
 
 			Frames.Run(30);	// the fade-in, then the load starts and the tip is saved
 			Assert.Equal(new[] { "BoxingGame" }, SceneManager.s_Requested);
-			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 			Frames.Run(4 * 60);
 			Assert.Null(m_Built);
 			Frames.Run(60);	// the rest of the 4.5 s, then the fade-out

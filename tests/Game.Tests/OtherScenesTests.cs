@@ -13,18 +13,17 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class OtherScenesTests : IDisposable
 	{
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public OtherScenesTests()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
 			SceneManager.s_Requested.Clear();
 		}
 
-		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void TutorialTurnsItsPagesAndLeavesForTheGameFromTheLastOne()

@@ -16,17 +16,16 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class ParamResetTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 		ParamResetScene m_Scene;
 
 		public ParamResetTests()
 		{
-			CharaSelectTests.FreshMenu(m_Dir);
+			CharaSelectTests.FreshMenu();
 			Cat.Exp = 49;	// level 2: five points to spread
 		}
 
-		public void Dispose() { CharaSelectTests.EndMenu(m_Dir, m_Proxy); }
+		public void Dispose() { CharaSelectTests.EndMenu(m_Folder); }
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 

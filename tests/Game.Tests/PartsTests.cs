@@ -15,13 +15,12 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class PartsTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "parts-" + Guid.NewGuid().ToString("N"));
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public PartsTests()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
 			DataRulesTests.FreshFighters();
 		}
@@ -29,8 +28,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+			m_Folder.Dispose();
 		}
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
@@ -39,7 +37,7 @@ namespace Game.Tests
 		[Fact]
 		public void AMissingOrEmptyMainSaveIsRestoredFromTheBackupAndBothEmptyLoadNothing()
 		{
-			string main = Path.Combine(m_Dir, "XmlData.bin"), backup = Path.Combine(m_Dir, "XmlBackUp.bin");
+			string main = Path.Combine(m_Folder.Dir, "XmlData.bin"), backup = Path.Combine(m_Folder.Dir, "XmlBackUp.bin");
 			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
 			cat.Exp = 500;
 			cat.PlayerDataSave();

@@ -7,24 +7,41 @@ using Xunit;
 
 namespace Game.Tests
 {
+	// A test's own surroundings: a fresh save folder as Application.persistentDataPath and no web proxy
+	// (a test may set one); both are given back and the folder removed when the test is done.
+	sealed class TestFolder : IDisposable
+	{
+		readonly string m_SavedPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+		public TestFolder()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Dir);
+			Environment.SetEnvironmentVariable("http_proxy", null);
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_SavedPath);
+			Environment.SetEnvironmentVariable("http_proxy", m_Proxy);
+			if (Directory.Exists(Dir)) Directory.Delete(Dir, true);
+		}
+	}
+
 	[Collection("Engine")]
 	public class SaveDataTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid().ToString("N"));
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public SaveDataTests()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
 			DataRulesTests.FreshFighters();
 		}
 
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
-		}
+		public void Dispose() { m_Folder.Dispose(); }
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 
@@ -46,9 +63,9 @@ namespace Game.Tests
 			PlayerDataManager.ChangePlayerCharater(PLAYER_CHARACTER.Fox01);
 			slm.SaveSelectedChara();
 
-			string file = File.ReadAllText(Path.Combine(m_Dir, "XmlData.bin"));
+			string file = File.ReadAllText(Path.Combine(m_Folder.Dir, "XmlData.bin"));
 			Assert.DoesNotContain("<", file);
-			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlBackUp.bin")));
+			Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlBackUp.bin")));
 
 			// Forget everything in memory, then read the file as the next run's title scene does.
 			DataRulesTests.FreshFighters();

@@ -15,17 +15,16 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class SceneFrameworkTests : IDisposable
 	{
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public SceneFrameworkTests()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
 		}
 
-		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void LicenceGoesBackToTitleOnlyInMainModeAndAfterTheFadeOut()

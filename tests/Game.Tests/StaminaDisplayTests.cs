@@ -14,12 +14,11 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class StaminaDisplayTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 		static readonly Sprite Off = Resources.Load<Sprite>("Off"), On = Resources.Load<Sprite>("On");
 
-		public StaminaDisplayTests() { CharaSelectTests.FreshMenu(m_Dir); }
-		public void Dispose() { CharaSelectTests.EndMenu(m_Dir, m_Proxy); }
+		public StaminaDisplayTests() { CharaSelectTests.FreshMenu(); }
+		public void Dispose() { CharaSelectTests.EndMenu(m_Folder); }
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 		static int Stamina { get { return StaminaData.GetInstance().CurrentStamina; } }

@@ -49,26 +49,18 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class TitleTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "title-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public TitleTests()
 		{
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
 			SceneManager.s_Requested.Clear();
 		}
 
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("http_proxy", m_Proxy);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
-		}
+		public void Dispose() { m_Folder.Dispose(); }
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 		static Sprite Gauge { get { return GameObject.Find("PUMenu/Image/FlickSensitivityGuage").GetComponent<SpriteRenderer>().sprite; } }
@@ -125,7 +117,7 @@ namespace Game.Tests
 			for (int i = 0; i < 6; i++) BattleWorld.Tap("PUMenu/Btn/BtnFlickSensitivityDown");
 			Assert.Equal("gauge0", Gauge.name);
 			BattleWorld.Tap("PUMenu/Btn/BtnFlickSensitivityUp");
-			Assert.False(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.False(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 
 			BattleWorld.Tap("PUMenu/Btn/BtnClose");
 			Frames.Step();
@@ -151,7 +143,7 @@ namespace Game.Tests
 			Frames.Run(2);
 			Assert.False(PopupShown);
 			Assert.Contains("iOS Only.", UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text));
-			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 			Assert.Empty(SceneManager.s_Requested);
 
 			BattleWorld.Tap("Btn/BtnOption");
