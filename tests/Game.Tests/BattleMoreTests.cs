@@ -16,9 +16,12 @@ namespace Game.Tests
 	// The battle's chat feed, pause and give-up, special attack, stand-up taps, and the result screen's
 	// level-up picks, news panels and ad boost, on the BattleWorld scene.
 	[Collection("Engine")]
-	public class BattleMoreTests
+	public class BattleMoreTests : System.IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public BattleMoreTests() { Frames.Reset(); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 		static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }

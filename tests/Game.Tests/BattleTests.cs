@@ -12,9 +12,12 @@ using Xunit;
 namespace Game.Tests
 {
 	[Collection("Engine")]
-	public class BattleTests
+	public class BattleTests : System.IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public BattleTests() { Frames.Reset(); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void APunchEachWayTravelsThroughTheMessageManager()

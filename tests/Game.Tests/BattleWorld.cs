@@ -20,7 +20,6 @@ namespace Game.Tests
 
 		public static void Build(int enemyPower, int enemyHP, COURSE_TYPE course, STAGE_TYPE stage)
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "battle-tests"));
 			SceneManager.s_Requested.Clear();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using BoxCourse;
 using Data;
 using UnityEngine;
@@ -12,11 +11,14 @@ namespace Game.Tests
 	// The course select screen (BoxingCourse): the objects CourseScene and its four StageButtonControls
 	// look up by name, the arrows with the ids CourseScene.eButton gives them, and the dialogs.
 	[Collection("Engine")]
-	public class CourseTests
+	public class CourseTests : IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
+		public void Dispose() { m_Folder.Dispose(); }
+
 		public CourseTests()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "course-tests"));
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 			CourseScene.ResetSelectedCource();

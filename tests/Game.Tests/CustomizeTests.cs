@@ -10,8 +10,12 @@ namespace Game.Tests
 {
 	// The customize scene (BoxingCustomize) with the objects its script looks up by name.
 	[Collection("Engine")]
-	public class CustomizeTests
+	public class CustomizeTests : System.IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
+		public void Dispose() { m_Folder.Dispose(); }
+
 		public CustomizeTests()
 		{
 			Frames.Reset();

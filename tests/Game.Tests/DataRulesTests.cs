@@ -6,8 +6,12 @@ namespace Game.Tests
 {
 	// PlayerData and StaminaData are singletons shared with SaveDataTests, so these run in the same collection.
 	[Collection("Engine")]
-	public class DataRulesTests
+	public class DataRulesTests : IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
+		public void Dispose() { m_Folder.Dispose(); }
+
 		// Hands every fighter fresh save data through the game's own load path and picks Cat01.
 		internal static void FreshFighters()
 		{

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Data;
 using UnityEngine;
@@ -12,15 +11,18 @@ namespace Game.Tests
 	// The home screen (BoxingHome): the objects HomeScene looks up by name, its buttons with the ids
 	// HomeScene.eButton gives them, and a DialogManager with the yes/no, OK and news dialogs.
 	[Collection("Engine")]
-	public class HomeTests
+	public class HomeTests : IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public HomeTests()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "home-tests"));
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 			NewScene();
 		}
+
+		public void Dispose() { m_Folder.Dispose(); }
 
 		// A fresh world, the fighters' data kept.
 		internal static void NewScene()
@@ -108,18 +110,13 @@ namespace Game.Tests
 		{
 			TALNOVIO.InfoPopup.InformationControl.AlreadyReadNum = 0;
 			var news = SceneFrameworkTests.InfoDialogPrefab();
-			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			using (var web = new SceneFrameworkTests.LocalWeb(true))
 			{
 				Environment.SetEnvironmentVariable("http_proxy", web.Proxy);
-				try
-				{
-					BuildHome(news);
-					TALNOVIO.InfoPopup.InformationDialog shown = null;
-					SceneFrameworkTests.RunUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<TALNOVIO.InfoPopup.InformationDialog>().FirstOrDefault(d => d.gameObject != news)) != null);
-					shown.Close();
-				}
-				finally { Environment.SetEnvironmentVariable("http_proxy", proxy); }
+				BuildHome(news);
+				TALNOVIO.InfoPopup.InformationDialog shown = null;
+				SceneFrameworkTests.RunUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<TALNOVIO.InfoPopup.InformationDialog>().FirstOrDefault(d => d.gameObject != news)) != null);
+				shown.Close();
 			}
 			Assert.Equal(1, TALNOVIO.InfoPopup.InformationControl.AlreadyReadNum);
 		}

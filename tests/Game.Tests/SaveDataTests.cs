@@ -41,7 +41,11 @@ namespace Game.Tests
 			DataRulesTests.FreshFighters();
 		}
 
-		public void Dispose() { m_Folder.Dispose(); }
+		public void Dispose()
+		{
+			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
+			m_Folder.Dispose();
+		}
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 

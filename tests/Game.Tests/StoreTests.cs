@@ -9,8 +9,10 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class StoreTests : System.IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public StoreTests() { Frames.Reset(); PistonIAPManager.INSTANCE = null; StandInStore.SetPaying(false); }
-		public void Dispose() { StandInStore.SetPaying(false); }
+		public void Dispose() { StandInStore.SetPaying(false); m_Folder.Dispose(); }
 
 		[Fact]
 		public void UnpaidStoreGrantsNothingAndPayingStoreGrantsTheCharacter()

@@ -60,7 +60,11 @@ namespace Game.Tests
 			SceneManager.s_Requested.Clear();
 		}
 
-		public void Dispose() { m_Folder.Dispose(); }
+		public void Dispose()
+		{
+			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
+			m_Folder.Dispose();
+		}
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 		static Sprite Gauge { get { return GameObject.Find("PUMenu/Image/FlickSensitivityGuage").GetComponent<SpriteRenderer>().sprite; } }
