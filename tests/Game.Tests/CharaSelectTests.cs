@@ -50,7 +50,7 @@ namespace Game.Tests
 		}
 
 		// The fighter select scene: the objects redraw looks up by name, then the scene run into its main mode.
-		static CharaSelectScene Open(GameObject yesNoDialog = null)
+		static CharaSelectScene Open()
 		{
 			var guard = BackButton();
 			for (int i = 0; i < 4; i++)
@@ -60,25 +60,10 @@ namespace Game.Tests
 				Make(p, typeof(Text));
 			foreach (var p in new[] { "Text/TextMeshAttack", "Text/TextMeshSpecial" }) Make(p, typeof(TextMesh));
 			foreach (var p in new[] { "ButtonBuy", "ButtonDecide", "GuideBuy" }) Make(p, typeof(Image));
-			if (yesNoDialog != null) new GameObject("DialogManager").AddComponent<DialogManager>().YesNoDialogObj = yesNoDialog;
 			var scene = new GameObject("GameController").AddComponent<CharaSelectScene>();
 			scene.OperationGuard = guard;
 			Frames.Run(30);
 			return scene;
-		}
-
-		// The yes/no dialog prefab as YesNoDialogControl looks itself up.
-		static GameObject YesNoDialog()
-		{
-			var dialog = Template("YesNoDialog", typeof(Canvas));
-			Make(dialog, "Panel/Text", typeof(Text));
-			Make(dialog, "Panel/ImageChara", typeof(Image));
-			Make(dialog, "Panel/ButtonOK", typeof(Image), typeof(UnityEngine.UI.Button));
-			var control = dialog.AddComponent<YesNoDialogControl>();
-			control.Panel = dialog.transform.Find("Panel").gameObject;
-			control.Images = control.BtnImages = control.BtnPressedImages = new Sprite[0];
-			Resources.AddPrefab("YesNoDialog", dialog);
-			return dialog;
 		}
 
 		static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
@@ -124,7 +109,8 @@ namespace Game.Tests
 			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
 			cat.SetGameStart(COURSE_TYPE.MIDDLE, STAGE_TYPE.STAGE_04);
 			cat.SetBattleResult(GAME_RESULT.WIN_KO, 0, 1);
-			var scene = Open(YesNoDialog());
+			Dialogs.Manager();
+			var scene = Open();
 			scene._ButtonAction(Cow);
 			Frames.Step();
 			Assert.False(Get<Image>("GuideBuy").enabled);

@@ -35,15 +35,8 @@ namespace Game.Tests
 			var display = new GameObject("StaminaDisplay").AddComponent<StaminaDisplayControl>();
 			typeof(StaminaDisplayControl).GetField("AutoBtnEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(display, true);
 
-			var dialog = Template("StaminaDialog", typeof(Canvas));
-			Make(dialog, "Panel/Text", typeof(Text));
-			Make(dialog, "Panel/ImageKakaku/Text", typeof(Text));
-			var control = dialog.AddComponent<StaminaDialogControl>();
-			control.Panel = dialog.transform.Find("Panel").gameObject;
-			control.OperationGuard = Prefab("CanvasOperationGuard");
-			Resources.AddPrefab("StaminaDialog", dialog);
-			var manager = new GameObject("DialogManager").AddComponent<DialogManager>();
-			manager.StaminaDialogObj = dialog;
+			var manager = Dialogs.Manager();
+			manager.StaminaDialogObj.GetComponent<StaminaDialogControl>().OperationGuard = Prefab("CanvasOperationGuard");
 			PistonIAPManager.GetInstance();
 			Frames.Step();
 			return manager;
