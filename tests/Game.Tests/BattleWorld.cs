@@ -134,12 +134,16 @@ namespace Game.Tests
 		public static void EnemyPunchStarts() { RunUntil(() => Enemy.CharaAnim.currentState == "Enemy_Attack_06_LowPunch2"); Frames.Run(2); }
 		public static void EnemyPunchLands() { GameObject.Find("Enemy_BasePoint").GetComponent<AnimationMessenger>().SendMsg(AnimationMessenger.MsgType.ATTACK); }
 
-		// A button of the result screen, pressed and released.
+		// A button, pressed and released, once it shows.
 		public static void Tap(string button)
 		{
 			GameObject go = null;
 			RunUntil(() => (go = GameObject.Find(button)) != null);
-			var b = go.GetComponent<UI.Button>();
+			Tap(go);
+		}
+		public static void Tap(GameObject button)
+		{
+			var b = button.GetComponent<UI.Button>();
 			b.OnMouseDown();
 			b.OnMouseUp();
 		}

@@ -113,8 +113,9 @@ namespace Game.Tests
 			BuildCourse();
 			Assert.False(Btn("Btn/BtnPrevCourseBase/BtnCourse").visible);
 			Assert.True(Sprite("Btn/BtnNextCourseBase/NewIcon").enabled);	// LIGHT's first stage not fought yet
-			var next = GameObject.Find("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button>();
-			foreach (var tap in new[] { 1, 2 }) { next.OnMouseDown(); next.OnMouseUp(); }
+			var next = GameObject.Find("Btn/BtnNextCourseBase/BtnCourse");
+			BattleWorld.Tap(next);
+			BattleWorld.Tap(next);	// within the same frame
 			Frames.Run(3);
 			Assert.True(Btn("Btn/BtnStage4/BtnSet").visible);	// no longer BEGINNER, which has three stages
 			Assert.Equal("？？？", Text("Btn/BtnStage2/BtnSet/Text_EnemyName"));

@@ -65,14 +65,14 @@ namespace Game.Tests
 			alert.Display(AlertDisplayManager.WindowsType.OneButton, "１２３", () => ok++);
 			Assert.Equal(new[] { "１２３", "", "" }, Texts(alert));
 			Assert.Equal("WindowOpen", alert.GetComponentInChildren<Animator>().currentState);
-			Press(alert, "ButtonOK");
+			BattleWorld.Tap(Button(alert, "ButtonOK"));
 			Assert.Equal(1, ok);
 			Assert.False(Button(alert, "ButtonOK").GetComponent<BoxCollider2D>().enabled);
 			Assert.False(Button(alert, "ButtonYES").activeSelf);
 
 			alert.Display(AlertDisplayManager.WindowsType.TwoButton, "", () => yes++, () => no++);
 			Assert.False(Button(alert, "ButtonOK").activeSelf);
-			Press(alert, "ButtonNO");
+			BattleWorld.Tap(Button(alert, "ButtonNO"));
 			Assert.Equal(new[] { 1, 0, 1 }, new[] { ok, yes, no });
 			Assert.False(Button(alert, "ButtonYES").GetComponent<BoxCollider2D>().enabled);
 
@@ -146,12 +146,6 @@ namespace Game.Tests
 		}
 
 		static GameObject Button(AlertDisplayManager alert, string name) { return alert.transform.GetChild(0).Find("Window/" + name).gameObject; }
-		static void Press(AlertDisplayManager alert, string name)
-		{
-			var b = Button(alert, name).GetComponent<UI.Button>();
-			b.OnMouseDown();
-			b.OnMouseUp();
-		}
 		static string[] Texts(AlertDisplayManager alert)
 		{
 			return Enumerable.Range(1, 3).Select(i => alert.transform.GetChild(0).Find("Window/Text" + i).GetComponent<TextMesh>().text).ToArray();

@@ -31,14 +31,14 @@ namespace Game.Tests
 			var gc = Tutorial(TutorialScene.eType.AlphaTest);
 			for (int i = 0; i < 4; i++)
 			{
-				Press(gc, "Next Button");
+				BattleWorld.Tap("GameController/Next Button");
 				Frames.Run(30);
 			}
 			Assert.Equal("5 / 5", Page(gc));
 			Assert.Equal("Tutorial4", Frame(gc).sprite.name);
 			Assert.Empty(SceneManager.s_Requested);
 
-			Press(gc, "Next Button");
+			BattleWorld.Tap("GameController/Next Button");
 			Frames.Run(30);
 			Assert.Equal("BoxingGame", SceneManager.s_Requested.Last());
 		}
@@ -74,7 +74,7 @@ namespace Game.Tests
 			var gc = Tutorial(TutorialScene.eType.Dummy);
 			Assert.Equal("1 / 1", Page(gc));
 			Assert.False(gc.transform.Find("Skip Button").GetComponent<UI.Button>().touchable);
-			Press(gc, "Next Button");
+			BattleWorld.Tap("GameController/Next Button");
 			Frames.Run(30);
 			Assert.Equal("BoxingTitle", SceneManager.s_Requested.Last());
 			Assert.Equal("Tutorial0", Frame(gc).sprite.name);
@@ -90,7 +90,7 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("ClearSet").activeSelf);
 			Assert.Equal("Winner", Playing().clip.name);
 
-			Press(GameObject.Find("BtnGoTitle"));
+			BattleWorld.Tap("BtnGoTitle");
 			Frames.Run(61);	// the music's 1 s fade-out
 			Assert.Null(Playing());
 			Assert.Equal("BoxingTitle", SceneManager.s_Requested.Last());
@@ -115,11 +115,11 @@ namespace Game.Tests
 			btn.GetComponent<UI.Button>().m_ID = 0;
 			new GameObject("GameController").AddComponent<BoxShop.ShopScene>();
 			Frames.Step();
-			Press(btn);
+			BattleWorld.Tap(btn);
 			Frames.Run(40);
 			Assert.Empty(SceneManager.s_Requested);
 
-			Press(btn);
+			BattleWorld.Tap(btn);
 			Frames.Step();
 			Assert.Contains(Sources(), s => s.isPlaying && s.clip.name == "Common01");
 			Frames.Run(30);
@@ -159,13 +159,6 @@ namespace Game.Tests
 
 		static string Page(GameObject gc) { return gc.transform.Find("Page").GetComponent<UI.Label>().text; }
 		static SpriteRenderer Frame(GameObject gc) { return gc.transform.Find("Main Frame").GetComponent<SpriteRenderer>(); }
-		static void Press(GameObject gc, string button) { Press(gc.transform.Find(button).gameObject); }
-		static void Press(GameObject button)
-		{
-			var b = button.GetComponent<UI.Button>();
-			b.OnMouseDown();
-			b.OnMouseUp();
-		}
 
 		// The result scene's two sets, its text lines and its button; returns the game-over set.
 		static GameObject Result()

@@ -75,8 +75,7 @@ namespace Game.Tests
 			Assert.Equal("2", Shown("PanelParam1/TextParamNum1"));
 			Assert.False(BuyButton.interactable);
 
-			GameObject.Find("Btn/BtnBack").SendMessage("OnMouseDown");
-			GameObject.Find("Btn/BtnBack").SendMessage("OnMouseUp");
+			BattleWorld.Tap("Btn/BtnBack");
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", SceneManager.s_Requested.Last());
 		}

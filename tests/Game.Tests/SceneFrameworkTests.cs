@@ -36,12 +36,12 @@ namespace Game.Tests
 			int asked = SceneManager.s_Requested.Count;
 
 			Frames.Run(10);
-			Push(back);
+			BattleWorld.Tap(back);
 			Frames.Run(60);
 			Assert.False(CancelSoundPlaying());
 			Assert.Equal(asked, SceneManager.s_Requested.Count);
 
-			Push(back);
+			BattleWorld.Tap(back);
 			Frames.Step();
 			Assert.True(CancelSoundPlaying());
 			Assert.True(SingletonMonoBehaviour<FadeCamera>.Instance.fading);
@@ -131,12 +131,6 @@ namespace Game.Tests
 			Assert.EndsWith("app02.png", bottom.sprite.name);
 			bottom.GetComponent<UnityEngine.UI.Button>().Press();
 			Assert.Equal("http://store.example/app/sample-app-two", Application.s_OpenedURLs.Last());
-		}
-
-		static void Push(GameObject button)
-		{
-			button.SendMessage("OnMouseDown");
-			button.SendMessage("OnMouseUp");
 		}
 
 		static bool CancelSoundPlaying()

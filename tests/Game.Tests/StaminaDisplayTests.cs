@@ -55,12 +55,6 @@ namespace Game.Tests
 			return dialog;
 		}
 
-		static void PressAdd()
-		{
-			GameObject.Find("BGBtn").SendMessage("OnMouseDown");
-			GameObject.Find("BGBtn").SendMessage("OnMouseUp");
-		}
-
 		[Fact]
 		public void TheGaugeCountsRecoveryAndItsAddButtonBuysStaminaOnlyFromAPayingStore()
 		{
@@ -73,7 +67,7 @@ namespace Game.Tests
 			Assert.False(Lit(4));
 
 			string text;
-			PressAdd();
+			Tap("BGBtn");
 			ShownDialog(out text).BtnAction_BuyStamina();
 			Assert.Equal("気力が増やせるよ\n４ポイントチャージする？\n(完全回復まで14:55)", text);
 			Frames.Run(2);
@@ -82,7 +76,7 @@ namespace Game.Tests
 			Assert.Equal(3, Stamina);
 
 			StandInStore.SetPaying(true);
-			PressAdd();
+			Tap("BGBtn");
 			ShownDialog(out text).BtnAction_BuyStamina();
 			Frames.Run(2);
 			Assert.Equal(7, Stamina);
