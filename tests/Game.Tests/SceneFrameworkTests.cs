@@ -166,14 +166,7 @@ namespace Game.Tests
 		}
 
 		// Runs frames until the answer from the local server has come (the request runs on its own thread).
-		internal static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 500 && !done(); i++)
-			{
-				Frames.Step();
-				Thread.Sleep(5);
-			}
-		}
+		internal static void RunUntil(Func<bool> done) { BattleWorld.RunUntil(() => { Thread.Sleep(5); return done(); }, 500); }
 
 		// The web stand-in on 127.0.0.1 for one test, reached as the proxy: it answers the file of
 		// stubs/Server/www for the host and path asked, or 404; made with answer false, it never answers.
