@@ -82,7 +82,7 @@ namespace Game.Tests
 			for (int i = 1; i <= 4; i++)
 			{
 				Make(result, "LevelUpPanel/TextParam" + i, typeof(TextMesh));
-				Make(result, "LevelUpPanel/BtnParam" + i, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().m_ID = 10 + i;
+				Button(result, "LevelUpPanel/BtnParam" + i, 10 + i);
 			}
 			Make(result, "StaminaPanel");
 			Resources.AddPrefab("Prefabs/BoxResult/ResultDisplay", result);
@@ -177,6 +177,15 @@ namespace Game.Tests
 			}
 			foreach (var c in components) go.AddComponent(c);
 			foreach (var c in go.GetComponents<Draw.SpriteChanger>()) c.blockSprites = new Sprite[0];
+			return go;
+		}
+
+		// A button at a path of names, with the id its scene's eButton gives it.
+		internal static GameObject Button(string path, int id) { return Button(null, path, id); }
+		internal static GameObject Button(GameObject root, string path, int id)
+		{
+			var go = Make(root, path, typeof(BoxCollider2D), typeof(UI.Button));
+			go.GetComponent<UI.Button>().ID = id;
 			return go;
 		}
 

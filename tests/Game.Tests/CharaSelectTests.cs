@@ -45,7 +45,7 @@ namespace Game.Tests
 		// The back button as SceneBase._InitBtn finds it, and the inspector's operation guard prefab.
 		internal static GameObject BackButton()
 		{
-			Make("Btn/BtnBack", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = 0;
+			BattleWorld.Button("Btn/BtnBack", 0);
 			return Prefab("CanvasOperationGuard");
 		}
 

@@ -33,12 +33,12 @@ namespace Game.Tests
 			BattleWorld.Make("SelectedChara", typeof(SpriteRenderer));
 			BattleWorld.Make("Icon/CourseName", typeof(SpriteRenderer), typeof(Draw.SpriteChanger));
 			BattleWorld.Make("Icon/Cbelt", typeof(SpriteRenderer));
-			Button("BtnBack", 0);
+			BattleWorld.Button("BtnBack", 0);
 			BattleWorld.Make("Btn/BtnNextCourseBase/NewIcon", typeof(SpriteRenderer));
 			Flick("Btn/BtnNextCourseBase", 270);	// a flick to the left
-			Button("Btn/BtnNextCourseBase/BtnCourse", 1);
+			BattleWorld.Button("Btn/BtnNextCourseBase/BtnCourse", 1);
 			Flick("Btn/BtnPrevCourseBase", 90);
-			Button("Btn/BtnPrevCourseBase/BtnCourse", 2);
+			BattleWorld.Button("Btn/BtnPrevCourseBase/BtnCourse", 2);
 			for (int i = 1; i <= 4; i++)
 			{
 				string set = "Btn/BtnStage" + i + "/BtnSet";
@@ -52,8 +52,6 @@ namespace Game.Tests
 			new GameObject("GameController").AddComponent<CourseScene>();
 			Frames.Run(40);	// fade-in done: main mode
 		}
-
-		static void Button(string path, int id) { BattleWorld.Make(path, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = id; }
 
 		// The flick's rule for its direction is set in the scene; CourseScene hands it the callback.
 		static void Flick(string path, int deg)

@@ -31,24 +31,17 @@ namespace Game.Tests
 		{
 			foreach (var t in new[] { "Text_SkillName", "Text_Description1", "Text_Description2", "Text_Description3" }) BattleWorld.Make(t, typeof(TextMesh));
 			string[] buttons = { "BtnOK", "BtnChangeAttack", "BtnChangeSpecial" };	// eButton 0 to 2
-			for (int i = 0; i < buttons.Length; i++) Button(buttons[i], i);
+			for (int i = 0; i < buttons.Length; i++) BattleWorld.Button(buttons[i], i);
 			for (int i = 1; i <= 4; i++)
 			{
-				Button("SkillBtnSetAttack/BtnSkillA" + i, 9 + i).transform.position = new Vector3(i, 0, 0);
-				Button("SkillBtnSetSpecial/BtnSkillS" + i, 19 + i).transform.position = new Vector3(i, 1, 0);
+				BattleWorld.Button("SkillBtnSetAttack/BtnSkillA" + i, 9 + i).transform.position = new Vector3(i, 0, 0);
+				BattleWorld.Button("SkillBtnSetSpecial/BtnSkillS" + i, 19 + i).transform.position = new Vector3(i, 1, 0);
 			}
 			BattleWorld.Make("BackGrounds/Panel", typeof(SpriteRenderer), typeof(Draw.SpriteChanger));
 			BattleWorld.Make("EquipIcon", typeof(SpriteRenderer));
 			CustomizeScene.SetStartPanelType(start);
 			new GameObject("GameController").AddComponent<CustomizeScene>();
 			Frames.Run(30);	// the fade-in: taps count from here
-		}
-
-		static GameObject Button(string path, int id)
-		{
-			var go = BattleWorld.Make(path, typeof(BoxCollider2D), typeof(UI.Button));
-			go.GetComponent<UI.Button>().ID = id;
-			return go;
 		}
 
 		static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }

@@ -141,7 +141,7 @@ namespace Game.Tests
 			for (int i = 1; i <= 3; i++) BattleWorld.Make(alert, "Window/Text" + i, typeof(TextMesh));
 			string[] buttons = { "ButtonOK", "ButtonYES", "ButtonNO" };
 			for (int i = 0; i < buttons.Length; i++)
-				BattleWorld.Make(alert, "Window/" + buttons[i], typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().m_ID = i;
+				BattleWorld.Button(alert, "Window/" + buttons[i], i);
 			return alert;
 		}
 

@@ -43,7 +43,7 @@ namespace Game.Tests
 				new GameObject("Text_" + t, typeof(TextMesh));
 			new GameObject("SelectedChara", typeof(SpriteRenderer));
 			for (int i = 0; i < Buttons.Length; i++)
-				new GameObject(Buttons[i], typeof(BoxCollider2D)).AddComponent<UI.Button>().ID = i;
+				BattleWorld.Button(Buttons[i], i);
 			Dialogs.Manager().NCInfoDialogObj = news;
 			new GameObject("GameController").AddComponent<BoxHome.HomeScene>();
 			Frames.Run(40);	// fade-in done: main mode

@@ -114,7 +114,7 @@ namespace Game.Tests
 		static SpriteRenderer Clear(ClearScene.Mode mode, ClearScene.EventType shown)
 		{
 			BattleWorld.Make("BackGrounds/BG", typeof(SpriteRenderer), typeof(Draw.SpriteChanger)).GetComponent<Draw.SpriteChanger>().blockSprites = Sprites("clear", 7);
-			BattleWorld.Make("Btn/BtnNext", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = 0;
+			BattleWorld.Button("Btn/BtnNext", 0);
 			BattleWorld.Make("Canvas/Text", typeof(UnityEngine.UI.Text));
 			ClearScene.SceneMode = mode;
 			ClearScene.ShowEventType = shown;

@@ -111,8 +111,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShopBackGoesHomeWithTheCancelSoundOnceFadedIn()
 		{
-			var btn = BattleWorld.Make("Btn/BtnBack", typeof(BoxCollider2D), typeof(UI.Button));
-			btn.GetComponent<UI.Button>().m_ID = 0;
+			var btn = BattleWorld.Button("Btn/BtnBack", 0);
 			new GameObject("GameController").AddComponent<BoxShop.ShopScene>();
 			Frames.Step();
 			BattleWorld.Tap(btn);
@@ -136,9 +135,7 @@ namespace Game.Tests
 			string[] buttons = { "Skip Button", "Back Button", "Next Button" };
 			for (int i = 0; i < buttons.Length; i++)
 			{
-				var b = BattleWorld.Make(gc, buttons[i], typeof(BoxCollider2D), typeof(UI.Button));
-				b.transform.position = new Vector3(i - 1, -5f, 0f);
-				b.GetComponent<UI.Button>().m_ID = i;
+				BattleWorld.Button(gc, buttons[i], i).transform.position = new Vector3(i - 1, -5f, 0f);
 			}
 			BattleWorld.Make(gc, "Page", typeof(UI.Label));
 			var frame = BattleWorld.Make(gc, "Main Frame", typeof(SpriteRenderer), typeof(Extend.SpriteRend), typeof(Extend.Trans));
@@ -166,7 +163,7 @@ namespace Game.Tests
 			var gameover = BattleWorld.Make("GameoverSet");
 			for (int i = 1; i <= 3; i++) BattleWorld.Make(gameover, "Text" + i, typeof(TextMesh));
 			BattleWorld.Make("ClearSet");
-			BattleWorld.Make("BtnGoTitle", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().m_ID = 0;
+			BattleWorld.Button("BtnGoTitle", 0);
 			new GameObject("GameController").AddComponent<BoxResult.ResultScene>();
 			Frames.Run(40);
 			return gameover;

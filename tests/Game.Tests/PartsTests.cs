@@ -203,8 +203,7 @@ namespace Game.Tests
 		public void AButtonShowsItsPushedImageAndCallsBackWithItsIdOnlyWhenReleasedOverIt()
 		{
 			new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-			var button = new GameObject("Btn", typeof(BoxCollider2D)).AddComponent<UI.Button>();
-			button.ID = 7;
+			var button = BattleWorld.Button("Btn", 7).GetComponent<UI.Button>();
 			var ids = new List<int>();
 			button.pushedCallback = id => ids.Add(id);
 			var pushed = button.transform.Find("Pushed Button").GetComponent<SpriteRenderer>();

@@ -29,9 +29,7 @@ namespace Game.Tests
 		[Fact]
 		public void LicenceGoesBackToTitleOnlyInMainModeAndAfterTheFadeOut()
 		{
-			var back = new GameObject("BtnBack", typeof(BoxCollider2D));
-			back.transform.SetParent(new GameObject("Btn").transform);
-			back.AddComponent<UI.Button>().ID = 0;
+			var back = BattleWorld.Button("Btn/BtnBack", 0);
 			new GameObject("LicenseScene").AddComponent<BoxLicense.LicenseScene>();
 			int asked = SceneManager.s_Requested.Count;
 

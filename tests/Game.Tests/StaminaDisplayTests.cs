@@ -31,7 +31,7 @@ namespace Game.Tests
 			Make("TextRemainTime", typeof(TextMesh));
 			for (int i = 1; i <= 4; i++) Make("ImgGuage" + i, typeof(SpriteRenderer), typeof(Draw.SpriteChanger)).GetComponent<Draw.SpriteChanger>().blockSprites = new[] { Off, On };
 			Make("ImgAddStamina", typeof(SpriteRenderer));
-			Make("BGBtn", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = (int)Common.Define.eButton.AddStamina;
+			BattleWorld.Button("BGBtn", (int)Common.Define.eButton.AddStamina);
 			var display = new GameObject("StaminaDisplay").AddComponent<StaminaDisplayControl>();
 			typeof(StaminaDisplayControl).GetField("AutoBtnEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(display, true);
 

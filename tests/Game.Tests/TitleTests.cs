@@ -18,7 +18,7 @@ namespace Game.Tests
 		public static TitleScene Build()
 		{
 			string[] menuButtons = { "BtnClose", "BtnSound", "BtnGoLicense", "BtnRestore", "BtnFlickSensitivityUp", "BtnFlickSensitivityDown" };	// PUControl.eButton 0 to 5
-			for (int i = 0; i < menuButtons.Length; i++) Button("PUMenu/Btn/" + menuButtons[i], i);
+			for (int i = 0; i < menuButtons.Length; i++) BattleWorld.Button("PUMenu/Btn/" + menuButtons[i], i);
 			foreach (var t in new[] { "SoundONOFF1", "SoundONOFF2", "FlickSensitivity1", "FlickSensitivity2", "FlickSensitivity3" })
 				BattleWorld.Make("PUMenu/Text/" + t, typeof(MeshRenderer));
 			BattleWorld.Make("PUMenu/Window", typeof(SpriteRenderer));
@@ -27,15 +27,13 @@ namespace Game.Tests
 			var gauge = BattleWorld.Make("PUMenu/Image/FlickSensitivityGuage", typeof(SpriteRenderer), typeof(Draw.SpriteChanger));
 			gauge.GetComponent<Draw.SpriteChanger>().blockSprites = Enumerable.Range(0, 5).Select(i => new Sprite { name = "gauge" + i }).ToArray();
 			BattleWorld.Make("PUMenu").AddComponent<PUControl>();
-			Button("Btn/BtnStart", 0);
-			Button("Btn/BtnOption", 1);
+			BattleWorld.Button("Btn/BtnStart", 0);
+			BattleWorld.Button("Btn/BtnOption", 1);
 			BattleWorld.Make("Version", typeof(TextMesh));
 			BattleWorld.Make("NCInfoManager", typeof(NC.InfoDisplay.InformationControl));
 			foreach (var b in new[] { "ImageAppliTop", "ImageAppliBottom" }) BattleWorld.Make(b, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image));
 			return new GameObject("GameController").AddComponent<TitleScene>();
 		}
-
-		static void Button(string path, int id) { BattleWorld.Make(path, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = id; }
 
 		// Builds the scene and runs it past the fade-in, ready for input.
 		public static TitleScene Run()
