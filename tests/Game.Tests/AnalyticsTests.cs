@@ -17,9 +17,7 @@ namespace Game.Tests
 
 		public AnalyticsTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			Environment.SetEnvironmentVariable("http_proxy", m_Web.Proxy);
 		}
 

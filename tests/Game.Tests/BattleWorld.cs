@@ -114,6 +114,14 @@ namespace Game.Tests
 			Controller.SetActive(true);
 		}
 
+		// A fresh world for a scene, the fighters' data kept.
+		internal static void NewScene()
+		{
+			Frames.Reset();
+			Lib.Audio.DestroyInstance();
+			Analyze.PlayerAnalyzer.DestroyInstance();
+		}
+
 		// Builds the scene and runs it to the bell: both fighters in NEUTRAL.
 		public static PlayerControl Fight(int enemyPower = 100, int enemyHP = 500, COURSE_TYPE course = COURSE_TYPE.BEGINNER, STAGE_TYPE stage = STAGE_TYPE.STAGE_01)
 		{

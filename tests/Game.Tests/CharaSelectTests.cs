@@ -24,9 +24,7 @@ namespace Game.Tests
 		// A menu scene's start (in a test's own folder, no web): fresh fighters, the save read (none yet), an unpaid store.
 		internal static void FreshMenu()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			DataRulesTests.FreshFighters();
 			SaveLoadManager.GetInstance().Load();
 			PistonIAPManager.INSTANCE = null;

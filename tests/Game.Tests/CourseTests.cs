@@ -22,7 +22,7 @@ namespace Game.Tests
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 			CourseScene.ResetSelectedCource();
-			HomeTests.NewScene();
+			BattleWorld.NewScene();
 		}
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }

@@ -18,9 +18,7 @@ namespace Game.Tests
 
 		public CustomizeTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 		}

@@ -19,18 +19,10 @@ namespace Game.Tests
 		{
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
-			NewScene();
+			BattleWorld.NewScene();
 		}
 
 		public void Dispose() { m_Folder.Dispose(); }
-
-		// A fresh world, the fighters' data kept.
-		internal static void NewScene()
-		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-		}
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 
@@ -99,7 +91,7 @@ namespace Game.Tests
 			Assert.Equal("https://play.google.com/store/apps/details?id=jp.co.renvevia.nekopunch", Application.s_OpenedURLs.Last());
 			Assert.True(Cat.GetEventCheck(EVENT_TYPE.AskReview_LightCourse));
 
-			NewScene();
+			BattleWorld.NewScene();
 			BuildHome();
 			Assert.StartsWith("LV", Text("Text_LV"));
 			Assert.Null(UnityEngine.Object.FindObjectOfType<YesNoDialogControl>());

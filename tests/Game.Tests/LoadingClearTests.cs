@@ -21,9 +21,7 @@ namespace Game.Tests
 
 		public LoadingClearTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 			Frames.SceneBuilder = name => { m_Built = name; return true; };

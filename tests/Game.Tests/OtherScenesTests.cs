@@ -17,9 +17,7 @@ namespace Game.Tests
 
 		public OtherScenesTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			SceneManager.s_Requested.Clear();
 		}
 

@@ -19,9 +19,7 @@ namespace Game.Tests
 
 		public SceneFrameworkTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 		}
 
 		public void Dispose() { m_Folder.Dispose(); }

@@ -51,9 +51,7 @@ namespace Game.Tests
 
 		public TitleTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
 			SceneManager.s_Requested.Clear();
 		}
