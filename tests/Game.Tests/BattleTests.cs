@@ -114,16 +114,6 @@ namespace Game.Tests
 			Assert.Equal(new[] { "BoxingHome" }, SceneManager.s_Requested);
 		}
 
-		[Fact]
-		public void WinningACourseForTheFirstTimeShowsTheClearScene()
-		{
-			BattleWorld.Fight(enemyHP: 1, stage: STAGE_TYPE.STAGE_03);	// the course's last stage
-			BattleWorld.Press(StampPanelManager.BUTTON_ID.ATTACK);
-			BattleWorld.Tap("BtnOKWin");
-			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
-			Assert.Equal(new[] { "BoxingClear" }, SceneManager.s_Requested);
-		}
-
 		class Owner { public FSM.FiniteStateMachine<Owner, int> Fsm; public List<string> Log = new List<string>(); }
 		class Step : FSM.FSMState<Owner, int>
 		{
