@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Actor.Enemy;
 using Actor.Player;
 using BoxGame;
@@ -120,6 +121,12 @@ namespace Game.Tests
 			Frames.Reset();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
+		}
+
+		// Whether a clip plays on one of the sound object's channels.
+		internal static bool Playing(string clip)
+		{
+			return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
 		}
 
 		// Builds the scene and runs it to the bell: both fighters in NEUTRAL.

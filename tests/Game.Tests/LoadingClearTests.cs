@@ -49,7 +49,6 @@ namespace Game.Tests
 
 		static Sprite SpriteOf(string name) { return GameObject.Find(name).GetComponent<SpriteRenderer>().sprite; }
 		static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-		static bool Playing(string clip) { return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip); }
 
 		// The loading scene for the current fighter at a course and stage; returns the icons of the
 		// course map prefab at mapPath.
@@ -85,7 +84,7 @@ namespace Game.Tests
 			Assert.Equal("必殺技や一部の攻撃は", Text("Text_Tips1"));
 			Assert.Equal("少しダメージを与えられるよ", Text("Text_Tips3"));
 			Assert.Equal(0, PlayerData.GetInstance(PLAYER_CHARACTER.Cow01).CurrentTipsNum);	// the last tip: the next one is the first
-			Assert.True(Playing("Loading00"));
+			Assert.True(BattleWorld.Playing("Loading00"));
 
 			Frames.Run(30);	// the fade-in, then the load starts and the tip is saved
 			Assert.Equal(new[] { "BoxingGame" }, SceneManager.s_Requested);
@@ -94,7 +93,7 @@ namespace Game.Tests
 			Assert.Null(m_Built);
 			Frames.Run(60);	// the rest of the 4.5 s, then the fade-out
 			Assert.Equal("BoxingGame", m_Built);
-			Assert.False(Playing("Loading00"));
+			Assert.False(BattleWorld.Playing("Loading00"));
 		}
 
 		[Fact]
@@ -135,7 +134,7 @@ namespace Game.Tests
 
 			BattleWorld.Tap("Btn/BtnNext");
 			Assert.False(music.isPlaying);
-			Assert.True(Playing("Common00"));
+			Assert.True(BattleWorld.Playing("Common00"));
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", m_Built);
 		}
@@ -155,7 +154,7 @@ namespace Game.Tests
 			Assert.Same(Charas[0], bg.sprite);
 			Assert.False(ClearText.enabled);
 			BattleWorld.Tap("Btn/BtnNext");
-			Assert.False(Playing("Clear01"));
+			Assert.False(BattleWorld.Playing("Clear01"));
 			Frames.Run(60);
 			Assert.Null(m_Built);
 			Assert.Empty(SceneManager.s_Requested);

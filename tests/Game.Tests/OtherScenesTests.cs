@@ -118,7 +118,7 @@ namespace Game.Tests
 
 			BattleWorld.Tap(btn);
 			Frames.Step();
-			Assert.Contains(Sources(), s => s.isPlaying && s.clip.name == "Common01");
+			Assert.True(BattleWorld.Playing("Common01"));
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", SceneManager.s_Requested.Last());
 		}

@@ -34,12 +34,12 @@ namespace Game.Tests
 			Frames.Run(10);
 			BattleWorld.Tap(back);
 			Frames.Run(60);
-			Assert.False(CancelSoundPlaying());
+			Assert.False(BattleWorld.Playing("Common01"));
 			Assert.Equal(asked, SceneManager.s_Requested.Count);
 
 			BattleWorld.Tap(back);
 			Frames.Step();
-			Assert.True(CancelSoundPlaying());
+			Assert.True(BattleWorld.Playing("Common01"));
 			Assert.True(SingletonMonoBehaviour<FadeCamera>.Instance.fading);
 			Assert.Equal(asked, SceneManager.s_Requested.Count);
 			Frames.Run(30);
@@ -127,11 +127,6 @@ namespace Game.Tests
 			Assert.EndsWith("app02.png", bottom.sprite.name);
 			bottom.GetComponent<UnityEngine.UI.Button>().Press();
 			Assert.Equal("http://store.example/app/sample-app-two", Application.s_OpenedURLs.Last());
-		}
-
-		static bool CancelSoundPlaying()
-		{
-			return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == "Common01");
 		}
 
 		static string[] Texts() { return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }

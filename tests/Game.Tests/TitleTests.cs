@@ -65,7 +65,6 @@ namespace Game.Tests
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 		static Sprite Gauge { get { return GameObject.Find("PUMenu/Image/FlickSensitivityGuage").GetComponent<SpriteRenderer>().sprite; } }
 		static bool PopupShown { get { return GameObject.Find("PUMenu/Window").GetComponent<SpriteRenderer>().enabled; } }
-		static bool Playing(string clip) { return Audio.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip); }
 
 		[Fact]
 		public void TitleLoadsTheSaveShowsTheVersionAndStartGoesHome()
@@ -89,7 +88,7 @@ namespace Game.Tests
 
 			BattleWorld.Tap("Btn/BtnStart");
 			Frames.Step();
-			Assert.True(Playing("Common03"));
+			Assert.True(BattleWorld.Playing("Common03"));
 			Assert.Null(GameObject.Find("ImageAppliTop"));
 			Assert.Null(GameObject.Find("ImageAppliBottom"));
 			Frames.Run(30);
