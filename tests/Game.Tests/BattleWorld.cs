@@ -24,6 +24,7 @@ namespace Game.Tests
 			SceneManager.s_Requested.Clear();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
+			DataRulesTests.FreshFighters();	// Cat the fighter, whatever tests before left
 			var save = new PlayerDataForSave();	// a save at the EXP cap with every news item read: the result is one panel
 			PlayerData.SetParamToPlayerDataForSave(save, PLAYER_CHARACTER.Cat01);
 			save._PlayerExp = 40576;

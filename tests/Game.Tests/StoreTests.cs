@@ -11,7 +11,7 @@ namespace Game.Tests
 	{
 		readonly TestFolder m_Folder = new TestFolder();
 
-		public StoreTests() { Frames.Reset(); PistonIAPManager.INSTANCE = null; StandInStore.SetPaying(false); }
+		public StoreTests() { Frames.Reset(); DataRulesTests.FreshFighters(); PistonIAPManager.INSTANCE = null; StandInStore.SetPaying(false); }
 		public void Dispose() { StandInStore.SetPaying(false); m_Folder.Dispose(); }
 
 		[Fact]
