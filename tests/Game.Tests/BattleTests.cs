@@ -12,9 +12,12 @@ using Xunit;
 namespace Game.Tests
 {
 	[Collection("Engine")]
-	public class BattleTests
+	public class BattleTests : System.IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public BattleTests() { Frames.Reset(); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void APunchEachWayTravelsThroughTheMessageManager()
@@ -109,16 +112,6 @@ namespace Game.Tests
 			Assert.Equal("終了ラウンド 3  プレイヤーダウン 0", GameObject.Find("TextBattleResult").GetComponent<TextMesh>().text);
 			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
 			Assert.Equal(new[] { "BoxingHome" }, SceneManager.s_Requested);
-		}
-
-		[Fact]
-		public void WinningACourseForTheFirstTimeShowsTheClearScene()
-		{
-			BattleWorld.Fight(enemyHP: 1, stage: STAGE_TYPE.STAGE_03);	// the course's last stage
-			BattleWorld.Press(StampPanelManager.BUTTON_ID.ATTACK);
-			BattleWorld.Tap("BtnOKWin");
-			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
-			Assert.Equal(new[] { "BoxingClear" }, SceneManager.s_Requested);
 		}
 
 		class Owner { public FSM.FiniteStateMachine<Owner, int> Fsm; public List<string> Log = new List<string>(); }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Actor.Enemy;
 using Actor.Player;
 using BoxGame;
@@ -20,10 +21,10 @@ namespace Game.Tests
 
 		public static void Build(int enemyPower, int enemyHP, COURSE_TYPE course, STAGE_TYPE stage)
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "battle-tests"));
 			SceneManager.s_Requested.Clear();
 			Lib.Audio.DestroyInstance();
 			Analyze.PlayerAnalyzer.DestroyInstance();
+			DataRulesTests.FreshFighters();	// Cat the fighter, whatever tests before left
 			var save = new PlayerDataForSave();	// a save at the EXP cap with every news item read: the result is one panel
 			PlayerData.SetParamToPlayerDataForSave(save, PLAYER_CHARACTER.Cat01);
 			save._PlayerExp = 40576;
@@ -83,7 +84,7 @@ namespace Game.Tests
 			for (int i = 1; i <= 4; i++)
 			{
 				Make(result, "LevelUpPanel/TextParam" + i, typeof(TextMesh));
-				Make(result, "LevelUpPanel/BtnParam" + i, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().m_ID = 10 + i;
+				Button(result, "LevelUpPanel/BtnParam" + i, 10 + i);
 			}
 			Make(result, "StaminaPanel");
 			Resources.AddPrefab("Prefabs/BoxResult/ResultDisplay", result);
@@ -115,6 +116,20 @@ namespace Game.Tests
 			Controller.SetActive(true);
 		}
 
+		// A fresh world for a scene, the fighters' data kept.
+		internal static void NewScene()
+		{
+			Frames.Reset();
+			Lib.Audio.DestroyInstance();
+			Analyze.PlayerAnalyzer.DestroyInstance();
+		}
+
+		// Whether a clip plays on one of the sound object's channels.
+		internal static bool Playing(string clip)
+		{
+			return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
+		}
+
 		// Builds the scene and runs it to the bell: both fighters in NEUTRAL.
 		public static PlayerControl Fight(int enemyPower = 100, int enemyHP = 500, COURSE_TYPE course = COURSE_TYPE.BEGINNER, STAGE_TYPE stage = STAGE_TYPE.STAGE_01)
 		{
@@ -135,12 +150,16 @@ namespace Game.Tests
 		public static void EnemyPunchStarts() { RunUntil(() => Enemy.CharaAnim.currentState == "Enemy_Attack_06_LowPunch2"); Frames.Run(2); }
 		public static void EnemyPunchLands() { GameObject.Find("Enemy_BasePoint").GetComponent<AnimationMessenger>().SendMsg(AnimationMessenger.MsgType.ATTACK); }
 
-		// A button of the result screen, pressed and released.
+		// A button, pressed and released, once it shows.
 		public static void Tap(string button)
 		{
 			GameObject go = null;
 			RunUntil(() => (go = GameObject.Find(button)) != null);
-			var b = go.GetComponent<UI.Button>();
+			Tap(go);
+		}
+		public static void Tap(GameObject button)
+		{
+			var b = button.GetComponent<UI.Button>();
 			b.OnMouseDown();
 			b.OnMouseUp();
 		}
@@ -174,6 +193,15 @@ namespace Game.Tests
 			}
 			foreach (var c in components) go.AddComponent(c);
 			foreach (var c in go.GetComponents<Draw.SpriteChanger>()) c.blockSprites = new Sprite[0];
+			return go;
+		}
+
+		// A button at a path of names, with the id its scene's eButton gives it.
+		internal static GameObject Button(string path, int id) { return Button(null, path, id); }
+		internal static GameObject Button(GameObject root, string path, int id)
+		{
+			var go = Make(root, path, typeof(BoxCollider2D), typeof(UI.Button));
+			go.GetComponent<UI.Button>().ID = id;
 			return go;
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using BoxParamReset;
 using Data;
@@ -16,20 +15,15 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class CharaSelectTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
-		public CharaSelectTests() { FreshMenu(m_Dir); }
-		public void Dispose() { EndMenu(m_Dir, m_Proxy); }
+		public CharaSelectTests() { FreshMenu(); }
+		public void Dispose() { EndMenu(m_Folder); }
 
-		// A menu scene's start: fresh fighters, the save read (none yet) into a test folder, no web, an unpaid store.
-		internal static void FreshMenu(string dir)
+		// A menu scene's start (in a test's own folder, no web): fresh fighters, the save read (none yet), an unpaid store.
+		internal static void FreshMenu()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+			BattleWorld.NewScene();
 			DataRulesTests.FreshFighters();
 			SaveLoadManager.GetInstance().Load();
 			PistonIAPManager.INSTANCE = null;
@@ -37,25 +31,23 @@ namespace Game.Tests
 		}
 
 		// The scene is left (its OnDestroy saves) before the test folder goes; Cat is the fighter again.
-		internal static void EndMenu(string dir, string proxy)
+		internal static void EndMenu(TestFolder folder)
 		{
 			Frames.Reset();
 			DataRulesTests.FreshFighters();
 			StandInStore.SetPaying(false);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			Environment.SetEnvironmentVariable("http_proxy", proxy);
-			if (Directory.Exists(dir)) Directory.Delete(dir, true);
+			folder.Dispose();
 		}
 
 		// The back button as SceneBase._InitBtn finds it, and the inspector's operation guard prefab.
 		internal static GameObject BackButton()
 		{
-			Make("Btn/BtnBack", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = 0;
+			BattleWorld.Button("Btn/BtnBack", 0);
 			return Prefab("CanvasOperationGuard");
 		}
 
 		// The fighter select scene: the objects redraw looks up by name, then the scene run into its main mode.
-		static CharaSelectScene Open(GameObject yesNoDialog = null)
+		static CharaSelectScene Open()
 		{
 			var guard = BackButton();
 			for (int i = 0; i < 4; i++)
@@ -65,25 +57,10 @@ namespace Game.Tests
 				Make(p, typeof(Text));
 			foreach (var p in new[] { "Text/TextMeshAttack", "Text/TextMeshSpecial" }) Make(p, typeof(TextMesh));
 			foreach (var p in new[] { "ButtonBuy", "ButtonDecide", "GuideBuy" }) Make(p, typeof(Image));
-			if (yesNoDialog != null) new GameObject("DialogManager").AddComponent<DialogManager>().YesNoDialogObj = yesNoDialog;
 			var scene = new GameObject("GameController").AddComponent<CharaSelectScene>();
 			scene.OperationGuard = guard;
 			Frames.Run(30);
 			return scene;
-		}
-
-		// The yes/no dialog prefab as YesNoDialogControl looks itself up.
-		static GameObject YesNoDialog()
-		{
-			var dialog = Template("YesNoDialog", typeof(Canvas));
-			Make(dialog, "Panel/Text", typeof(Text));
-			Make(dialog, "Panel/ImageChara", typeof(Image));
-			Make(dialog, "Panel/ButtonOK", typeof(Image), typeof(UnityEngine.UI.Button));
-			var control = dialog.AddComponent<YesNoDialogControl>();
-			control.Panel = dialog.transform.Find("Panel").gameObject;
-			control.Images = control.BtnImages = control.BtnPressedImages = new Sprite[0];
-			Resources.AddPrefab("YesNoDialog", dialog);
-			return dialog;
 		}
 
 		static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
@@ -129,7 +106,8 @@ namespace Game.Tests
 			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
 			cat.SetGameStart(COURSE_TYPE.MIDDLE, STAGE_TYPE.STAGE_04);
 			cat.SetBattleResult(GAME_RESULT.WIN_KO, 0, 1);
-			var scene = Open(YesNoDialog());
+			Dialogs.Manager();
+			var scene = Open();
 			scene._ButtonAction(Cow);
 			Frames.Step();
 			Assert.False(Get<Image>("GuideBuy").enabled);

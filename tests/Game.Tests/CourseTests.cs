@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using BoxCourse;
 using Data;
 using UnityEngine;
@@ -12,15 +11,18 @@ namespace Game.Tests
 	// The course select screen (BoxingCourse): the objects CourseScene and its four StageButtonControls
 	// look up by name, the arrows with the ids CourseScene.eButton gives them, and the dialogs.
 	[Collection("Engine")]
-	public class CourseTests
+	public class CourseTests : IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
+		public void Dispose() { m_Folder.Dispose(); }
+
 		public CourseTests()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "course-tests"));
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
 			CourseScene.ResetSelectedCource();
-			HomeTests.NewScene();
+			BattleWorld.NewScene();
 		}
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
@@ -31,12 +33,12 @@ namespace Game.Tests
 			BattleWorld.Make("SelectedChara", typeof(SpriteRenderer));
 			BattleWorld.Make("Icon/CourseName", typeof(SpriteRenderer), typeof(Draw.SpriteChanger));
 			BattleWorld.Make("Icon/Cbelt", typeof(SpriteRenderer));
-			Button("BtnBack", 0);
+			BattleWorld.Button("BtnBack", 0);
 			BattleWorld.Make("Btn/BtnNextCourseBase/NewIcon", typeof(SpriteRenderer));
 			Flick("Btn/BtnNextCourseBase", 270);	// a flick to the left
-			Button("Btn/BtnNextCourseBase/BtnCourse", 1);
+			BattleWorld.Button("Btn/BtnNextCourseBase/BtnCourse", 1);
 			Flick("Btn/BtnPrevCourseBase", 90);
-			Button("Btn/BtnPrevCourseBase/BtnCourse", 2);
+			BattleWorld.Button("Btn/BtnPrevCourseBase/BtnCourse", 2);
 			for (int i = 1; i <= 4; i++)
 			{
 				string set = "Btn/BtnStage" + i + "/BtnSet";
@@ -50,8 +52,6 @@ namespace Game.Tests
 			new GameObject("GameController").AddComponent<CourseScene>();
 			Frames.Run(40);	// fade-in done: main mode
 		}
-
-		static void Button(string path, int id) { BattleWorld.Make(path, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = id; }
 
 		// The flick's rule for its direction is set in the scene; CourseScene hands it the callback.
 		static void Flick(string path, int deg)
@@ -111,8 +111,9 @@ namespace Game.Tests
 			BuildCourse();
 			Assert.False(Btn("Btn/BtnPrevCourseBase/BtnCourse").visible);
 			Assert.True(Sprite("Btn/BtnNextCourseBase/NewIcon").enabled);	// LIGHT's first stage not fought yet
-			var next = GameObject.Find("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button>();
-			foreach (var tap in new[] { 1, 2 }) { next.OnMouseDown(); next.OnMouseUp(); }
+			var next = GameObject.Find("Btn/BtnNextCourseBase/BtnCourse");
+			BattleWorld.Tap(next);
+			BattleWorld.Tap(next);	// within the same frame
 			Frames.Run(3);
 			Assert.True(Btn("Btn/BtnStage4/BtnSet").visible);	// no longer BEGINNER, which has three stages
 			Assert.Equal("？？？", Text("Btn/BtnStage2/BtnSet/Text_EnemyName"));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Data;
 using UnityEngine;
@@ -12,23 +11,18 @@ namespace Game.Tests
 	// The home screen (BoxingHome): the objects HomeScene looks up by name, its buttons with the ids
 	// HomeScene.eButton gives them, and a DialogManager with the yes/no, OK and news dialogs.
 	[Collection("Engine")]
-	public class HomeTests
+	public class HomeTests : IDisposable
 	{
+		readonly TestFolder m_Folder = new TestFolder();
+
 		public HomeTests()
 		{
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "home-tests"));
 			SceneManager.s_Requested.Clear();
 			DataRulesTests.FreshFighters();
-			NewScene();
+			BattleWorld.NewScene();
 		}
 
-		// A fresh world, the fighters' data kept.
-		internal static void NewScene()
-		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-		}
+		public void Dispose() { m_Folder.Dispose(); }
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 
@@ -41,7 +35,7 @@ namespace Game.Tests
 				new GameObject("Text_" + t, typeof(TextMesh));
 			new GameObject("SelectedChara", typeof(SpriteRenderer));
 			for (int i = 0; i < Buttons.Length; i++)
-				new GameObject(Buttons[i], typeof(BoxCollider2D)).AddComponent<UI.Button>().ID = i;
+				BattleWorld.Button(Buttons[i], i);
 			Dialogs.Manager().NCInfoDialogObj = news;
 			new GameObject("GameController").AddComponent<BoxHome.HomeScene>();
 			Frames.Run(40);	// fade-in done: main mode
@@ -97,7 +91,7 @@ namespace Game.Tests
 			Assert.Equal("https://play.google.com/store/apps/details?id=jp.co.renvevia.nekopunch", Application.s_OpenedURLs.Last());
 			Assert.True(Cat.GetEventCheck(EVENT_TYPE.AskReview_LightCourse));
 
-			NewScene();
+			BattleWorld.NewScene();
 			BuildHome();
 			Assert.StartsWith("LV", Text("Text_LV"));
 			Assert.Null(UnityEngine.Object.FindObjectOfType<YesNoDialogControl>());
@@ -108,18 +102,13 @@ namespace Game.Tests
 		{
 			TALNOVIO.InfoPopup.InformationControl.AlreadyReadNum = 0;
 			var news = SceneFrameworkTests.InfoDialogPrefab();
-			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			using (var web = new SceneFrameworkTests.LocalWeb(true))
 			{
 				Environment.SetEnvironmentVariable("http_proxy", web.Proxy);
-				try
-				{
-					BuildHome(news);
-					TALNOVIO.InfoPopup.InformationDialog shown = null;
-					SceneFrameworkTests.RunUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<TALNOVIO.InfoPopup.InformationDialog>().FirstOrDefault(d => d.gameObject != news)) != null);
-					shown.Close();
-				}
-				finally { Environment.SetEnvironmentVariable("http_proxy", proxy); }
+				BuildHome(news);
+				TALNOVIO.InfoPopup.InformationDialog shown = null;
+				SceneFrameworkTests.RunUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<TALNOVIO.InfoPopup.InformationDialog>().FirstOrDefault(d => d.gameObject != news)) != null);
+				shown.Close();
 			}
 			Assert.Equal(1, TALNOVIO.InfoPopup.InformationControl.AlreadyReadNum);
 		}

@@ -16,16 +16,13 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class LoadingClearTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "loading-" + Guid.NewGuid().ToString("N"));
+		readonly TestFolder m_Folder = new TestFolder();
 		string m_Built;
 
 		public LoadingClearTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
+			BattleWorld.NewScene();
 			SceneManager.s_Requested.Clear();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
 			DataRulesTests.FreshFighters();
 			Frames.SceneBuilder = name => { m_Built = name; return true; };
 		}
@@ -33,8 +30,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Frames.SceneBuilder = null;
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+			m_Folder.Dispose();
 		}
 
 		static readonly Sprite[] Charas = Sprites("chara", 4);
@@ -53,7 +49,6 @@ namespace Game.Tests
 
 		static Sprite SpriteOf(string name) { return GameObject.Find(name).GetComponent<SpriteRenderer>().sprite; }
 		static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-		static bool Playing(string clip) { return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip); }
 
 		// The loading scene for the current fighter at a course and stage; returns the icons of the
 		// course map prefab at mapPath.
@@ -89,16 +84,16 @@ namespace Game.Tests
 			Assert.Equal("必殺技や一部の攻撃は", Text("Text_Tips1"));
 			Assert.Equal("少しダメージを与えられるよ", Text("Text_Tips3"));
 			Assert.Equal(0, PlayerData.GetInstance(PLAYER_CHARACTER.Cow01).CurrentTipsNum);	// the last tip: the next one is the first
-			Assert.True(Playing("Loading00"));
+			Assert.True(BattleWorld.Playing("Loading00"));
 
 			Frames.Run(30);	// the fade-in, then the load starts and the tip is saved
 			Assert.Equal(new[] { "BoxingGame" }, SceneManager.s_Requested);
-			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 			Frames.Run(4 * 60);
 			Assert.Null(m_Built);
 			Frames.Run(60);	// the rest of the 4.5 s, then the fade-out
 			Assert.Equal("BoxingGame", m_Built);
-			Assert.False(Playing("Loading00"));
+			Assert.False(BattleWorld.Playing("Loading00"));
 		}
 
 		[Fact]
@@ -116,7 +111,7 @@ namespace Game.Tests
 		static SpriteRenderer Clear(ClearScene.Mode mode, ClearScene.EventType shown)
 		{
 			BattleWorld.Make("BackGrounds/BG", typeof(SpriteRenderer), typeof(Draw.SpriteChanger)).GetComponent<Draw.SpriteChanger>().blockSprites = Sprites("clear", 7);
-			BattleWorld.Make("Btn/BtnNext", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = 0;
+			BattleWorld.Button("Btn/BtnNext", 0);
 			BattleWorld.Make("Canvas/Text", typeof(UnityEngine.UI.Text));
 			ClearScene.SceneMode = mode;
 			ClearScene.ShowEventType = shown;
@@ -139,7 +134,7 @@ namespace Game.Tests
 
 			BattleWorld.Tap("Btn/BtnNext");
 			Assert.False(music.isPlaying);
-			Assert.True(Playing("Common00"));
+			Assert.True(BattleWorld.Playing("Common00"));
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", m_Built);
 		}
@@ -159,7 +154,7 @@ namespace Game.Tests
 			Assert.Same(Charas[0], bg.sprite);
 			Assert.False(ClearText.enabled);
 			BattleWorld.Tap("Btn/BtnNext");
-			Assert.False(Playing("Clear01"));
+			Assert.False(BattleWorld.Playing("Clear01"));
 			Frames.Run(60);
 			Assert.Null(m_Built);
 			Assert.Empty(SceneManager.s_Requested);

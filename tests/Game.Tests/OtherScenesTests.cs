@@ -13,18 +13,15 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class OtherScenesTests : IDisposable
 	{
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public OtherScenesTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
+			BattleWorld.NewScene();
 			SceneManager.s_Requested.Clear();
 		}
 
-		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void TutorialTurnsItsPagesAndLeavesForTheGameFromTheLastOne()
@@ -32,14 +29,14 @@ namespace Game.Tests
 			var gc = Tutorial(TutorialScene.eType.AlphaTest);
 			for (int i = 0; i < 4; i++)
 			{
-				Press(gc, "Next Button");
+				BattleWorld.Tap("GameController/Next Button");
 				Frames.Run(30);
 			}
 			Assert.Equal("5 / 5", Page(gc));
 			Assert.Equal("Tutorial4", Frame(gc).sprite.name);
 			Assert.Empty(SceneManager.s_Requested);
 
-			Press(gc, "Next Button");
+			BattleWorld.Tap("GameController/Next Button");
 			Frames.Run(30);
 			Assert.Equal("BoxingGame", SceneManager.s_Requested.Last());
 		}
@@ -75,7 +72,7 @@ namespace Game.Tests
 			var gc = Tutorial(TutorialScene.eType.Dummy);
 			Assert.Equal("1 / 1", Page(gc));
 			Assert.False(gc.transform.Find("Skip Button").GetComponent<UI.Button>().touchable);
-			Press(gc, "Next Button");
+			BattleWorld.Tap("GameController/Next Button");
 			Frames.Run(30);
 			Assert.Equal("BoxingTitle", SceneManager.s_Requested.Last());
 			Assert.Equal("Tutorial0", Frame(gc).sprite.name);
@@ -91,7 +88,7 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("ClearSet").activeSelf);
 			Assert.Equal("Winner", Playing().clip.name);
 
-			Press(GameObject.Find("BtnGoTitle"));
+			BattleWorld.Tap("BtnGoTitle");
 			Frames.Run(61);	// the music's 1 s fade-out
 			Assert.Null(Playing());
 			Assert.Equal("BoxingTitle", SceneManager.s_Requested.Last());
@@ -112,17 +109,16 @@ namespace Game.Tests
 		[Fact]
 		public void ShopBackGoesHomeWithTheCancelSoundOnceFadedIn()
 		{
-			var btn = BattleWorld.Make("Btn/BtnBack", typeof(BoxCollider2D), typeof(UI.Button));
-			btn.GetComponent<UI.Button>().m_ID = 0;
+			var btn = BattleWorld.Button("Btn/BtnBack", 0);
 			new GameObject("GameController").AddComponent<BoxShop.ShopScene>();
 			Frames.Step();
-			Press(btn);
+			BattleWorld.Tap(btn);
 			Frames.Run(40);
 			Assert.Empty(SceneManager.s_Requested);
 
-			Press(btn);
+			BattleWorld.Tap(btn);
 			Frames.Step();
-			Assert.Contains(Sources(), s => s.isPlaying && s.clip.name == "Common01");
+			Assert.True(BattleWorld.Playing("Common01"));
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", SceneManager.s_Requested.Last());
 		}
@@ -137,9 +133,7 @@ namespace Game.Tests
 			string[] buttons = { "Skip Button", "Back Button", "Next Button" };
 			for (int i = 0; i < buttons.Length; i++)
 			{
-				var b = BattleWorld.Make(gc, buttons[i], typeof(BoxCollider2D), typeof(UI.Button));
-				b.transform.position = new Vector3(i - 1, -5f, 0f);
-				b.GetComponent<UI.Button>().m_ID = i;
+				BattleWorld.Button(gc, buttons[i], i).transform.position = new Vector3(i - 1, -5f, 0f);
 			}
 			BattleWorld.Make(gc, "Page", typeof(UI.Label));
 			var frame = BattleWorld.Make(gc, "Main Frame", typeof(SpriteRenderer), typeof(Extend.SpriteRend), typeof(Extend.Trans));
@@ -160,13 +154,6 @@ namespace Game.Tests
 
 		static string Page(GameObject gc) { return gc.transform.Find("Page").GetComponent<UI.Label>().text; }
 		static SpriteRenderer Frame(GameObject gc) { return gc.transform.Find("Main Frame").GetComponent<SpriteRenderer>(); }
-		static void Press(GameObject gc, string button) { Press(gc.transform.Find(button).gameObject); }
-		static void Press(GameObject button)
-		{
-			var b = button.GetComponent<UI.Button>();
-			b.OnMouseDown();
-			b.OnMouseUp();
-		}
 
 		// The result scene's two sets, its text lines and its button; returns the game-over set.
 		static GameObject Result()
@@ -174,7 +161,7 @@ namespace Game.Tests
 			var gameover = BattleWorld.Make("GameoverSet");
 			for (int i = 1; i <= 3; i++) BattleWorld.Make(gameover, "Text" + i, typeof(TextMesh));
 			BattleWorld.Make("ClearSet");
-			BattleWorld.Make("BtnGoTitle", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().m_ID = 0;
+			BattleWorld.Button("BtnGoTitle", 0);
 			new GameObject("GameController").AddComponent<BoxResult.ResultScene>();
 			Frames.Run(40);
 			return gameover;

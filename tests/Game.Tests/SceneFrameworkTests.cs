@@ -15,36 +15,31 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class SceneFrameworkTests : IDisposable
 	{
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public SceneFrameworkTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
+			BattleWorld.NewScene();
 		}
 
-		public void Dispose() { Environment.SetEnvironmentVariable("http_proxy", m_Proxy); }
+		public void Dispose() { m_Folder.Dispose(); }
 
 		[Fact]
 		public void LicenceGoesBackToTitleOnlyInMainModeAndAfterTheFadeOut()
 		{
-			var back = new GameObject("BtnBack", typeof(BoxCollider2D));
-			back.transform.SetParent(new GameObject("Btn").transform);
-			back.AddComponent<UI.Button>().ID = 0;
+			var back = BattleWorld.Button("Btn/BtnBack", 0);
 			new GameObject("LicenseScene").AddComponent<BoxLicense.LicenseScene>();
 			int asked = SceneManager.s_Requested.Count;
 
 			Frames.Run(10);
-			Push(back);
+			BattleWorld.Tap(back);
 			Frames.Run(60);
-			Assert.False(CancelSoundPlaying());
+			Assert.False(BattleWorld.Playing("Common01"));
 			Assert.Equal(asked, SceneManager.s_Requested.Count);
 
-			Push(back);
+			BattleWorld.Tap(back);
 			Frames.Step();
-			Assert.True(CancelSoundPlaying());
+			Assert.True(BattleWorld.Playing("Common01"));
 			Assert.True(SingletonMonoBehaviour<FadeCamera>.Instance.fading);
 			Assert.Equal(asked, SceneManager.s_Requested.Count);
 			Frames.Run(30);
@@ -134,17 +129,6 @@ namespace Game.Tests
 			Assert.Equal("http://store.example/app/sample-app-two", Application.s_OpenedURLs.Last());
 		}
 
-		static void Push(GameObject button)
-		{
-			button.SendMessage("OnMouseDown");
-			button.SendMessage("OnMouseUp");
-		}
-
-		static bool CancelSoundPlaying()
-		{
-			return GameObject.Find("Audio").GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == "Common01");
-		}
-
 		static string[] Texts() { return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text).ToArray(); }
 
 		static UnityEngine.UI.Image Banner(string name)
@@ -173,14 +157,7 @@ namespace Game.Tests
 		}
 
 		// Runs frames until the answer from the local server has come (the request runs on its own thread).
-		internal static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 500 && !done(); i++)
-			{
-				Frames.Step();
-				Thread.Sleep(5);
-			}
-		}
+		internal static void RunUntil(Func<bool> done) { BattleWorld.RunUntil(() => { Thread.Sleep(5); return done(); }, 500); }
 
 		// The web stand-in on 127.0.0.1 for one test, reached as the proxy: it answers the file of
 		// stubs/Server/www for the host and path asked, or 404; made with answer false, it never answers.

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Data;
 using UnityEngine;
@@ -14,12 +13,11 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class StaminaDisplayTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "menu-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 		static readonly Sprite Off = Resources.Load<Sprite>("Off"), On = Resources.Load<Sprite>("On");
 
-		public StaminaDisplayTests() { CharaSelectTests.FreshMenu(m_Dir); }
-		public void Dispose() { CharaSelectTests.EndMenu(m_Dir, m_Proxy); }
+		public StaminaDisplayTests() { CharaSelectTests.FreshMenu(); }
+		public void Dispose() { CharaSelectTests.EndMenu(m_Folder); }
 
 		static PlayerData Cat { get { return PlayerData.GetInstance(PLAYER_CHARACTER.Cat01); } }
 		static int Stamina { get { return StaminaData.GetInstance().CurrentStamina; } }
@@ -32,19 +30,12 @@ namespace Game.Tests
 			Make("TextRemainTime", typeof(TextMesh));
 			for (int i = 1; i <= 4; i++) Make("ImgGuage" + i, typeof(SpriteRenderer), typeof(Draw.SpriteChanger)).GetComponent<Draw.SpriteChanger>().blockSprites = new[] { Off, On };
 			Make("ImgAddStamina", typeof(SpriteRenderer));
-			Make("BGBtn", typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = (int)Common.Define.eButton.AddStamina;
+			BattleWorld.Button("BGBtn", (int)Common.Define.eButton.AddStamina);
 			var display = new GameObject("StaminaDisplay").AddComponent<StaminaDisplayControl>();
 			typeof(StaminaDisplayControl).GetField("AutoBtnEnabled", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(display, true);
 
-			var dialog = Template("StaminaDialog", typeof(Canvas));
-			Make(dialog, "Panel/Text", typeof(Text));
-			Make(dialog, "Panel/ImageKakaku/Text", typeof(Text));
-			var control = dialog.AddComponent<StaminaDialogControl>();
-			control.Panel = dialog.transform.Find("Panel").gameObject;
-			control.OperationGuard = Prefab("CanvasOperationGuard");
-			Resources.AddPrefab("StaminaDialog", dialog);
-			var manager = new GameObject("DialogManager").AddComponent<DialogManager>();
-			manager.StaminaDialogObj = dialog;
+			var manager = Dialogs.Manager();
+			manager.StaminaDialogObj.GetComponent<StaminaDialogControl>().OperationGuard = Prefab("CanvasOperationGuard");
 			PistonIAPManager.GetInstance();
 			Frames.Step();
 			return manager;
@@ -63,12 +54,6 @@ namespace Game.Tests
 			return dialog;
 		}
 
-		static void PressAdd()
-		{
-			GameObject.Find("BGBtn").SendMessage("OnMouseDown");
-			GameObject.Find("BGBtn").SendMessage("OnMouseUp");
-		}
-
 		[Fact]
 		public void TheGaugeCountsRecoveryAndItsAddButtonBuysStaminaOnlyFromAPayingStore()
 		{
@@ -81,7 +66,7 @@ namespace Game.Tests
 			Assert.False(Lit(4));
 
 			string text;
-			PressAdd();
+			Tap("BGBtn");
 			ShownDialog(out text).BtnAction_BuyStamina();
 			Assert.Equal("気力が増やせるよ\n４ポイントチャージする？\n(完全回復まで14:55)", text);
 			Frames.Run(2);
@@ -90,7 +75,7 @@ namespace Game.Tests
 			Assert.Equal(3, Stamina);
 
 			StandInStore.SetPaying(true);
-			PressAdd();
+			Tap("BGBtn");
 			ShownDialog(out text).BtnAction_BuyStamina();
 			Frames.Run(2);
 			Assert.Equal(7, Stamina);

@@ -18,7 +18,7 @@ namespace Game.Tests
 		public static TitleScene Build()
 		{
 			string[] menuButtons = { "BtnClose", "BtnSound", "BtnGoLicense", "BtnRestore", "BtnFlickSensitivityUp", "BtnFlickSensitivityDown" };	// PUControl.eButton 0 to 5
-			for (int i = 0; i < menuButtons.Length; i++) Button("PUMenu/Btn/" + menuButtons[i], i);
+			for (int i = 0; i < menuButtons.Length; i++) BattleWorld.Button("PUMenu/Btn/" + menuButtons[i], i);
 			foreach (var t in new[] { "SoundONOFF1", "SoundONOFF2", "FlickSensitivity1", "FlickSensitivity2", "FlickSensitivity3" })
 				BattleWorld.Make("PUMenu/Text/" + t, typeof(MeshRenderer));
 			BattleWorld.Make("PUMenu/Window", typeof(SpriteRenderer));
@@ -27,15 +27,13 @@ namespace Game.Tests
 			var gauge = BattleWorld.Make("PUMenu/Image/FlickSensitivityGuage", typeof(SpriteRenderer), typeof(Draw.SpriteChanger));
 			gauge.GetComponent<Draw.SpriteChanger>().blockSprites = Enumerable.Range(0, 5).Select(i => new Sprite { name = "gauge" + i }).ToArray();
 			BattleWorld.Make("PUMenu").AddComponent<PUControl>();
-			Button("Btn/BtnStart", 0);
-			Button("Btn/BtnOption", 1);
+			BattleWorld.Button("Btn/BtnStart", 0);
+			BattleWorld.Button("Btn/BtnOption", 1);
 			BattleWorld.Make("Version", typeof(TextMesh));
 			BattleWorld.Make("NCInfoManager", typeof(NC.InfoDisplay.InformationControl));
 			foreach (var b in new[] { "ImageAppliTop", "ImageAppliBottom" }) BattleWorld.Make(b, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image));
 			return new GameObject("GameController").AddComponent<TitleScene>();
 		}
-
-		static void Button(string path, int id) { BattleWorld.Make(path, typeof(BoxCollider2D), typeof(UI.Button)).GetComponent<UI.Button>().ID = id; }
 
 		// Builds the scene and runs it past the fade-in, ready for input.
 		public static TitleScene Run()
@@ -49,31 +47,24 @@ namespace Game.Tests
 	[Collection("Engine")]
 	public class TitleTests : IDisposable
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "title-" + Guid.NewGuid().ToString("N"));
-		readonly string m_Proxy = Environment.GetEnvironmentVariable("http_proxy");
+		readonly TestFolder m_Folder = new TestFolder();
 
 		public TitleTests()
 		{
-			Frames.Reset();
-			Lib.Audio.DestroyInstance();
-			Analyze.PlayerAnalyzer.DestroyInstance();
-			Environment.SetEnvironmentVariable("http_proxy", null);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_Dir);
+			BattleWorld.NewScene();
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
 			SceneManager.s_Requested.Clear();
 		}
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("http_proxy", m_Proxy);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			if (Directory.Exists(m_Dir)) Directory.Delete(m_Dir, true);
+			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
+			m_Folder.Dispose();
 		}
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
 		static Sprite Gauge { get { return GameObject.Find("PUMenu/Image/FlickSensitivityGuage").GetComponent<SpriteRenderer>().sprite; } }
 		static bool PopupShown { get { return GameObject.Find("PUMenu/Window").GetComponent<SpriteRenderer>().enabled; } }
-		static bool Playing(string clip) { return Audio.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip); }
 
 		[Fact]
 		public void TitleLoadsTheSaveShowsTheVersionAndStartGoesHome()
@@ -97,7 +88,7 @@ namespace Game.Tests
 
 			BattleWorld.Tap("Btn/BtnStart");
 			Frames.Step();
-			Assert.True(Playing("Common03"));
+			Assert.True(BattleWorld.Playing("Common03"));
 			Assert.Null(GameObject.Find("ImageAppliTop"));
 			Assert.Null(GameObject.Find("ImageAppliBottom"));
 			Frames.Run(30);
@@ -125,7 +116,7 @@ namespace Game.Tests
 			for (int i = 0; i < 6; i++) BattleWorld.Tap("PUMenu/Btn/BtnFlickSensitivityDown");
 			Assert.Equal("gauge0", Gauge.name);
 			BattleWorld.Tap("PUMenu/Btn/BtnFlickSensitivityUp");
-			Assert.False(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.False(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 
 			BattleWorld.Tap("PUMenu/Btn/BtnClose");
 			Frames.Step();
@@ -151,7 +142,7 @@ namespace Game.Tests
 			Frames.Run(2);
 			Assert.False(PopupShown);
 			Assert.Contains("iOS Only.", UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text));
-			Assert.True(File.Exists(Path.Combine(m_Dir, "XmlData.bin")));
+			Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
 			Assert.Empty(SceneManager.s_Requested);
 
 			BattleWorld.Tap("Btn/BtnOption");
