@@ -13,8 +13,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// The battle's chat feed, pause and give-up, special attack, stand-up taps, and the result screen's
-	// level-up picks, news panels and ad boost, on the BattleWorld scene.
+	// The battle's chat feed, pause and give-up, special attack, stand-up taps, enemy AI and TKO, and the
+	// result screen's level-up picks, news panels and ad boost, on the BattleWorld scene.
 	[Collection("Engine")]
 	public class BattleMoreTests : System.IDisposable
 	{
@@ -216,6 +216,46 @@ namespace Game.Tests
 			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
 			Assert.Equal(new[] { "BoxingLoading" }, SceneManager.s_Requested);
 			Assert.True(Cat.CheckBoostParam());
+		}
+
+		[Fact]
+		public void LeftAloneAMiddleEnemyWindsUpItsTablesPunchesOverFramesAndTheyLand()
+		{
+			var player = BattleWorld.Fight(enemyPower: 0, course: COURSE_TYPE.MIDDLE, ai: AI_Type.Middle);
+			var anim = BattleWorld.Enemy.CharaAnim;
+			int hp = player.Param.HitPoint, held = 0;
+			var clips = new List<string>();
+			BattleWorld.RunUntil(() =>	// no input: only each strike clip's Attack event, on its third frame
+			{
+				if (clips.LastOrDefault() != anim.currentState) { clips.Add(anim.currentState); held = 0; }
+				if (held++ == 2 && (anim.currentState == "Enemy_Attack" || anim.currentState == "Enemy_Attack_NormalHi")) BattleWorld.EnemyPunchLands();
+				return clips.Contains("Enemy_Attack_NormalHi") && clips.Last() == "Common_Neutral";
+			});
+			// the Middle table's low and high punches (not the Beginner's 06), each after its own wind-up, then back to neutral
+			Assert.Matches(@"^(Common_Neutral Enemy_Attack_Kamae(_NormalHi|) Enemy_Attack\2 )+Common_Neutral$", string.Join(" ", clips));
+			Assert.Contains("Enemy_Attack", clips);
+			Assert.Equal(hp - clips.Count / 3, player.Param.HitPoint);	// no power: 1 a punch
+		}
+
+		[Fact]
+		public void AThirdDownInARoundEndsTheFightAsATKOWinWithNoCount()
+		{
+			var player = BattleWorld.Fight(enemyHP: 10);	// a punch downs it, and it gets up
+			var enemy = BattleWorld.Enemy;
+			var feed = FeedUntil(() =>
+			{
+				if (enemy.CurrentStateID == EnemyControl.States.NEUTRAL && player.CurrentStateID == PlayerControl.States.NEUTRAL)
+					BattleWorld.Press(StampPanelManager.BUTTON_ID.ATTACK);
+				return GameObject.Find("BtnGoNext") != null;
+			});
+			string dog = CharaProvider.ENEMY_F_NAME[0];
+			Assert.Equal(3, enemy.Param.DownCountOnRound);
+			Assert.Equal(new[] { dog + ": 負けたね…", "レフェリー: T K O !" }, feed.Skip(feed.Count - 2));
+			Assert.DoesNotContain("レフェリー: 10!", feed);
+			BattleWorld.Tap("BtnGoNext");	// a win
+			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
+			Assert.Equal(new[] { "BoxingLoading" }, SceneManager.s_Requested);
+			Assert.Equal(STAGE_TYPE.STAGE_02, PlayerDataManager.GetDataInstance().CurrentStage);
 		}
 	}
 }

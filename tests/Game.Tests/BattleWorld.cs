@@ -19,7 +19,7 @@ namespace Game.Tests
 		public static GameObject Controller;
 		public static BoxBattleScene Scene;
 
-		public static void Build(int enemyPower, int enemyHP, COURSE_TYPE course, STAGE_TYPE stage)
+		public static void Build(int enemyPower, int enemyHP, COURSE_TYPE course, STAGE_TYPE stage, AI_Type ai)
 		{
 			SceneManager.s_Requested.Clear();
 			Lib.Audio.DestroyInstance();
@@ -99,7 +99,7 @@ namespace Game.Tests
 			var enemy = Prefab(stageData.FighterDataFullPath, typeof(EnemyControl), typeof(EnemyCData));
 			var data = enemy.GetComponent<EnemyCData>();
 			data.ST_SNSCharacter = SNSSimulator.eID.FighterDog;
-			data.ST_AIType = AI_Type.Beginner;
+			data.ST_AIType = ai;
 			data.ST_HitPoint = enemyHP;
 			data.ST_AttackPower = enemyPower;
 			data.ST_DefencePower = 10;
@@ -131,10 +131,10 @@ namespace Game.Tests
 		}
 
 		// Builds the scene and runs it to the bell: both fighters in NEUTRAL.
-		public static PlayerControl Fight(int enemyPower = 100, int enemyHP = 500, COURSE_TYPE course = COURSE_TYPE.BEGINNER, STAGE_TYPE stage = STAGE_TYPE.STAGE_01)
+		public static PlayerControl Fight(int enemyPower = 100, int enemyHP = 500, COURSE_TYPE course = COURSE_TYPE.BEGINNER, STAGE_TYPE stage = STAGE_TYPE.STAGE_01, AI_Type ai = AI_Type.Beginner)
 		{
 			Random.InitState(1);
-			Build(enemyPower, enemyHP, course, stage);
+			Build(enemyPower, enemyHP, course, stage, ai);
 			EndAnnouncement("ROUND 1");
 			RunUntil(() => Player.CurrentStateID == PlayerControl.States.NEUTRAL && Enemy.CurrentStateID == EnemyControl.States.NEUTRAL);
 			return Player;
