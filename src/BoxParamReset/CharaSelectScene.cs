@@ -158,7 +158,7 @@ namespace BoxParamReset
         {
 			// The course selection is reset only when the fighter on exit differs from the one on
 			// entry; going back to the entry tab before leaving keeps the selected course.
-			if (_localSelect != (int)_entrySelectedChara) {
+			if (PlayerDataManager.GetCurrentPlayerCharacter() != _entrySelectedChara) {
 				BoxCourse.CourseScene.ResetSelectedCource();
 			}
 
@@ -312,10 +312,8 @@ namespace BoxParamReset
 
                         // 所持キャラ変更
                         PLAYER_CHARACTER chara = (PLAYER_CHARACTER)_localSelect;
-                        // Switching tabs changes the current player character at once, even for a
-                        // fighter that is not owned, so leaving the screen keeps whatever tab was
-                        // last picked.
-                        PlayerDataManager.ChangePlayerCharater(chara);
+                        // Only an owned fighter becomes the current one; leaving keeps the last owned pick.
+                        if (PlayerDataManager.IsHaveCharacter(chara)) PlayerDataManager.ChangePlayerCharater(chara);
 
                         redraw();
                         _playSE(SE_ID.CommonSelect);
@@ -329,6 +327,7 @@ namespace BoxParamReset
             		bool is_have = PlayerDataManager.IsHaveCharacter(selchara);
                     if (is_have)
                     {
+                        PlayerDataManager.ChangePlayerCharater(selchara);
                         _playSE(SE_ID.CommonSubmitStrong);
                         _GoNextScene("BoxingHome");
                     }

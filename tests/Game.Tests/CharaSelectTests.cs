@@ -95,9 +95,28 @@ namespace Game.Tests
 			Assert.True(Get<Image>("ButtonDecide").enabled);
 			Assert.False(Get<Image>("ButtonBuy").enabled);
 
+			Assert.Equal(PLAYER_CHARACTER.Cat01, PlayerDataManager.GetCurrentPlayerCharacter());
 			scene._ButtonAction(Decide);
 			Frames.Run(30);
 			Assert.Equal("BoxingHome", SceneManager.s_Requested.Last());
+			Assert.Equal(PLAYER_CHARACTER.Fox01, PlayerDataManager.GetCurrentPlayerCharacter());
+		}
+
+		[Fact]
+		public void AnUnownedTabThenBackLeavesWithTheFighterOnEntry()
+		{
+			var scene = Open();
+			scene._ButtonAction(Cow);
+			Tap("Btn/BtnBack");
+			Frames.Run(30);
+			Assert.Equal("BoxingHome", SceneManager.s_Requested.Last());
+			UnityEngine.Object.Destroy(scene.gameObject);	// what loading the next scene does
+			Frames.Step();
+			Assert.Equal(PLAYER_CHARACTER.Cat01, PlayerDataManager.GetCurrentPlayerCharacter());
+			DataRulesTests.FreshFighters();
+			PlayerDataManager.ChangePlayerCharater(PLAYER_CHARACTER.Cow01);
+			SaveLoadManager.GetInstance().Load();
+			Assert.Equal(PLAYER_CHARACTER.Cat01, PlayerDataManager.GetCurrentPlayerCharacter());
 		}
 
 		[Fact]
