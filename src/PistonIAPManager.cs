@@ -220,6 +220,13 @@ public class PistonIAPManager : IStoreListener
     //リストア時の処理
     public void iOSRestorePurchases()
     {
+		// 初期化前は何もしない（購入処理と同様）
+		if( ! IsInitialized() ){
+			Debug.Log("Not initialized.");
+			return;
+		}
+		// リストアされた購入はProcessPurchaseに再度渡され、レシート検証を経て付与される
+		extensions.GetExtension<IAppleExtensions>().RestoreTransactions( result => Debug.Log("RestorePurchases result: " + result) );
     }
 
     //購入の成否判定（不正防止）

@@ -1,6 +1,8 @@
 // A plain stand-in for the store library Unity IAP (UnityEngine.Purchasing): only the members the game calls.
 // It is a billing stand-in and answers unpaid: InitiatePurchase ends in OnPurchaseFailed, unless a test's own call
 // StandInStore.SetPaying(true) sets it to pay. Its answers come on the next frame, as a store's do.
+// Restoring (IAppleExtensions.RestoreTransactions) hands each non-consumable purchase it issued a receipt for to
+// ProcessPurchase again, then calls back true; it issues receipts only while paying, so unpaid nothing is restored.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -26,7 +28,15 @@ namespace UnityEngine.Purchasing
 		void InitiatePurchase(string productId);
 	}
 
-	public interface IExtensionProvider { }
+	public interface IExtensionProvider
+	{
+		T GetExtension<T>();
+	}
+
+	public interface IAppleExtensions
+	{
+		void RestoreTransactions(Action<bool> callback);
+	}
 
 	public class StandardPurchasingModule
 	{
@@ -39,7 +49,7 @@ namespace UnityEngine.Purchasing
 		public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			m_Products.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
+			m_Products.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
 			return this;
 		}
 	}
@@ -48,6 +58,7 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
+		public ProductType type { get; internal set; }
 	}
 
 	public class ProductMetadata
@@ -87,7 +98,7 @@ namespace UnityEngine.Purchasing
 	}
 
 	// The stand-in store: it holds the configured products and issues a receipt for each paid purchase.
-	public class StandInStore : IStoreController, IExtensionProvider
+	public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
 	{
 		public const decimal Price = 120m;
 		internal static bool s_Paying;
@@ -116,6 +127,23 @@ namespace UnityEngine.Purchasing
 				product.receipt = "{\"Store\":\"StandInStore\",\"TransactionID\":\"" + id + "\",\"Payload\":\"" + productId + "\"}";
 				s_Issued[product.receipt] = new Security.StandInReceipt { productID = productId, purchaseDate = DateTime.UtcNow, transactionID = id };
 				m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
+			});
+		}
+
+		public T GetExtension<T>() { return (T)(object)this; }
+
+		public void RestoreTransactions(Action<bool> callback)
+		{
+			Frames.Later(0f, () =>
+			{
+				foreach (var issued in s_Issued)
+				{
+					var product = products.WithID(issued.Value.productID);
+					if (product == null || product.definition.type != ProductType.NonConsumable) continue;
+					product.receipt = issued.Key;
+					m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
+				}
+				callback(true);
 			});
 		}
 	}

@@ -5,6 +5,7 @@ using System.Reflection;
 using BoxTitle;
 using Data;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
@@ -59,7 +60,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Common.Flick.CurrentFlickSensitivityLevel = Common.Flick.DefaultFlickSensitivityLevel;
-			m_Folder.Dispose();
+			CharaSelectTests.EndMenu(m_Folder);
 		}
 
 		static Lib.Audio Audio { get { return Lib.Audio.GetInstance().GetComponent<Lib.Audio>(); } }
@@ -152,6 +153,25 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("ImageAppliTop"));
 			Frames.Run(30);
 			Assert.Equal(new[] { "BoxingLicense" }, SceneManager.s_Requested);
+		}
+
+		[Fact]
+		public void RestoreGrantsNothingUnpaidAndBringsBackAFighterBoughtBeforeANewInstall()
+		{
+			CharaSelectTests.FreshMenu();
+			var iap = PistonIAPManager.GetInstance();
+			TitleWorld.Run();
+			Action restore = () => { BattleWorld.Tap("Btn/BtnOption"); Frames.Step(); BattleWorld.Tap("PUMenu/Btn/BtnRestore"); Frames.Run(2); };
+			restore();
+			Assert.False(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Fox01));
+
+			StandInStore.SetPaying(true);
+			iap.OnPurchaseClicked("playable_character_01");
+			Frames.Run(2);
+			DataRulesTests.FreshFighters();	// a new install
+			Assert.False(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Fox01));
+			restore();
+			Assert.True(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Fox01));
 		}
 	}
 }
