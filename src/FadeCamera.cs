@@ -46,4 +46,17 @@ public class FadeCamera : SingletonMonoBehaviour<FadeCamera>
 			fading = false;
 		}
 	}
+
+	void OnGUI()
+	{
+		if (m_Alpha <= 0.0f)
+		{
+			return;
+		}
+		// 画面全体を黒で覆う
+		Color color = GUI.color;
+		GUI.color = new Color(0.0f, 0.0f, 0.0f, m_Alpha);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), Texture2D.whiteTexture);
+		GUI.color = color;
+	}
 }

@@ -26,6 +26,7 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
+	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
 		public string text = "";
@@ -190,6 +191,7 @@ namespace UnityEngine
 		}
 		public static bool Button(Rect position, string text) { return Clicked(position); }
 		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static void DrawTexture(Rect position, Texture image) { }
 	}
 	public class GUILayoutOption { }
 	public static class GUILayout

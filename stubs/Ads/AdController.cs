@@ -1,3 +1,5 @@
+// A plain stand-in for the outside ad network's manager, the component of the scene object "ExternalAdManager":
+// SceneBase starts it at the end of a scene's fade-in and stops it when the scene is left. It shows no ads.
 using UnityEngine;
 
 /// <summary>
