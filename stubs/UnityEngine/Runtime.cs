@@ -152,7 +152,7 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
-		public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
+		public static Texture2D whiteTexture { get; } = new Texture2D(4, 4);
 		// Reads the size from a PNG header; the pixels are not kept.
 		public bool LoadImage(byte[] data)
 		{
