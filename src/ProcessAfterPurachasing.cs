@@ -46,9 +46,9 @@ public class ProcessAfterPurachasing {
 		}
 		GameObject gameConterller = GameObject.Find ("GameController");
 
-		if (gameConterller != null) {
-			// Character select is refreshed only when a GameController object exists in the
-			// current scene.
+		if (gameConterller != null && gameConterller.GetComponent<CharaSelectScene> () != null) {
+			// Character select is refreshed only when the current scene's GameController holds
+			// a CharaSelectScene.
 			gameConterller.GetComponent<CharaSelectScene> ().AfterPurchase ();
 		}
 	}

@@ -156,7 +156,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void RestoreGrantsNothingUnpaidAndBringsBackAFighterBoughtBeforeANewInstall()
+		public void RestoreGrantsNothingUnpaidAndBringsBackTheFightersBoughtBeforeANewInstall()
 		{
 			CharaSelectTests.FreshMenu();
 			var iap = PistonIAPManager.GetInstance();
@@ -168,10 +168,13 @@ namespace Game.Tests
 			StandInStore.SetPaying(true);
 			iap.OnPurchaseClicked("playable_character_01");
 			Frames.Run(2);
+			iap.OnPurchaseClicked("playable_character_03");
+			Frames.Run(2);
 			DataRulesTests.FreshFighters();	// a new install
 			Assert.False(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Fox01));
 			restore();
 			Assert.True(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Fox01));
+			Assert.True(PlayerDataManager.IsHaveCharacter(PLAYER_CHARACTER.Penguin01));
 		}
 	}
 }
