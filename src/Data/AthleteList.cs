@@ -75,16 +75,16 @@ namespace Data
 			for(int entry_idx = 0; entry_idx < ENTRY_MAX; entry_idx++)
 			{
 				m_Member[entry_idx] = eAthlete.None;
-				// With resetRec false, records and rankings survive while member slots are
-				// cleared, so rankings can point at slots that are now empty.
+				// With resetRec false, records survive while member slots are cleared; rankings
+				// are always reset, so none points at a slot that is now empty.
 				if(resetRec == true)
 				{
 					for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++)
 					{
 						m_PastTime[race_idx, entry_idx].Reset();
-						m_SortedRank[race_idx, entry_idx] = ENTRY_IDX_NONE;
 					}
 				}
+				for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++) m_SortedRank[race_idx, entry_idx] = ENTRY_IDX_NONE;
 			}
 
 			m_NowRace = eRace.None;
@@ -301,8 +301,8 @@ namespace Data
 			if(target_race == eRace.None) target_race = m_NowRace;
 			if(target_race == eRace.None) return false;
 			
-			// Sort keys: communication -1 first, then times, then fouls at 5999999+1; empty slots
-			// are skipped. Unset non-foul records have time 0 and so sort with the fastest.
+			// Sort keys: communication -1 first, then times, then fouls at 5999999+1, then unset
+			// records at 5999999+2; empty slots are skipped.
 			int foul_time = PastTime.intMaxTime + 1;	// ファールはあとにソートされる
 			int non_time = PastTime.intMaxTime + 2;	// 未設定は最後
 			int prior_time = -1;						// 優先
@@ -316,6 +316,7 @@ namespace Data
 				{
 					if(m_PastTime[(int)target_race, i].communication == true) sort_num[i] = prior_time;
 					else if(m_PastTime[(int)target_race, i].foul == true) sort_num[i] = foul_time;
+					else if(m_PastTime[(int)target_race, i].isSet == false) sort_num[i] = non_time;
 					else sort_num[i] = m_PastTime[(int)target_race, i].intTime;
 				}
 				else
@@ -329,7 +330,7 @@ namespace Data
 			int rank = 0;
 			while(true)
 			{
-				int min_time = non_time;
+				int min_time = non_time + 1;
 				int min_idx = -1;
 				for(int i = 0; i < ENTRY_MAX; i++)
 				{

@@ -170,8 +170,10 @@ namespace Data
 				m_Minute = (int)Math.Floor(value / 60.0f);
 				m_Second = (int)Math.Floor(value - (m_Minute * 60.0f));
 				// Rounds to the nearest millisecond. A value like 1.9996 gives 1000 ms, which is
-				// not carried over into the seconds.
+				// carried over into the seconds, and 60 seconds into the minutes.
 				m_MilliSecond = (int)((value - (m_Minute * 60.0f) - (m_Second * 1.0f)) * 1000 + 0.5f);
+				if(m_MilliSecond > 999){ m_MilliSecond -= 1000; m_Second++; }
+				if(m_Second > 59){ m_Second -= 60; m_Minute++; }
 				
 		   		if(m_Minute > 99) m_Minute = 99;
 				m_bSet = true;

@@ -170,7 +170,8 @@ namespace Data {
 		//@brief	挑戦に必要なスタミナを満たしてるかチェック
 		//-------------------------------------------------------------------------------
 		public bool StaminaCheckForChallenge(COURSE_TYPE course, PLAYER_CHARACTER chara) {
-			// Unlike DownStamina this reads stored stamina without a refill recalculation first.
+			// Refill is applied first, as in DownStamina, so stamina earned while idle counts.
+			_RecalculationStamina();
 			if(_PData.CurrentStamina >= GetNeedStaminaNum(course, chara)) {
 				return true;
 			}

@@ -47,8 +47,8 @@ namespace Lib
                 m_CustomerID = "rnd." + now.GetHashCode();
             }
             // Both sizes are formatted as width, "x", height, for example "1280x720".
-            m_ScreenResolution = Screen.width + "x" + Screen.height;
-            m_ViewPortSize = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
+            m_ScreenResolution = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
+            m_ViewPortSize = Screen.width + "x" + Screen.height;
             m_UserLanguage = Application.systemLanguage.ToString();
             m_Called = called;
         }
@@ -58,7 +58,10 @@ namespace Lib
         {
             WWWForm param = new WWWForm();
             _AddDefaultFields(ref param);
-            // A session start or end is marked with sc on a hit whose t field is never set here.
+            // A session start or end is marked with sc on an event hit of its own.
+            param.AddField("t", "event");
+            param.AddField("ec", "session");
+            param.AddField("ea", "start");
             param.AddField("sc", "start");
             _MakeRequest(param);
             LogHelper.Log("GoogleAnalytics:送信開始");
@@ -68,6 +71,9 @@ namespace Lib
         {
             WWWForm param = new WWWForm();
             _AddDefaultFields(ref param);
+            param.AddField("t", "event");
+            param.AddField("ec", "session");
+            param.AddField("ea", "end");
             param.AddField("sc", "end");
             _MakeRequest(param);
             LogHelper.Log("GoogleAnalytics:送信終了");
@@ -128,7 +134,7 @@ namespace Lib
         {
             WWW www = new WWW(GOOGLE_URL, param);
             // Without a MonoBehaviour to run the coroutine, the request is still created but
-            // nothing waits for it or reports its errors.
+            // nothing waits for it, reports its errors or disposes of it.
             if (m_Called != null)
             {
                 m_Called.StartCoroutine(_WaitForRequest(www));
@@ -143,6 +149,7 @@ namespace Lib
             {
                 LogHelper.Log("GoogleAnalytics:Error " + www.error);
 			}
+            www.Dispose();
 		}
 	}
 }

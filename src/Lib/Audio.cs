@@ -670,8 +670,9 @@ namespace Lib
         }
 
         /// <summary>
-        /// Sets Pause whatever the current state is. This drops an unfinished fade, because Resume
-        /// then goes straight to Play at the current volume.
+        /// Sets Pause whatever the current state is, except that All leaves stopped channels
+        /// stopped. This drops an unfinished fade, because Resume then goes straight to Play at the
+        /// current volume.
         /// </summary>
         public void PauseBGM(eBGMChannel channel)
         {
@@ -685,6 +686,7 @@ namespace Lib
                 for (int i = 0; i < (int)eBGMChannel.Num; ++i)
                 {
                     stAudioPlayer st = m_BGMPlayerList[i];
+                    if (eState.Stop == st.m_State) continue;
                     st.m_State = eState.Pause;
                     st.m_Source.Pause();
                     m_BGMPlayerList[i] = st;
@@ -1085,6 +1087,7 @@ namespace Lib
                 for (int i = 0; i < (int)eSEChannel.Num; ++i)
                 {
                     stAudioPlayer st = m_SEPlayerList[i];
+                    if (eState.Stop == st.m_State) continue;
                     st.m_State = eState.Pause;
                     st.m_Source.Pause();
                     m_SEPlayerList[i] = st;

@@ -63,26 +63,24 @@ namespace Lib
 			_doc.XmlResolver = null;
 			MemoryStream _ms = new MemoryStream(_StringToUTF8Array(xmlData));
 			_doc.Load(_ms);
-			// Only the first element with this tag is used. A tag that is absent makes the indexer
-			// return null, and reading InnerText then throws.
-			string _ret =_doc.GetElementsByTagName(tag)[0].InnerText;
+			// Only the first element with this tag is used. A tag that is absent gives null.
+			string _ret =_doc.GetElementsByTagName(tag)[0]?.InnerText;
 			return _ret;
 		}
 
 		/// <summary>
-		/// Unlike Load, this calls _Read on the main path without checking that the file exists
-		/// first. It returns decrypted XML text, or null when both files are empty or the backup is
-		/// off.
+		/// A missing file reads as empty. It returns decrypted XML text, or null when both files are
+		/// missing or empty, or the main one is and the backup is off.
 		/// </summary>
 		public string LoadXmlStr()
 		{
-		    string _xml		= _Read( _GetFullPath() );
+		    string _xml		= IsExist(true) ? _Read( _GetFullPath() ) : string.Empty;
 		    
 		    if( _xml == string.Empty)
 		    {
 			    if( ChkFlag(FLAG_BACK_UP) )
 			    {
-				    _xml = _Read( _GetBackUpFullPath() );
+				    _xml = IsExist(false) ? _Read( _GetBackUpFullPath() ) : string.Empty;
 				    if(_xml == string.Empty){ return null;}
 			    }
 			    else
@@ -288,12 +286,11 @@ namespace Lib
 			byte[] dst		= new byte[ src.Length ]; 	      
 			MemoryStream		memoryStream = new MemoryStream(src);	      
 			CryptoStream		cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read);	      
-			       // Read is called only once and its return value is ignored, so dst may be
-			       // filled only partly and any bytes left unread stay zero. dst is sized to the
-			       // ciphertext, which is at least one block longer than the plaintext, so the
-			       // string always carries trailing NUL characters after the XML.
-			       cryptoStream.Read(dst, 0, dst.Length);	      
-			return System.Text.Encoding.UTF8.GetString(dst);
+			       // Read until the stream ends; dst is sized to the ciphertext, which is at least
+			       // one block longer than the plaintext, so only the bytes read are decoded.
+			int	_len = 0, _n;
+			while( (_n = cryptoStream.Read(dst, _len, dst.Length - _len)) > 0 ){ _len += _n; }
+			return System.Text.Encoding.UTF8.GetString(dst, 0, _len);
 		}
 		
 		bool ChkFlag(uint flag)

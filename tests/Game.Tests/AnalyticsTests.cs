@@ -53,8 +53,10 @@ namespace Game.Tests
 				Assert.Equal(SystemInfo.deviceUniqueIdentifier, p["cid"]);
 				Assert.Equal("Japanese", p["ul"]);
 			}
-			Assert.Equal(new[] { "end", "start" }, posts.Where(p => p.ContainsKey("sc")).Select(p => p["sc"]).OrderBy(s => s));
-			var view = posts.Single(p => p.ContainsKey("t"));
+			// the session's start and end each go on an event hit of their own: a hit without a type counts for nothing
+			Assert.Equal(new[] { "event|session|end|end", "event|session|start|start" },
+				posts.Where(p => p.ContainsKey("sc")).Select(p => p["t"] + "|" + p["ec"] + "|" + p["ea"] + "|" + p["sc"]).OrderBy(s => s));
+			var view = posts.Single(p => !p.ContainsKey("sc"));
 			Assert.Equal("appview", view["t"]);
 			Assert.Equal("BoxingTitle", view["cd"]);
 		}

@@ -98,6 +98,9 @@ namespace Game.Tests
 			Assert.False(ch0.isPlaying);
 			Assert.Equal(0f, ch0.volume);
 			Assert.Equal(eState.Stop, audio.GetBGMState(eBGMChannel.All));
+			audio.PauseBGM(eBGMChannel.All);	// stopped channels stay stopped: a resume plays no old track
+			audio.ResumeBGM(eBGMChannel.All);
+			Assert.DoesNotContain(Sources, s => s.isPlaying);
 		}
 
 		[Fact]
@@ -115,6 +118,8 @@ namespace Game.Tests
 			Assert.False(Sources[11].isPlaying);
 
 			audio.StopSE(eSEChannel.All);
+			audio.PauseSE(eSEChannel.All);	// stopped channels stay stopped: a resume replays nothing
+			audio.ResumeSE(eSEChannel.All);
 			Assert.DoesNotContain(Sources, s => s.isPlaying);
 			audio.mute = false;
 			Assert.DoesNotContain(Sources, s => s.mute);

@@ -90,6 +90,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WithoutAVersionNameTheSaveIsStillWrittenAsVersionZero()
+		{
+			string version = PlayerSettings.bundleVersion;
+			PlayerSettings.bundleVersion = "";	// as in the editor or a build other than Android
+			try
+			{
+				SaveLoadManager.GetInstance().Save();
+				Assert.Equal(0, SaveLoadManager.GetInstance().appVer);
+				Assert.True(File.Exists(Path.Combine(m_Folder.Dir, "XmlData.bin")));
+			}
+			finally { PlayerSettings.bundleVersion = version; }
+		}
+
+		[Fact]
+		public void TheSavedXmlReadsBackWholeAndFromTheBackupWhenTheMainFileIsGone()
+		{
+			var xml = new Lib.XmlSaveLoad();
+			xml.Save(new SaveLoadManager.SaveData { appVer = 10203 }, typeof(SaveLoadManager.SaveData));
+			string text = xml.LoadXmlStr();
+			Assert.EndsWith("</SaveData>", text);	// no padding left after the XML
+			Assert.Equal("10203", xml.GetTagContent(text, "appVer"));
+			File.Delete(Path.Combine(m_Folder.Dir, "XmlData.bin"));
+			Assert.Equal(text, xml.LoadXmlStr());
+		}
+
+		[Fact]
 		public void WithoutASaveFileTheFightersKeepTheirFreshData()
 		{
 			var cat = PlayerData.GetInstance(PLAYER_CHARACTER.Cat01);
