@@ -19,6 +19,7 @@ public class GUITextBehavior : MonoBehaviour {
 		previous_screen_width = Screen.width;
 		
 		base_fontSize = GetComponent<GUIText>().fontSize;
+		base_pixelOffset = GetComponent<GUIText>().pixelOffset;
 		
 		resizeGuitext();
 	}

@@ -525,7 +525,7 @@ namespace BoxGame
 					
 					_gameResult = GAME_RESULT.NONE;
 					
-					if(roundData.RoundNum >= 3 && Flag.isEnemyKO == false){	// 判定で負ける
+					if(roundData.RoundNum >= 3 && Flag.isEnemyKO == false && Flag.isPlayerKO == false){	// 判定で負ける
 						_gameResult = GAME_RESULT.LOSE_JUDGE;
 					}
 					else if(Flag.isPlayerKO == true){				// プレイヤーがKOされた

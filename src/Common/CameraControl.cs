@@ -144,6 +144,10 @@ namespace Common
                     
                     uci.transform.position = new Vector3((Define.RIGHT_EDGE_X + Define.LEFT_EDGE_X) / 2, y, -10.0f);
                 }
+
+                // A size or height already on its target has nothing left to zoom.
+                if (targetOrthographicSize == uci.orthographicSize) doZoomSize = false;
+                if (targetPositionY == uci.transform.position.y) doZoomPosition = false;
             }
         }
 

@@ -109,6 +109,7 @@ namespace Draw {
 						marginR = toColor.r - fromColor.r;
 						marginG = toColor.g - fromColor.g;
 						marginB = toColor.b - fromColor.b;
+						IsReverse = false;
 		
 						DoBlink = true;
 				}

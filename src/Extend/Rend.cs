@@ -27,7 +27,8 @@ namespace Extend {
 				return;
 			}
 			// Direction comes from the sign of the speed, not from the target; the stop check only
-			// looks ahead in that direction, so the sign must point towards dstRed.
+			// looks ahead in that direction, so the sign must point towards dstRed. A channel
+			// already on its target has its speed zeroed, which ends its fade.
 			if( dstRed != red ) {
 				if( speedRed > 0.0f ) {
 					// The setter clamps to 0..1, e.g. 0.9 plus a step of 0.3 is stored as 1.0,
@@ -48,6 +49,9 @@ namespace Extend {
 					}
 				}
 			}
+			else {
+				speedRed = 0.0f;
+			}
 			if( dstGreen != green ) {
 				if( speedGreen > 0.0f ) {
 					green += FPS.Value( speedGreen );
@@ -63,6 +67,9 @@ namespace Extend {
 						speedGreen = 0.0f;
 					}
 				}
+			}
+			else {
+				speedGreen = 0.0f;
 			}
 			if( dstBlue != blue ) {
 				if( speedBlue > 0.0f ) {
@@ -80,6 +87,9 @@ namespace Extend {
 					}
 				}
 			}
+			else {
+				speedBlue = 0.0f;
+			}
 			// Same rule as red: the sign of speedAlpha must point towards dstAlpha.
 			if( dstAlpha != alpha ) {
 				if( speedAlpha > 0.0f ) {
@@ -96,6 +106,9 @@ namespace Extend {
 						speedAlpha = 0.0f;
 					}
 				}
+			}
+			else {
+				speedAlpha = 0.0f;
 			}
 		}
 		//----------------------------------------

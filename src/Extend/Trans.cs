@@ -76,6 +76,10 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedPosXOverride = 0;
+            }
 
             if (dstPosY != posY)
             {
@@ -101,6 +105,10 @@ namespace Extend
                         speedPosYOverride = 0;
                     }
                 }
+            }
+            else
+            {
+                speedPosYOverride = 0;
             }
 
             if (dstPosZ != posZ)
@@ -128,6 +136,10 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedPosZOverride = 0;
+            }
 
             //目標角度に達していなければ
             if (dstEulerRotX != m_TmpRot.x)
@@ -135,14 +147,14 @@ namespace Extend
                 //正の速度なら加算
                 if (speedEulerRotX > 0)
                 {
-                    eulerRotX += Common.FPS.Value(speedEulerRotX);
+                    eulerRotX += _FoldX(m_TmpRot.x) * Common.FPS.Value(speedEulerRotX);
                     // The same step goes into both the real angle and the tracked angle so the two
                     // stay in step.
                     m_TmpRot.x += Common.FPS.Value(speedEulerRotX);
 
                     if (dstEulerRotX <= m_TmpRot.x)
                     {
-                        eulerRotX = dstEulerRotX;
+                        eulerRotX = (_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX;
                         speedEulerRotXOverride = 0;
                         // After arrival the tracked angle drops to 0. Any later rotation needs a
                         // new target set, because the target setters reseed m_TmpRot from the live
@@ -153,16 +165,20 @@ namespace Extend
                 //負の速度なら減算
                 else if (speedEulerRotX < 0)
                 {
-                    eulerRotX += Common.FPS.Value(speedEulerRotX);
+                    eulerRotX += _FoldX(m_TmpRot.x) * Common.FPS.Value(speedEulerRotX);
                     m_TmpRot.x += Common.FPS.Value(speedEulerRotX);
 
                     if (dstEulerRotX >= m_TmpRot.x)
                     {
-                        eulerRotX = dstEulerRotX;
+                        eulerRotX = (_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX;
                         speedEulerRotXOverride = 0;
                         m_TmpRot.x = 0;
                     }
                 }
+            }
+            else
+            {
+                speedEulerRotXOverride = 0;
             }
 
             if (dstEulerRotY != m_TmpRot.y)
@@ -194,6 +210,10 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedEulerRotYOverride = 0;
+            }
 
             if (dstEulerRotZ != m_TmpRot.z)
             {
@@ -224,6 +244,10 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedEulerRotZOverride = 0;
+            }
 
             if (dstScaleX != scaleX)
             {
@@ -249,6 +273,10 @@ namespace Extend
                         speedScaleXOverride = 0;
                     }
                 }
+            }
+            else
+            {
+                speedScaleXOverride = 0;
             }
 
             if (dstScaleY != scaleY)
@@ -276,6 +304,10 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedScaleYOverride = 0;
+            }
 
             if (dstScaleZ != scaleZ)
             {
@@ -302,23 +334,39 @@ namespace Extend
                     }
                 }
             }
+            else
+            {
+                speedScaleZOverride = 0;
+            }
         }
 
         /// <summary>
-        /// Jumps every group that still has a speed straight to its target and stops it, so a
-        /// caller can finish an animation at once.
+        /// Unity reads an X angle between 90 and 270 degrees back folded, as 180 minus it with Y and
+        /// Z turned by 180, so while the tracked angle is there X moves the other way on the live
+        /// angle.
+        /// </summary>
+        private float _FoldX(float tracked)
+        {
+            float deg = ((tracked % 360) + 360) % 360;
+            return (deg > 90 && deg < 270) ? -1 : 1;
+        }
+
+        /// <summary>
+        /// Jumps every axis that still has a speed straight to its target and stops it, so a
+        /// caller can finish an animation at once; an axis with no speed stays where it is.
         /// </summary>
         public void ForceQuit()
         {
             if (speedPos != Vector3.zero)
             {
-                pos = dstPos;
+                pos = new Vector3(speedPosX != 0 ? dstPosX : posX, speedPosY != 0 ? dstPosY : posY, speedPosZ != 0 ? dstPosZ : posZ);
                 speedPos = Vector3.zero;
             }
 
             if (speedEulerRot != Vector3.zero)
             {
-                eulerRot = dstEulerRot;
+                eulerRot = new Vector3(speedEulerRotX != 0 ? ((_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX) : eulerRotX,
+                    speedEulerRotY != 0 ? dstEulerRotY : eulerRotY, speedEulerRotZ != 0 ? dstEulerRotZ : eulerRotZ);
                 // Targets may lie beyond 360 degrees, so the applied angles are wrapped with %.
                 // For example 450 becomes 90.
                 eulerRotX %= 360;
@@ -332,7 +380,7 @@ namespace Extend
 
             if (speedScale != Vector3.zero)
             {
-                scale = dstScale;
+                scale = new Vector3(speedScaleX != 0 ? dstScaleX : scaleX, speedScaleY != 0 ? dstScaleY : scaleY, speedScaleZ != 0 ? dstScaleZ : scaleZ);
                 speedScale = Vector3.zero;
             }
         }

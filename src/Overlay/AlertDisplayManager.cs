@@ -156,7 +156,8 @@ public class AlertDisplayManager : MonoBehaviour {
 
 	/// <summary>
 	/// Out-of-range types such as NONE are ignored; callbacks set for the buttons are replaced on
-	/// every call, so a later Display drops earlier ones.
+	/// every call, so a later Display drops earlier ones. Call it inside OnGUI, as the debug scene
+	/// does: MsgUnit measures the text with GUILayout.
 	/// </summary>
 	public void Display(WindowsType _type, string _str = "", Callback _cb1 = null, Callback _cb2 = null)
 	{

@@ -243,7 +243,7 @@ namespace Scene
 		{
 			m_Fade = SingletonMonoBehaviour<FadeCamera>.Instance;
 
-			ChkFlag(FLAG_INIT_FADE_OK);
+			SetFlag(FLAG_INIT_FADE_OK);
 		}
 
 		protected bool _IsFade()

@@ -46,7 +46,17 @@ namespace Game.Tests
 		{
 			var player = BattleWorld.Fight();
 			var enemy = BattleWorld.Enemy;
-			int hp = player.Param.HitPoint, sp = player.Param.SPGuage;
+			int hp = player.Param.HitPoint;
+			player.Param.GuardPer = 100;	// a guard roll that passes with no guard pressed: a plain guard
+			BattleWorld.EnemyPunchStarts();
+			BattleWorld.EnemyPunchLands();
+			Frames.Run(2);
+			Assert.Equal(PlayerControl.States.GUARDSUCCESS, player.CurrentStateID);
+			Assert.False(player.stateGUARDSUCCESS.IsJustDefence);
+			Assert.Equal(hp, player.Param.HitPoint);
+			int sp = player.Param.SPGuage;
+
+			BattleWorld.RunUntil(() => player.CurrentStateID == PlayerControl.States.NEUTRAL && enemy.CurrentStateID == EnemyControl.States.NEUTRAL);
 			BattleWorld.EnemyPunchStarts();
 			BattleWorld.Press(StampPanelManager.BUTTON_ID.DEFENCE);
 			Frames.Run(2);
@@ -110,8 +120,28 @@ namespace Game.Tests
 			BattleWorld.EndAnnouncement("TIME UP");
 			BattleWorld.Tap("BtnGoHome");
 			Assert.Equal("終了ラウンド 3  プレイヤーダウン 0", GameObject.Find("TextBattleResult").GetComponent<TextMesh>().text);
+			Assert.Equal(GAME_RESULT.LOSE_JUDGE, Result());
 			BattleWorld.RunUntil(() => SceneManager.s_Requested.Count > 0);
 			Assert.Equal(new[] { "BoxingHome" }, SceneManager.s_Requested);
+		}
+
+		[Fact]
+		public void AKnockoutInTheFinalRoundIsAKOLossNotAJudgeLoss()
+		{
+			BattleWorld.Fight(enemyPower: 10000);
+			BattleWorld.EndAnnouncement("ROUND 2");
+			BattleWorld.EndAnnouncement("FINAL ROUND");
+			BattleWorld.RunUntil(() => BattleWorld.Player.CurrentStateID == PlayerControl.States.NEUTRAL);
+			BattleWorld.EnemyPunchStarts();
+			BattleWorld.EnemyPunchLands();	// no tapping to stand up: the count reaches ten
+			BattleWorld.Tap("BtnGoHome");
+			Assert.Equal("終了ラウンド 3  プレイヤーダウン 1", GameObject.Find("TextBattleResult").GetComponent<TextMesh>().text);
+			Assert.Equal(GAME_RESULT.LOSE_KO, Result());
+		}
+
+		static GAME_RESULT Result()
+		{
+			return (GAME_RESULT)typeof(BoxBattleScene).GetField("_gameResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(BattleWorld.Scene);
 		}
 
 		class Owner { public FSM.FiniteStateMachine<Owner, int> Fsm; public List<string> Log = new List<string>(); }

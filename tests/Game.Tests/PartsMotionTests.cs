@@ -39,6 +39,45 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(-2f, 1f, 0f), t.pos);
 			Assert.Equal(new Vector3(3f, 3f, 3f), t.scale);
 			Assert.False(t.isAnimated);
+
+			t.dstPosY = 3f;
+			t.speedPos = new Vector3(0.5f, 0.5f, 0.5f);	// X and Z already stand on their targets
+			Frames.Run(5);
+			Assert.Equal(new Vector3(-2f, 3f, 0f), t.pos);
+			Assert.False(t.isAnimated);
+
+			t.dstEulerRotX = 180f;	// past 90, where the engine reads X back folded
+			t.speedEulerRotX = 10f;
+			Frames.Run(11);
+			Assert.InRange(Vector3.Distance(Quaternion.Euler(110f, 0f, 0f) * Vector3.up, t.transform.localRotation * Vector3.up), 0f, 1e-3f);
+			Frames.Run(7);
+			Assert.InRange(Vector3.Distance(-Vector3.up, t.transform.localRotation * Vector3.up), 0f, 1e-3f);
+			Assert.False(t.isAnimated);
+		}
+
+		[Fact]
+		public void AFadeTowardsTheColourAlreadyShownEndsAtOnce()
+		{
+			var rend = new GameObject("Fade", typeof(SpriteRenderer)).AddComponent<Extend.Rend>();
+			rend.alpha = 1f;
+			rend.dstAlpha = 1f;
+			rend.speedAlpha = 0.1f;
+			Frames.Step();
+			Assert.False(rend.isAnimated);
+		}
+
+		[Fact]
+		public void AZoomWhoseSizeIsAlreadyOnTargetEndsOnceTheHeightArrivesAndShakesWorkAgain()
+		{
+			var cam = new GameObject("Main Camera", typeof(Camera)).AddComponent<Common.CameraControl>();
+			cam.GetComponent<Camera>().orthographicSize = 30f;	// SetZoom's size; the height is elsewhere
+			cam.SetZoom();
+			Frames.Run(60);
+			Assert.Equal(36f, cam.transform.position.y);
+			Assert.False(cam.doZoom);
+			cam.Shake(Common.CameraControl.SHAKE_TYPE.Hi);
+			Frames.Step();
+			Assert.NotEqual(36f, cam.transform.position.y);
 		}
 
 		[Fact]
@@ -65,6 +104,23 @@ namespace Game.Tests
 			Assert.True(end < 0.1f);
 			Frames.Run(30);
 			Assert.Equal(end, Outline(material).r);	// not looped: it stays
+
+			typo.StartBlink(0.5f, false);	// again: out and back as the first time
+			Frames.Run(65);
+			Assert.True(Outline(material).r < 0.1f);
+		}
+
+		[Fact]
+		public void AGUITextScalesItsFontAndOffsetWithTheVisibleScreen()
+		{
+			var go = new GameObject("Label");
+			var text = go.AddComponent<GUIText>();
+			text.fontSize = 16;
+			text.pixelOffset = new Vector2(10f, 20f);
+			go.AddComponent<GUITextBehavior>();
+			Frames.Step();	// 720 x 1280 shows 720 x 1200 of the 480 x 800 design
+			Assert.Equal(24, text.fontSize);
+			Assert.Equal(new Vector2(15f, 30f), text.pixelOffset);
 		}
 
 		static Color Outline(Material m) { return m.GetColor("_OutlineColor"); }

@@ -139,8 +139,9 @@ namespace Actor.Enemy {
 						_waitTime = 0f;
 						// 行動
 						next_subStates = SubStates.GoNextState;
-					}else{
+					}else if(IsSaidAori == false){
 						entity.LinePostTxt(entity.CData.Txt_NeutralNormal_1_Aori);
+						IsSaidAori = true;
 					}
 					// Updated whether or not the roll succeeded, so the next roll waits a full
 					// poll interval.

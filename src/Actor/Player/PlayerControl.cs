@@ -289,8 +289,9 @@ public class PlayerControl : ActorControlBase
 				//ガード成功なのでディフェンス成功メッセージを送る
 				Messages.Message_Attack_Result AtkResultObj = new Messages.Message_Attack_Result();
 				// Invincibility gives a normal guard, never a just defence, so it grants no
-				// just-defence reward.
-				if (_guardTime < PlayerCData.WT_JustDefenceEffective && !Param.IsMuteki)
+				// just-defence reward; the guard timer counts only in GUARD, so a guard roll
+				// passing in any other state is a normal guard too.
+				if (CurrentStateID == States.GUARD && _guardTime < PlayerCData.WT_JustDefenceEffective && !Param.IsMuteki)
 				{	//ジャストガード処理
 					DisplayJustDefenceEffect();
 					AtkResultObj.Type = Messages.Message_Attack_Result.AtkResultType.JustDefence;
