@@ -77,14 +77,11 @@ namespace Data
 				m_Member[entry_idx] = eAthlete.None;
 				// With resetRec false, records survive while member slots are cleared; rankings
 				// are always reset, so none points at a slot that is now empty.
-				if(resetRec == true)
+				for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++)
 				{
-					for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++)
-					{
-						m_PastTime[race_idx, entry_idx].Reset();
-					}
+					if(resetRec == true) m_PastTime[race_idx, entry_idx].Reset();
+					m_SortedRank[race_idx, entry_idx] = ENTRY_IDX_NONE;
 				}
-				for(int race_idx = 0; race_idx < (int)eRace.Num; race_idx++) m_SortedRank[race_idx, entry_idx] = ENTRY_IDX_NONE;
 			}
 
 			m_NowRace = eRace.None;

@@ -147,14 +147,14 @@ namespace Extend
                 //正の速度なら加算
                 if (speedEulerRotX > 0)
                 {
-                    eulerRotX += _FoldX(m_TmpRot.x) * Common.FPS.Value(speedEulerRotX);
+                    eulerRotX += _FoldX() * Common.FPS.Value(speedEulerRotX);
                     // The same step goes into both the real angle and the tracked angle so the two
                     // stay in step.
                     m_TmpRot.x += Common.FPS.Value(speedEulerRotX);
 
                     if (dstEulerRotX <= m_TmpRot.x)
                     {
-                        eulerRotX = (_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX;
+                        eulerRotX = _LiveDstX();
                         speedEulerRotXOverride = 0;
                         // After arrival the tracked angle drops to 0. Any later rotation needs a
                         // new target set, because the target setters reseed m_TmpRot from the live
@@ -165,12 +165,12 @@ namespace Extend
                 //負の速度なら減算
                 else if (speedEulerRotX < 0)
                 {
-                    eulerRotX += _FoldX(m_TmpRot.x) * Common.FPS.Value(speedEulerRotX);
+                    eulerRotX += _FoldX() * Common.FPS.Value(speedEulerRotX);
                     m_TmpRot.x += Common.FPS.Value(speedEulerRotX);
 
                     if (dstEulerRotX >= m_TmpRot.x)
                     {
-                        eulerRotX = (_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX;
+                        eulerRotX = _LiveDstX();
                         speedEulerRotXOverride = 0;
                         m_TmpRot.x = 0;
                     }
@@ -345,10 +345,18 @@ namespace Extend
         /// Z turned by 180, so while the tracked angle is there X moves the other way on the live
         /// angle.
         /// </summary>
-        private float _FoldX(float tracked)
+        private float _FoldX()
         {
-            float deg = ((tracked % 360) + 360) % 360;
+            float deg = ((m_TmpRot.x % 360) + 360) % 360;
             return (deg > 90 && deg < 270) ? -1 : 1;
+        }
+
+        /// <summary>
+        /// The X target as the live angle reads it, on the same side of the fold as the tracked angle.
+        /// </summary>
+        private float _LiveDstX()
+        {
+            return (_FoldX() < 0) ? 180 - dstEulerRotX : dstEulerRotX;
         }
 
         /// <summary>
@@ -365,7 +373,7 @@ namespace Extend
 
             if (speedEulerRot != Vector3.zero)
             {
-                eulerRot = new Vector3(speedEulerRotX != 0 ? ((_FoldX(m_TmpRot.x) < 0) ? 180 - dstEulerRotX : dstEulerRotX) : eulerRotX,
+                eulerRot = new Vector3(speedEulerRotX != 0 ? _LiveDstX() : eulerRotX,
                     speedEulerRotY != 0 ? dstEulerRotY : eulerRotY, speedEulerRotZ != 0 ? dstEulerRotZ : eulerRotZ);
                 // Targets may lie beyond 360 degrees, so the applied angles are wrapped with %.
                 // For example 450 becomes 90.
