@@ -83,12 +83,12 @@ namespace Actor.Enemy
           
             //ディフェンス判定を作る
             int cost = 0;
-            bool defenceOK = entity.DiffenceCheck( body, effectHandle, ref cost );
+            bool isHit = entity.DiffenceCheck( body, effectHandle, ref cost );
 
-            // Despite the name, true here means the hit landed. Armour pays the cost and absorbs
+            // True here means the hit landed. Armour pays the cost and absorbs
             // the hit while armour and HP are both above zero. Otherwise the attack attribute is
             // stored before DAMAGE so that DAMAGE.Enter can read it.
-            if( defenceOK )
+            if( isHit )
             {
               entity.Param.HyperArmorPoint -= cost;
               if( entity.Param.IsCounterOK )
