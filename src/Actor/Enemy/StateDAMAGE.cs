@@ -124,8 +124,7 @@ namespace Actor.Enemy
       // Strictly greater than, so a wait of 0 still runs for one frame before leaving.
       if( stateTimer > stateChangeWT )
       {
-        bool battle = entity.HealthCheck();
-        if( !battle )
+        if( !entity.HealthCheck() )
         {
           entity.EndStun();
           nextState = EnemyControl.States.DOWN;
