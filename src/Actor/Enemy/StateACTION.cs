@@ -587,7 +587,7 @@ namespace Actor.Enemy
 
 				default:
 					// stateTimer > waitTimer はAttackResultが起きなかった場合のケア
-					if (stateTimer > waitTimer && waitTimer != -1)
+					if (stateTimer > waitTimer && waitTimer != WAIT_FOREVER)
 					{
 						// END_NEUTRAL is never entered as a sub-state; reaching its deadline
 						// leaves this state for NEUTRAL.
@@ -1099,7 +1099,7 @@ namespace Actor.Enemy
 			Common.LogHelper.Log("NextState "+_ns+" "+wt+" "+Time.time);
 			
 			reserved_subStates = _ns;
-			// WAIT_FOREVER (-1) is stored as-is so Execute's "waitTimer != -1" check disables the
+			// WAIT_FOREVER (-1) is stored as-is so Execute's "waitTimer != WAIT_FOREVER" check disables the
 			// timeout; only an animation event or attack result can then advance the state.
 			if (wt == WAIT_FOREVER) { waitTimer = wt; /* 次の状態が決まるまでずっと待つ */ }
 			else                    { waitTimer = wt + stateTimer; }
