@@ -7,7 +7,7 @@ namespace Actor.Enemy
 	{
 		// 定数：待機時間
 		private const int   WAIT_ZERO         = 0;
-		private const float WAIT_POST_COMMON  = 0.33333334f;
+		private const float WAIT_POST_COMMON  = 1f / 3f;
 		private const int   WAIT_FOREVER      = -1;
 
 		/// <summary>
