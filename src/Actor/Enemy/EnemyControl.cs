@@ -571,7 +571,7 @@ namespace Actor.Enemy
 		
 		// StateGuage呼び出し
 		public void StartStun(float _StunTime){
-			StateGuageController.Display(StateGuageControl.Type.Increase, "STUN",  _StunTime, new Color32((byte)214, (byte)42, (byte)60, (byte)255));
+			StateGuageController.Display(StateGuageControl.Type.Increase, "STUN",  _StunTime, new Color32(214, 42, 60, 255));
 		}
 		public void EndStun(){
 			StateGuageController.UnDisplay();
@@ -579,7 +579,7 @@ namespace Actor.Enemy
 
 		// HPが残っているかどうか
 		public bool HealthCheck(){
-			if((int)Param.HitPoint <= 0){
+			if(Param.HitPoint <= 0){
 				return false;
 			}else{
 				return true;

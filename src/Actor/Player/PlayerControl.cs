@@ -603,7 +603,7 @@ public class PlayerControl : ActorControlBase
 		Common.LogHelper.Log("スキル攻撃力:" + skillAtkP + " 補整率："+Param.AttackPoint+"％");
 		// AttackPoint is a percentage. Example: skill 40 at 150% gives 60, then plus or minus 15%
 		// gives 51 to 69.
-		int returnAtk = (int)(skillAtkP * Param.AttackPoint / 100);
+		int returnAtk = skillAtkP * Param.AttackPoint / 100;
 		float calcAtkSplit = Random.Range(-0.15f, 0.15f);
 		returnAtk += (int)(returnAtk * calcAtkSplit);
 		return returnAtk;
