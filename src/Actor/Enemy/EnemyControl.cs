@@ -274,10 +274,10 @@ namespace Actor.Enemy
 				IsInit = true;
 			}else{
 				// ラウンド2以降は、HPを少し回復して始める（コンパネに記録してあるHPが上限）
-				var randDamage =  Random.Range( -0.01f, 0.01f );
+				var randPer =  Random.Range( -0.01f, 0.01f );
 				// A later round heals 4 to 6 percent of max HP, capped at max. For example, max
 				// 1000 with a roll of +0.01 adds 60.
-				Param.HitPoint += (int)(CData.ST_HitPoint * (0.05f + randDamage));
+				Param.HitPoint += (int)(CData.ST_HitPoint * (0.05f + randPer));
 				if(Param.HitPoint > CData.ST_HitPoint){
 					Param.HitPoint = CData.ST_HitPoint;
 				}

@@ -237,11 +237,11 @@ public class PlayerControl : ActorControlBase
 		else
 		{
 			//ラウンド間のHP回復
-			float AttrTreeEffect = Random.Range(-0.01f, 0.01f);
+			float randPer = Random.Range(-0.01f, 0.01f);
 
 			PlayerData playerdata = PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE);
 			Param.HitPoint += (int)(playerdata.MaxHP
-										* (JustDefenceHPUP + AttrTreeEffect));
+										* (JustDefenceHPUP + randPer));
 
 			// HP may be above max here, so this also lowers it back to MaxHP.
 			if(Param.HitPoint > playerdata.MaxHP)Param.HitPoint = playerdata.MaxHP;
@@ -493,7 +493,7 @@ public class PlayerControl : ActorControlBase
 		float ratio;
 		// Example: the second down with MaxHP 1000 gives 0.65 plus or minus 0.05, so 600 to 700
 		// HP. The cast truncates toward zero.
-		float AttrTreeEffect = Random.Range(-0.05f, 0.05f);
+		float randPer = Random.Range(-0.05f, 0.05f);
 
 		switch(Param.TotalDownCount)
 		{
@@ -502,7 +502,7 @@ public class PlayerControl : ActorControlBase
 		case 3: ratio = 0.5f; break;
 		default: ratio = 0.35f; break;
 		}
-		hpPoint = (int)(playerdata.MaxHP * (ratio + AttrTreeEffect));
+		hpPoint = (int)(playerdata.MaxHP * (ratio + randPer));
 		
 		return hpPoint;
 	}
