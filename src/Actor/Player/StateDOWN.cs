@@ -42,7 +42,7 @@ namespace Actor.Player
 				entity.SendStateToScene(Messages.Message_State.StateType.Down);
 			}
 			
-			entity.Param.StandUpGuage = 0.0f;
+			entity.Param.StandUpGuage = ActorParam.StandUpGuageMin;
 
 			entity.LinePostTxt(PlayerCData.Txt_EnterDown);
 
@@ -64,7 +64,7 @@ namespace Actor.Player
 			stateTimer += Time.deltaTime;
 			
 			// Exact equality works only because the tap handler clamps the gauge to exactly 100.
-			if (entity.Param.StandUpGuage == 100)
+			if (entity.Param.StandUpGuage == ActorParam.StandUpGuageMax)
 			{
 
 				entity.Param.HitPoint = entity.GetStandUpHP();
@@ -104,9 +104,9 @@ namespace Actor.Player
 			entity.Param.StandUpGuage -= Time.deltaTime * (entity.Param.TotalDownCount * 15 + 5);
 
 			//起き上がりゲージが負にならないようにする
-			if (entity.Param.StandUpGuage < 0.0f)
+			if (entity.Param.StandUpGuage < ActorParam.StandUpGuageMin)
 			{
-				entity.Param.StandUpGuage = 0.0f;
+				entity.Param.StandUpGuage = ActorParam.StandUpGuageMin;
 			}
 		}
 		
@@ -130,9 +130,9 @@ namespace Actor.Player
 						// speeds up.
 						entity.Param.StandUpGuage += 10;
 						
-						if (entity.Param.StandUpGuage > 100.0f)
+						if (entity.Param.StandUpGuage > ActorParam.StandUpGuageMax)
 						{
-							entity.Param.StandUpGuage = 100.0f;
+							entity.Param.StandUpGuage = ActorParam.StandUpGuageMax;
 						}
 						
 						entity.PlaySE(BattleSoundManager.SE_ID.HitMid);
