@@ -109,9 +109,7 @@ namespace Actor.Player
 					case Data.SKILL_TYPE.N01_ONETWO_UPPER:
 						// The high finisher is only used when the rival reports a last-hit chance;
 						// otherwise a low jab that adds less gauge.
-						bool NormalHit = entity.rival.IsLastHitChance();
-
-						if (NormalHit)
+						if (entity.rival.IsLastHitChance())
 						{
 							entity.CharaAnim.Play("PC_Attack_Onetwo_Finish");
 							entity.PlaySE(BattleSoundManager.SE_ID.Attack);
