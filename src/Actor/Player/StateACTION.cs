@@ -663,8 +663,8 @@ namespace Actor.Player
 				{
 					Common.LogHelper.Log("DO/AnimationEvent " + Time.time);
 
-					Messages.Message_AnimationEvent Btn = (Messages.Message_AnimationEvent)msg.MsgObj;
-					switch (Btn.Type)
+					Messages.Message_AnimationEvent AnimEv = (Messages.Message_AnimationEvent)msg.MsgObj;
+					switch (AnimEv.Type)
 					{
 						case Messages.Message_AnimationEvent.EventType.Attack:
 							
