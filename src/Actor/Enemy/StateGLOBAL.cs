@@ -24,15 +24,15 @@ namespace Actor.Enemy
     /// Unlike AddStunTime this also calls StartStun, so only setting the stun starts the stun
     /// behaviour on the entity.
     /// </summary>
-    public void SetStunTime( float x )
+    public void SetStunTime( float time )
     {
-      StunTime = x;
-      entity.StartStun( x );
+      StunTime = time;
+      entity.StartStun( time );
     }
 
-    public void AddStunTime( float x )
+    public void AddStunTime( float time )
     {
-      StunTime += x;
+      StunTime += time;
     }
 
     public override void Execute()

@@ -29,7 +29,7 @@ namespace Actor.Player
 		/// branch on it and it is not reset here.
 		/// </summary>
 		private ActionType ActType;
-		public void setActionType(ActionType x) { ActType = x; }
+		public void setActionType(ActionType type) { ActType = type; }
 		
 		private float _waitTime;
 		private float _nextMotionTime;
