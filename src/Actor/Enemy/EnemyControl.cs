@@ -274,10 +274,10 @@ namespace Actor.Enemy
 				IsInit = true;
 			}else{
 				// ラウンド2以降は、HPを少し回復して始める（コンパネに記録してあるHPが上限）
-				var randDamage =  Random.Range( -0.01f, 0.01f );
+				var randPer =  Random.Range( -0.01f, 0.01f );
 				// A later round heals 4 to 6 percent of max HP, capped at max. For example, max
 				// 1000 with a roll of +0.01 adds 60.
-				Param.HitPoint += (int)(CData.ST_HitPoint * (0.05f + randDamage));
+				Param.HitPoint += (int)(CData.ST_HitPoint * (0.05f + randPer));
 				if(Param.HitPoint > CData.ST_HitPoint){
 					Param.HitPoint = CData.ST_HitPoint;
 				}
@@ -571,7 +571,7 @@ namespace Actor.Enemy
 		
 		// StateGuage呼び出し
 		public void StartStun(float _StunTime){
-			StateGuageController.Display(StateGuageControl.Type.Increase, "STUN",  _StunTime, new Color32((byte)214, (byte)42, (byte)60, (byte)255));
+			StateGuageController.Display(StateGuageControl.Type.Increase, "STUN",  _StunTime, new Color32(214, 42, 60, 255));
 		}
 		public void EndStun(){
 			StateGuageController.UnDisplay();
@@ -579,7 +579,7 @@ namespace Actor.Enemy
 
 		// HPが残っているかどうか
 		public bool HealthCheck(){
-			if((int)Param.HitPoint <= 0){
+			if(Param.HitPoint <= 0){
 				return false;
 			}else{
 				return true;

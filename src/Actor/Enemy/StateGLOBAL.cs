@@ -24,15 +24,15 @@ namespace Actor.Enemy
     /// Unlike AddStunTime this also calls StartStun, so only setting the stun starts the stun
     /// behaviour on the entity.
     /// </summary>
-    public void SetStunTime( float x )
+    public void SetStunTime( float time )
     {
-      StunTime = x;
-      entity.StartStun( x );
+      StunTime = time;
+      entity.StartStun( time );
     }
 
-    public void AddStunTime( float x )
+    public void AddStunTime( float time )
     {
-      StunTime += x;
+      StunTime += time;
     }
 
     public override void Execute()
@@ -83,12 +83,12 @@ namespace Actor.Enemy
           
             //ディフェンス判定を作る
             int cost = 0;
-            bool defenceOK = entity.DiffenceCheck( body, effectHandle, ref cost );
+            bool isHit = entity.DiffenceCheck( body, effectHandle, ref cost );
 
-            // Despite the name, true here means the hit landed. Armour pays the cost and absorbs
+            // True here means the hit landed. Armour pays the cost and absorbs
             // the hit while armour and HP are both above zero. Otherwise the attack attribute is
             // stored before DAMAGE so that DAMAGE.Enter can read it.
-            if( defenceOK )
+            if( isHit )
             {
               entity.Param.HyperArmorPoint -= cost;
               if( entity.Param.IsCounterOK )

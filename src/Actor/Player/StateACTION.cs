@@ -29,7 +29,7 @@ namespace Actor.Player
 		/// branch on it and it is not reset here.
 		/// </summary>
 		private ActionType ActType;
-		public void setActionType(ActionType x) { ActType = x; }
+		public void setActionType(ActionType type) { ActType = type; }
 		
 		private float _waitTime;
 		private float _nextMotionTime;
@@ -109,9 +109,7 @@ namespace Actor.Player
 					case Data.SKILL_TYPE.N01_ONETWO_UPPER:
 						// The high finisher is only used when the rival reports a last-hit chance;
 						// otherwise a low jab that adds less gauge.
-						bool NormalHit = entity.rival.IsLastHitChance();
-
-						if (NormalHit)
+						if (entity.rival.IsLastHitChance())
 						{
 							entity.CharaAnim.Play("PC_Attack_Onetwo_Finish");
 							entity.PlaySE(BattleSoundManager.SE_ID.Attack);
@@ -665,8 +663,8 @@ namespace Actor.Player
 				{
 					Common.LogHelper.Log("DO/AnimationEvent " + Time.time);
 
-					Messages.Message_AnimationEvent Btn = (Messages.Message_AnimationEvent)msg.MsgObj;
-					switch (Btn.Type)
+					Messages.Message_AnimationEvent AnimEv = (Messages.Message_AnimationEvent)msg.MsgObj;
+					switch (AnimEv.Type)
 					{
 						case Messages.Message_AnimationEvent.EventType.Attack:
 							
