@@ -30,8 +30,8 @@ namespace SNSSimulator
 				r.visible = true;
 				// Rows crossing the top are hidden unless simulator flag 2 is set. Rows crossing
 				// the bottom are hidden unless flag 1 is set.
-				if(this.isOverflowTop == true && this.m_Simulator.ChkFlag(2U) == false) { r.visible = false; }
-				if(this.isOverflowBottom == true && this.m_Simulator.ChkFlag(1U) == false) { r.visible = false; }
+				if(this.isOverflowTop == true && this.m_Simulator.ChkFlag(LINESimulator.FLAG_TOP_OVERFLOW_OK) == false) { r.visible = false; }
+				if(this.isOverflowBottom == true && this.m_Simulator.ChkFlag(LINESimulator.FLAG_BOTTOM_OVERFLOW_OK) == false) { r.visible = false; }
 			}
 		}
 		
