@@ -14,12 +14,12 @@ namespace SNSSimulator
 		/// Holds one slot per handmade stamp, at index stamp minus ComicStart, so that range
 		/// must span at most 10 values.
 		/// </summary>
-		public bool[] m_bComicFlag = new bool[10];
+		public bool[] m_bComicFlag = new bool[(int)eStamp.ComicNum];
 
 
 		private LINEData()
 		{
-			for( int i=0; i<10; i++ )
+			for( int i=0; i<(int)eStamp.ComicNum; i++ )
 			{
 				this.m_bComicFlag[i] = false;
 			}
