@@ -159,11 +159,9 @@ namespace SNSSimulator
 
 			if(bSelf)
 			{
-				string str1 = "LINEWordIconSelf_";
-				return str1 + line_num;
+				return "LINEWordIconSelf_" + line_num;
 			}
-			string str = "LINEWordIcon_";
-			return str + line_num;
+			return "LINEWordIcon_" + line_num;
 		}
 		public static string GetSystemAnnounceSpritePath()
 		{
@@ -498,9 +496,9 @@ namespace SNSSimulator
 				var elem = m_ElemList[m_ElemList.Count-1].GetComponent<LINEElement>();
 				posY = elem.endPosY;
 			}
-			LINEAnnounce stComp = go.GetComponent<LINEAnnounce>();
-			stComp.SetSimulator(this);
-			stComp.Generate(msg, posY);
+			LINEAnnounce announceComp = go.GetComponent<LINEAnnounce>();
+			announceComp.SetSimulator(this);
+			announceComp.Generate(msg, posY);
 			m_ElemList.Add(go);
 
 			// posYを次に入力するメッセージのためにズラして、自分の場所にアニメできるようmoveYに設定する

@@ -38,12 +38,12 @@ namespace SNSSimulator
 				renderer.sprite = sprite;
 			}
 
-			string spritePath2 = LINESimulator.GetStampSpritePath();
-			string spriteName2 = LINESimulator.GetStampSpriteName(m_StampID);
-			Sprite sprite2 = Draw.TextureResource.LoadAtlas(spritePath2, spriteName2);
-			GameObject gameObj2 = gameObject.transform.Find("Stamp").gameObject;
-			SpriteRenderer renderer2 = gameObj2.GetComponent<SpriteRenderer>();
-			renderer2.sprite = sprite2;
+			string stampPath = LINESimulator.GetStampSpritePath();
+			string stampName = LINESimulator.GetStampSpriteName(m_StampID);
+			Sprite stampSprite = Draw.TextureResource.LoadAtlas(stampPath, stampName);
+			GameObject stampObj = gameObject.transform.Find("Stamp").gameObject;
+			SpriteRenderer stampRenderer = stampObj.GetComponent<SpriteRenderer>();
+			stampRenderer.sprite = stampSprite;
 
 			if(!LINESimulator.IsPlayer(id))
 			{
