@@ -156,9 +156,7 @@ namespace Msg
 			var content = new GUIContent(target);
 			var style = GUI.skin.GetStyle("Box");
 			style.fontSize = m_FontSize;
-			var size = (double)style.CalcSize(content).x;
-
-			return size;
+			return style.CalcSize(content).x;
 		}
 
 	
