@@ -200,9 +200,9 @@ namespace Messages{
         /// <summary>
         /// Same test as ChkAttribute, applied to a raw bit set.
         /// </summary>
-        public static bool ChkAttributeS(Attribute atype, uint Attribute)
+        public static bool ChkAttributeS(Attribute atype, uint attributes)
         {
-            return (Attribute & (uint)atype) != 0 ? true : false;
+            return (attributes & (uint)atype) != 0 ? true : false;
         }
 
         public static uint MakeAttributeS(Attribute atype)
