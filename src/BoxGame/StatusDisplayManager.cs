@@ -39,7 +39,7 @@ namespace BoxGame
 		/// Animator may animate.
 		/// </summary>
 		private TypogenicText[] typo_array = new TypogenicText[(int)TEXTMESH.NUM];
-		private Animator[] anim2_array = new Animator[(int)TEXTMESH.NUM];
+		private Animator[] anim_array = new Animator[(int)TEXTMESH.NUM];
 		private BlinkTypo[] blinktypo_array = new BlinkTypo[(int)TEXTMESH.NUM];
 
 		private BoxBattleScene Scene;
@@ -61,10 +61,10 @@ namespace BoxGame
 			typo_array[(int)TEXTMESH.PLAYER_DOWN_COUNT] = GameObject.Find("StatusDisplay/Typo1b-DownCount/Typo1-DownCount").GetComponent<TypogenicText>();
 			typo_array[(int)TEXTMESH.ENEMY_DOWN_COUNT] = GameObject.Find("StatusDisplay/Typo2b-DownCount/Typo2-DownCount").GetComponent<TypogenicText>();
 
-			anim2_array[(int)TEXTMESH.PLAYER_HP_POINT]			=	GameObject.Find("StatusDisplay/Typo1b-HPNum").GetComponent<Animator>();
-			anim2_array[(int)TEXTMESH.ENEMY_HP_POINT]			=	GameObject.Find("StatusDisplay/Typo2b-HPNum").GetComponent<Animator>();
-			anim2_array[(int)TEXTMESH.PLAYER_DOWN_COUNT]		=	GameObject.Find("StatusDisplay/Typo1b-DownCount").GetComponent<Animator>();
-			anim2_array[(int)TEXTMESH.ENEMY_DOWN_COUNT]			=	GameObject.Find("StatusDisplay/Typo2b-DownCount").GetComponent<Animator>();
+			anim_array[(int)TEXTMESH.PLAYER_HP_POINT]			=	GameObject.Find("StatusDisplay/Typo1b-HPNum").GetComponent<Animator>();
+			anim_array[(int)TEXTMESH.ENEMY_HP_POINT]			=	GameObject.Find("StatusDisplay/Typo2b-HPNum").GetComponent<Animator>();
+			anim_array[(int)TEXTMESH.PLAYER_DOWN_COUNT]		=	GameObject.Find("StatusDisplay/Typo1b-DownCount").GetComponent<Animator>();
+			anim_array[(int)TEXTMESH.ENEMY_DOWN_COUNT]			=	GameObject.Find("StatusDisplay/Typo2b-DownCount").GetComponent<Animator>();
 			
 			blinktypo_array[(int)TEXTMESH.PLAYER_HP_TEXT]		=	GameObject.Find ("StatusDisplay/Typo1-HP").GetComponent<BlinkTypo>();
 			blinktypo_array[(int)TEXTMESH.PLAYER_HP_POINT]		=	GameObject.Find ("StatusDisplay/Typo1b-HPNum/Typo1-HPNum").GetComponent<BlinkTypo>();
@@ -167,15 +167,15 @@ namespace BoxGame
 
 		// テキストを更新する
 		void updateText(TEXTMESH tmesh, string text, bool DoAnimation = false) {
-			string tmp;
-			tmp = getText (tmesh);
+			string prevText;
+			prevText = getText (tmesh);
 
 			// 前回の文字列と今回の文字列が違う場合のみに変更を行う
-			if (!tmp.Equals(text))
+			if (!prevText.Equals(text))
 			{
 				setText(tmesh, text);
 					if (DoAnimation) {
-							anim2_array [(int)tmesh].Play ("TypoChange");
+							anim_array [(int)tmesh].Play ("TypoChange");
 					}
 				// The special-attack blink is only re-checked when the SP text changes. If
 				// readiness changes while the number stays the same, the old blink state remains.
