@@ -354,8 +354,8 @@ namespace BoxGame
             // Display Dialog.
             if (_dialogMgr != null)
             {
-                string powerup_env = "ゆっくり休息して\n<color=#ff4324>" + reboundParamName + "</color>が大幅アップしたよ！\n<color=#803939>（次のバトルだけ有効だよ）</color>";
-                _dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, powerup_env, this._AfterPlayMoviePU_CB);
+                string powerupText = "ゆっくり休息して\n<color=#ff4324>" + reboundParamName + "</color>が大幅アップしたよ！\n<color=#803939>（次のバトルだけ有効だよ）</color>";
+                _dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, powerupText, this._AfterPlayMoviePU_CB);
             }
         }
 
@@ -1200,10 +1200,10 @@ namespace BoxGame
         {
             if (_dialogMgr != null)
             {
-                string battle_lose = "<color=#ff6f00>◆ひとやすみチャンス◆</color>\nＣＭを見て一息つくと\nパワーアップした状態でバトルに挑めるよ";
+                string offerText = "<color=#ff6f00>◆ひとやすみチャンス◆</color>\nＣＭを見て一息つくと\nパワーアップした状態でバトルに挑めるよ";
                 _dialogMgr.GetComponent<DialogManager>().Generate(
                     DialogManager.DIALOG_TYPE.YESNO_PLAY_ADMOVIE,
-                    battle_lose, this._PlayMoviePU_CB);
+                    offerText, this._PlayMoviePU_CB);
             }
         }
 
@@ -1254,8 +1254,8 @@ namespace BoxGame
                     // Display Dialog.
                     if (_dialogMgr != null)
                     {
-                        string powerup_env = "ゆっくり休息して\n<color=#ff4324>" + reboundParamName + "</color>が大幅アップしたよ！\n<color=#803939>（次のバトルだけ有効だよ）</color>";
-                        _dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, powerup_env, this._AfterPlayMoviePU_CB);
+                        string powerupText = "ゆっくり休息して\n<color=#ff4324>" + reboundParamName + "</color>が大幅アップしたよ！\n<color=#803939>（次のバトルだけ有効だよ）</color>";
+                        _dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, powerupText, this._AfterPlayMoviePU_CB);
                     }
 
                     break;
@@ -1272,8 +1272,7 @@ namespace BoxGame
         /// </summary>
         private void _AfterPlayMoviePU_CB(int id)
         {
-            Define.eButton res = (Define.eButton)id;
-            switch (res)
+            switch ((Define.eButton)id)
             {
                 case Define.eButton.YesNoDialog_Yes:
                     //(はい)を押した!
@@ -1297,15 +1296,15 @@ namespace BoxGame
             {
                 case eButton.OK_WIN:
                     {
-                        var obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnOKWin"));
-                        btnObjList.Add(obj01);
+                        var btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnOKWin"));
+                        btnObjList.Add(btnObj);
                     }
                     break;
 
                 case eButton.OK_LOSE:
                     {
-                        var obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnOKLose"));
-                        btnObjList.Add(obj01);
+                        var btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnOKLose"));
+                        btnObjList.Add(btnObj);
                     }
                     break;
                 
@@ -1313,22 +1312,22 @@ namespace BoxGame
                 case eButton.GO_NEXTGAME:
                 case eButton.GO_HOME:
                     {
-                        var obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoNext"));
-                        btnObjList.Add(obj01);
+                        var btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoNext"));
+                        btnObjList.Add(btnObj);
 
-                        obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoHome"));
-                        btnObjList.Add(obj01);
+                        btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoHome"));
+                        btnObjList.Add(btnObj);
 
                     }
                     break;
 
                 case eButton.GO_CONTINUE:
                     {
-                        var obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoContinue"));
-                        btnObjList.Add(obj01);
+                        var btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoContinue"));
+                        btnObjList.Add(btnObj);
 
-                        obj01 = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoHome"));
-                        btnObjList.Add(obj01);
+                        btnObj = (GameObject)Instantiate(Resources.Load("Prefabs/BoxResult/BtnGoHome"));
+                        btnObjList.Add(btnObj);
 
                     }
                     break;
@@ -1599,9 +1598,9 @@ namespace BoxGame
             // 星3獲得ステージ
             if (_PlayerBattleResult.AfterStarNum == 3 && _PlayerBattleResult.AfterStarNum > _PlayerBattleResult.BeforeStarNum)
             {
-                int cause = (int)_PlayerBattleResult.CourseType + 1;
-                int caseNum = _PlayerBattleResult.StageNum + 1;
-                string subGSL = cause + "-" + caseNum;
+                int courseNum = (int)_PlayerBattleResult.CourseType + 1;
+                int stageNum = _PlayerBattleResult.StageNum + 1;
+                string subGSL = courseNum + "-" + stageNum;
 
                 playerAnalyzer.PostEvent(eEventType.GetStar, eEventSubType.Get3Star, subGSL);
             }
