@@ -722,8 +722,8 @@ namespace BoxGame
 						if(_downCount > 0 && _downCount < 10) {
 						
 							LINEsim.Post(SNSSimulator.eID.Referee, _downCount + "!");	// LINEシュミレータに送信
-							GameObject tmpDownCount = (GameObject)Object.Instantiate(TenCountObj);
-							tmpDownCount.GetComponent<TextMesh>().text = "" + _downCount;
+							GameObject countEffect = (GameObject)Object.Instantiate(TenCountObj);
+							countEffect.GetComponent<TextMesh>().text = "" + _downCount;
 
 							
 							_downCountTime = 0f;
@@ -732,8 +732,8 @@ namespace BoxGame
 						// 10のみ特別な表記で
 						else if(_downCount == 10) {
 							LINEsim.Post(SNSSimulator.eID.Referee, _downCount + "!");	// LINEシュミレータに送信
-							GameObject tmpDownCount = (GameObject)Object.Instantiate(TenCountObj);
-							tmpDownCount.GetComponent<TextMesh>().text = "" + _downCount;
+							GameObject countEffect = (GameObject)Object.Instantiate(TenCountObj);
+							countEffect.GetComponent<TextMesh>().text = "" + _downCount;
 							
 							// 10カウント通達を送信
 							SendStateToPlayer(Message_State.StateType.TenCount);
@@ -1200,20 +1200,20 @@ namespace BoxGame
 			switch(bgmid) {
 			case BGM_ID.Game:
 				m_AudioManager.StopBGM(eBGMChannel.CH1);
-				stOption tmpOption = stOption.BGMDefault();
-				tmpOption.m_FadeInTime = 0.7f;
-				tmpOption.m_bLoop = true;
-				tmpOption.m_Volume = 0.5f;
-				m_AudioManager.PlayBGM((int)BGM_ID.Game, eBGMChannel.CH0, tmpOption);
+				stOption gameBgmOption = stOption.BGMDefault();
+				gameBgmOption.m_FadeInTime = 0.7f;
+				gameBgmOption.m_bLoop = true;
+				gameBgmOption.m_Volume = 0.5f;
+				m_AudioManager.PlayBGM((int)BGM_ID.Game, eBGMChannel.CH0, gameBgmOption);
 				break;
 			case BGM_ID.PlayerDown:
 			case BGM_ID.EnemyDown:
 				m_AudioManager.StopBGM(eBGMChannel.CH0);
-				stOption tmpOption1 = stOption.BGMDefault();
-				tmpOption1.m_FadeInTime = 0.7f;
-				tmpOption1.m_bLoop = true;
-				tmpOption1.m_Volume = 0.5f;
-				m_AudioManager.PlayBGM((int)bgmid, eBGMChannel.CH1, tmpOption1);
+				stOption downBgmOption = stOption.BGMDefault();
+				downBgmOption.m_FadeInTime = 0.7f;
+				downBgmOption.m_bLoop = true;
+				downBgmOption.m_Volume = 0.5f;
+				m_AudioManager.PlayBGM((int)bgmid, eBGMChannel.CH1, downBgmOption);
 				break;
 			}
 		}
@@ -1281,7 +1281,7 @@ namespace BoxGame
 			if (Input.GetMouseButtonDown(0)){
 				
 				// 警告ダイアログが出ていないことを確認
-				Overlay.AlertDisplayManager adm = Overlay.AlertDisplayManager.GetInstance().GetComponent<Overlay.AlertDisplayManager>() as Overlay.AlertDisplayManager;
+				Overlay.AlertDisplayManager adm = Overlay.AlertDisplayManager.GetInstance().GetComponent<Overlay.AlertDisplayManager>();
 				if (adm.IsDisplay() == true) {
 					return false;
 				}
