@@ -169,7 +169,7 @@ namespace BoxGame
             {
                 // 101 confirms give-up: plays the submit sound, gives up, then resumes so
                 // behaviours and time scale come back.
-                case 101:
+                case (int)DialogManager.DIALOG_RESULT.OK:
                     if (sceneMng != null)
                     {
                         sceneMng.PlaySE(BoxBattleScene.SE_ID.CommonSubmit, Lib.Audio.eSEChannel.All);
@@ -181,7 +181,7 @@ namespace BoxGame
                     Resume();
                     break;
                 // 102 cancels: plays the cancel sound and resumes the battle.
-                case 102:
+                case (int)DialogManager.DIALOG_RESULT.CANCEL:
                     if (sceneMng != null)
                     {
                         sceneMng.PlaySE(BoxBattleScene.SE_ID.CommonCancel, Lib.Audio.eSEChannel.All);
