@@ -129,8 +129,8 @@ namespace BoxGame
 			new Vector2( 15.0f,  4.8f)
 		};
 
-		Messages.Message[] _reservationBtnMessage = new Messages.Message[2];
-		float[] _reservationBtnTimer = new float[2];		
+		Messages.Message[] _reservationBtnMessage = new Messages.Message[(int)BTN_TYPE.Num];
+		float[] _reservationBtnTimer = new float[(int)BTN_TYPE.Num];		
 
 		/****************************************
 		 * Main Methods
@@ -232,7 +232,7 @@ namespace BoxGame
 
 
 			//Guard is endじゃ無いと送っても無駄じゃん☆
-			for( int i = 0; i < 2; i++ )
+			for( int i = 0; i < (int)BTN_TYPE.Num; i++ )
 			{
 		        // Held inputs are delivered on the first frame the player is back in NEUTRAL,
 		        // press slot before release slot.
@@ -540,14 +540,14 @@ namespace BoxGame
 			//友好的オブジェクト
 			GameObjQueue.Enqueue( gameobj );
 
-			StampButton SSScript = gameobj.GetComponent<StampButton>();
-			SSScript.ButtonID = ButtonID;
-			SSScript.ChangeSprite( FilePath );
+			StampButton stampButton = gameobj.GetComponent<StampButton>();
+			stampButton.ButtonID = ButtonID;
+			stampButton.ChangeSprite( FilePath );
 
 			if( RandomRotate )
 			{
-				SSScript.RandomRotateStamp();
-				SSScript.ReversalStamp();
+				stampButton.RandomRotateStamp();
+				stampButton.ReversalStamp();
 			}
 		}
 
