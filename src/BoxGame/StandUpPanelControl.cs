@@ -106,10 +106,9 @@ namespace BoxGame
 			if( Base < 0.0f )
 				return;
 			
-            float Dest = Base;            
             const float XSCALE_MAX = 222;
             // Maps 0 to 100 onto 0 to 222 x-scale; e.g., 50 gives 111.
-            float XScale = XSCALE_MAX * Dest / 100;
+            float XScale = XSCALE_MAX * Base / 100;
             if(XScale < 0)
             {
                 XScale = 0;
