@@ -532,20 +532,20 @@ namespace Data {
         /// プレイヤーのアイテム所有数を増減させます
         /// </summary>
         public void MoveItemStockNum(ITEM_TYPE itype, int movenum) {
-            int tmp = this._sData._ItemStock[(int)itype];
+            int stock = this._sData._ItemStock[(int)itype];
             // Stock is clamped to 0..9999; a change that goes past either bound sets the stock to
             // that bound instead of rejecting it.
-            if (tmp + movenum > ITEMSTOCKMAX) {
-                tmp = ITEMSTOCKMAX;
+            if (stock + movenum > ITEMSTOCKMAX) {
+                stock = ITEMSTOCKMAX;
             } else
-                if (tmp + movenum < 0) {
-                    tmp = 0;
+                if (stock + movenum < 0) {
+                    stock = 0;
                 }
                 else {
-                    tmp += movenum;
+                    stock += movenum;
                 }
 
-            this._sData._ItemStock[(int)itype] = tmp;
+            this._sData._ItemStock[(int)itype] = stock;
         }
 
 
@@ -581,12 +581,12 @@ namespace Data {
         /// </summary>
         public int GetCourseChallengeNum(COURSE_TYPE course) {
             //ステージ数を集計して変数に登録
-            int tmp = 0;
+            int challengeNum = 0;
             // Sums over the stage count for the requested course.
             for (int i = 0; i < StageCData.GetTotalStageNum(course); i++) {
-                tmp += this._sData._StageChallengeNum[GetNumOfArray((int)course, i)];
+                challengeNum += this._sData._StageChallengeNum[GetNumOfArray((int)course, i)];
             }
-            return tmp;
+            return challengeNum;
         }
 
 
@@ -713,21 +713,21 @@ namespace Data {
         /// セーブデータから自分のキャラのプレイヤー情報をロードする
         /// </summary>
         public void UpdateLoad() {
-            SaveLoadManager tmp = SaveLoadManager.GetInstance();
+            SaveLoadManager saveLoadMgr = SaveLoadManager.GetInstance();
             switch (this._ManagedCharacter) {
                 case PLAYER_CHARACTER.Cat01:
                     // The save object is shared by reference with SaveLoadManager, so later
                     // changes here show up in it directly.
-                    this._sData = tmp.PlayerData;
+                    this._sData = saveLoadMgr.PlayerData;
                     break;
                 case PLAYER_CHARACTER.Fox01:
-                    this._sData = tmp.AnotherPlayerData_Fox01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Fox01;
                     break;
                 case PLAYER_CHARACTER.Cow01:
-                    this._sData = tmp.AnotherPlayerData_Cow01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Cow01;
                     break;
                 case PLAYER_CHARACTER.Penguin01:
-                    this._sData = tmp.AnotherPlayerData_Penguin01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Penguin01;
                     break;
             }
         }
@@ -736,20 +736,20 @@ namespace Data {
         /// セーブデータに自分のキャラクターのプレイ情報をセーブする
         /// </summary>
         public void UpdateSave(){
-            SaveLoadManager tmp = SaveLoadManager.GetInstance();
+            SaveLoadManager saveLoadMgr = SaveLoadManager.GetInstance();
             switch (this._ManagedCharacter)
             {
                 case PLAYER_CHARACTER.Cat01:
-                    tmp.PlayerData = this._sData;
+                    saveLoadMgr.PlayerData = this._sData;
                     break;
                 case PLAYER_CHARACTER.Fox01:
-                    tmp.AnotherPlayerData_Fox01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Fox01 = this._sData;
                     break;
                 case PLAYER_CHARACTER.Cow01:
-                    tmp.AnotherPlayerData_Cow01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Cow01 = this._sData;
                     break;
                 case PLAYER_CHARACTER.Penguin01:
-                    tmp.AnotherPlayerData_Penguin01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Penguin01 = this._sData;
                     break;
             }
         }
@@ -784,11 +784,11 @@ namespace Data {
         /// 現在の星の獲得数を返す
         /// </summary>
         private int _GetTotalStarNum() {
-            int tmp = 0;
+            int totalStarNum = 0;
             for(int i = 0; i < this._sData._StageStarNum.Length; i++) {
-                tmp += this._sData._StageStarNum[i];
+                totalStarNum += this._sData._StageStarNum[i];
             }
-            return tmp;
+            return totalStarNum;
         }
 
 
@@ -797,12 +797,11 @@ namespace Data {
         /// </summary>
         private int _UpdateStarNum(PlayerBattleResult result) {
             //星を使用状態から引っ張ってくる
-            int tmpStarNum = 0;
-            tmpStarNum = this._EvaluationStarNum(result);
+            int starNum = this._EvaluationStarNum(result);
 
             // Only a better result raises the stored best star count for the stage.
-            if (this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] < tmpStarNum) {
-                this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] = tmpStarNum; 
+            if (this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] < starNum) {
+                this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] = starNum; 
             }
 
             return this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)];
@@ -816,7 +815,7 @@ namespace Data {
         private int _EvaluationStarNum(PlayerBattleResult result) {
 
             int starNum = 0;
-            int evalTmp = 0;
+            int penalty = 0;
             //負けなら星なし
             if (result.IsWin == false) {
                 return 0;
@@ -825,13 +824,13 @@ namespace Data {
             //最速クリア（2ラウンド以下優先）を優先しつつ、ダウンもなしで星がつくように
 
             //2ラウンド以上使うと一つ。
-            evalTmp += result.EndRound - 1;
+            penalty += result.EndRound - 1;
             //ダウン1回につき二つ
-            evalTmp += result.PlayerDownCount * 2;
+            penalty += result.PlayerDownCount * 2;
 
-            if (evalTmp <= 1) {
+            if (penalty <= 1) {
                 starNum = 3;
-            } else if (evalTmp <= 4) {
+            } else if (penalty <= 4) {
                 starNum = 2;
             } else {
                 starNum = 1;
@@ -979,10 +978,10 @@ namespace Data {
         /// </summary>
         public int ExpForLevelUp {
             get {
-                int _tmp = this._GetLevel();
+                int level = this._GetLevel();
                 // Level is the count of thresholds already passed, so index Level is the next
                 // threshold; at level 40 this returns -1.
-                if (_tmp < _expForLevelUp.Length) {
+                if (level < _expForLevelUp.Length) {
                     return _expForLevelUp[this._GetLevel()];
                 }else{
                     return -1;
