@@ -274,7 +274,7 @@ namespace Data {
 
             // The stage is checked against the course that was just chosen, so an out-of-range
             // stage resets to STAGE_01.
-            if ((int)_stage < (int)(StageCData.GetTotalStageNum(_CurrentCourse))) {
+            if ((int)_stage < StageCData.GetTotalStageNum(_CurrentCourse)) {
                 this._CurrentStage = _stage;
             } else {
                 this._CurrentStage = STAGE_TYPE.STAGE_01;
@@ -356,7 +356,7 @@ namespace Data {
                 // to STAGE_01, which IsCourseClear reports as a course clear.
                 _battleResult.IsNextStageExist = StageCData.IsExistNextStage();
                 if(_battleResult.IsNextStageExist) {
-                    this._CurrentStage = (STAGE_TYPE)(this._CurrentStage + 1);
+                    this._CurrentStage = this._CurrentStage + 1;
                 } else {
                     this._CurrentStage = STAGE_TYPE.STAGE_01;
                 }
@@ -615,8 +615,7 @@ namespace Data {
         /// ステージが開放されているかどうか
         /// </summary>
         public bool StageOpenCheck(COURSE_TYPE course, STAGE_TYPE stage) {
-            bool tmp = this.CourseOpenCheck(course);
-            if (!tmp) {
+            if (!this.CourseOpenCheck(course)) {
                 return false; //未開放コースだったらfalse
             }
             //ステージが一つ前のステージをクリアしていればtrue（最初のステージはtrue）
@@ -1035,8 +1034,7 @@ namespace Data {
         /// </summary>
         public int MaxSP {
             get {
-                int retVal = _initialMaxSP;
-                return retVal;
+                return _initialMaxSP;
             }
         }
 
@@ -1073,8 +1071,7 @@ namespace Data {
         /// </summary>
         public int BaseDefenceP {
             get {
-                int retVal = _initialDefeceP;
-                return retVal;
+                return _initialDefeceP;
             }
         }
         
