@@ -141,11 +141,11 @@ namespace Data {
         /// </summary>
         private uint _flag;
         //キャラクター固有の能力補正
-        private int[] _FighterBasicParam = new int[4];
+        private int[] _FighterBasicParam = new int[(int)ABILITY_TYPE.NUM];
         //新規予約パラメータ
-        private int[] _NewParam = new int[4];
+        private int[] _NewParam = new int[(int)ABILITY_TYPE.NUM];
         //ブースト補正
-        private int[] _BoostParam = new int[4];
+        private int[] _BoostParam = new int[(int)ABILITY_TYPE.NUM];
 
         //PlayerData変数にアクセスしないでいい状態が望ましい
 
@@ -868,13 +868,13 @@ namespace Data {
             // Out-of-range input returns -1, which throws IndexOutOfRangeException when used as an
             // array index.
             if (course < 0) { return -1; }
-            if (course >= 32) { return -1; }
+            if (course >= (int)COURSE_TYPE.NUM) { return -1; }
             if (stage < 0) { return -1; }
-            if (stage >= 16) { return -1; }
+            if (stage >= (int)STAGE_TYPE.NUM) { return -1; }
 
             // Flattens the pair into 32 courses of 16 stages, for example course 2 stage 3 gives
             // 35; this matches the 512-element arrays.
-            return (course) * 16 + stage;
+            return (course) * (int)STAGE_TYPE.NUM + stage;
         }
 
 
@@ -1005,8 +1005,8 @@ namespace Data {
             get {
                 // A new array every call, combining base values, character modifiers and boost;
                 // writing to it changes nothing stored.
-                int[] total = new int[4];
-                for (int i = 0; i < 4; i++) {
+                int[] total = new int[(int)ABILITY_TYPE.NUM];
+                for (int i = 0; i < (int)ABILITY_TYPE.NUM; i++) {
                     total[i] = this._sData._PlayerParam[i];
                     total[i] += this._FighterBasicParam[i];
                     total[i] += this._BoostParam[i];
@@ -1151,8 +1151,8 @@ namespace Data {
             get {
                 // Covers all 32 course slots that GetNumOfArray supports, whether or not each
                 // course exists.
-                int[] retVal = new int[32];
-                for (int i = 0; i < 32; i++) {
+                int[] retVal = new int[(int)COURSE_TYPE.NUM];
+                for (int i = 0; i < (int)COURSE_TYPE.NUM; i++) {
                     retVal[i] = this._GetBossDefeatNum((COURSE_TYPE)i);
                 }
                 return retVal;
@@ -1252,14 +1252,14 @@ namespace Data {
         /// Array sizes match the indexing limits used above: 128 event IDs, 32 x 16 stage slots and
         /// 64 item types.
         /// </summary>
-        public bool[] _CheckedEvent = new bool[128];
-        public int[] _PlayerParam = new int[4];
+        public bool[] _CheckedEvent = new bool[(int)EVENT_TYPE.NUM];
+        public int[] _PlayerParam = new int[(int)ABILITY_TYPE.NUM];
         public int[] _StageClearNum = new int[512];
         public int[] _StageChallengeNum = new int[512];
         public int[] _StageStarNum = new int[512];
-        public int[] _ItemStock = new int[64];
+        public int[] _ItemStock = new int[(int)ITEM_TYPE.NUM];
 
-        public int[] _EquippedSkillID = new int[4];
+        public int[] _EquippedSkillID = new int[(int)EQUIP_TYPE.NUM];
 
         //スタミナ計測系
         public int _CurrentStamina;
