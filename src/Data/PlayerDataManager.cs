@@ -55,21 +55,20 @@ namespace Data
 		}
 
 		/// <summary>
-		/// Loops over enum values 0 to 3 and assumes those are exactly the four characters; adding
-		/// a character without widening the loop leaves it out of this count.
+		/// Loops over enum values 0 to NUM - 1, the four characters.
 		/// </summary>
 		public static bool IsHaveAnotherCharacter()
 		{
-			int num = 0;
-			for (int i = 0; i < 4; i++)
+			int ownedNum = 0;
+			for (int i = 0; i < (int)PLAYER_CHARACTER.NUM; i++)
 			{
 				PLAYER_CHARACTER character = (PLAYER_CHARACTER)i;
 				if (character != PLAYER_CHARACTER.Cat01)
 				{
-					num += PlayerData.GetInstance(character).GetItemStock(ITEM_TYPE.PlayableCharacter);
+					ownedNum += PlayerData.GetInstance(character).GetItemStock(ITEM_TYPE.PlayableCharacter);
 				}
 			}
-			if (num != 0)
+			if (ownedNum != 0)
 			{
 				return true;
 			}
@@ -86,7 +85,7 @@ namespace Data
 			{
 				return false;
 			}
-			if (PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).CourseClearNum[2] > 0)
+			if (PlayerData.GetInstance(PLAYER_CHARACTER.Cat01).CourseClearNum[(int)COURSE_TYPE.MIDDLE] > 0)
 			{
 				return true;
 			}
