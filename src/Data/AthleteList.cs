@@ -136,12 +136,12 @@ namespace Data
 		// エントリーしてる人数を取得する
 		public int GetEntryNum()
 		{
-			int num = 0;
+			int entry_num = 0;
 			for(int i = 0; i < ENTRY_MAX; i++)
 			{
-				if(IsEntry(i)) ++num;
+				if(IsEntry(i)) ++entry_num;
 			}
-			return num;
+			return entry_num;
 		}
 		
 		// アスリートが何番のインデックスにエントリーしてるかチェック
@@ -446,19 +446,19 @@ namespace Data
 		
 			// Cycles through 12 bosses. Example: 13 wins gives 13 % 12 = 1, so Tan. A negative
 			// count returns None.
-			int num = victoryNum % 12;
-			if(num == 0) return eAthlete.Agono;
-			if(num == 1) return eAthlete.Tan;
-			if(num == 2) return eAthlete.Papas;
-			if(num == 3) return eAthlete.Kou;
-			if(num == 4) return eAthlete.Foo;
-			if(num == 5) return eAthlete.Arisawa;
-			if(num == 6) return eAthlete.AgonoR;
-			if(num == 7) return eAthlete.TanR;
-			if(num == 8) return eAthlete.PapasR;
-			if(num == 9) return eAthlete.KouR;
-			if(num == 10) return eAthlete.FooR;
-			if(num == 11) return eAthlete.Kurochin;
+			int cycle_idx = victoryNum % 12;
+			if(cycle_idx == 0) return eAthlete.Agono;
+			if(cycle_idx == 1) return eAthlete.Tan;
+			if(cycle_idx == 2) return eAthlete.Papas;
+			if(cycle_idx == 3) return eAthlete.Kou;
+			if(cycle_idx == 4) return eAthlete.Foo;
+			if(cycle_idx == 5) return eAthlete.Arisawa;
+			if(cycle_idx == 6) return eAthlete.AgonoR;
+			if(cycle_idx == 7) return eAthlete.TanR;
+			if(cycle_idx == 8) return eAthlete.PapasR;
+			if(cycle_idx == 9) return eAthlete.KouR;
+			if(cycle_idx == 10) return eAthlete.FooR;
+			if(cycle_idx == 11) return eAthlete.Kurochin;
 			
 			return eAthlete.None;
 		}

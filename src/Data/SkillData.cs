@@ -285,21 +285,21 @@ namespace Data
 		public int GetStarNumToGetNextSkill()
 		{
 			int totalStarNum = PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.Cat01).GetTotalStarNum();
-			int num = -1;
+			int needStarNum = -1;
 			foreach (KeyValuePair<SKILL_TYPE, int> item in SkilltypeToNeedStar)
 			{
 				// A strict less-than, so a threshold equal to the total already counts as
 				// unlocked.
-				if (totalStarNum < item.Value && (num > item.Value || num == -1))
+				if (totalStarNum < item.Value && (needStarNum > item.Value || needStarNum == -1))
 				{
-					num = item.Value;
+					needStarNum = item.Value;
 				}
 			}
-			if (num != -1)
+			if (needStarNum != -1)
 			{
-				num -= totalStarNum;
+				needStarNum -= totalStarNum;
 			}
-			return num;
+			return needStarNum;
 		}
 	}
 
