@@ -114,13 +114,13 @@ namespace Data {
         /// Parameters map in order to EventType, TitleType, PicType, LogoType and the two
         /// description lines.
         /// </summary>
-        public Info(EVENT_TYPE i0, INFO_TITLE_TYPE i1, INFO_PICTURE_TYPE i2, INFO_LOGO_TYPE i3, string i4, string i5) {
-            EventType = i0;
-            TitleType = i1;
-            PicType = i2;
-            LogoType = i3;
-            DescriptionL1 = i4;
-            DescriptionL2 = i5;
+        public Info(EVENT_TYPE eventType, INFO_TITLE_TYPE titleType, INFO_PICTURE_TYPE picType, INFO_LOGO_TYPE logoType, string descriptionL1, string descriptionL2) {
+            EventType = eventType;
+            TitleType = titleType;
+            PicType = picType;
+            LogoType = logoType;
+            DescriptionL1 = descriptionL1;
+            DescriptionL2 = descriptionL2;
         }
     }
 }

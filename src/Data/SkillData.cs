@@ -312,16 +312,16 @@ namespace Data
 		public int			UseSP;
 
 		/// <summary>
-		/// p1 is the name, p2 the three-line description, p3 the per-hit damage and p4 the SP cost.
+		/// description holds three lines and attackPoint one damage value per hit.
 		/// The arrays are stored by reference, not copied.
 		/// </summary>
-		public Skill(SKILL_TYPE type, string p1, string[] p2, int[] p3, int p4)
+		public Skill(SKILL_TYPE type, string name, string[] description, int[] attackPoint, int useSP)
 		{
 			this.SkillType			= type;
-			this.SkillName			= p1;
-			this.SkillDescription	= p2;
-			this.AttackPoint		= p3;
-			this.UseSP				= p4;
+			this.SkillName			= name;
+			this.SkillDescription	= description;
+			this.AttackPoint		= attackPoint;
+			this.UseSP				= useSP;
 		}
 	}
 }
