@@ -177,20 +177,20 @@ namespace Data {
 		
 				//---------------------
 				//ステージデータを取得関数
-				public static Stage GetStageData(COURSE_TYPE stagetype, int stagenum) {
+				public static Stage GetStageData(COURSE_TYPE course, int stagenum) {
 						// The indexer throws KeyNotFoundException for a course missing from
 						// allStageData, so the null check below only covers a key mapped to null.
-						Stage[] v = allStageData[stagetype];
+						Stage[] stages = allStageData[course];
 
-						if(v == null) {
+						if(stages == null) {
 								return null;
 						}
 
 						// A negative stagenum is not rejected here and would throw
 						// IndexOutOfRangeException.
-						if(stagenum >= v.Length) return null;
+						if(stagenum >= stages.Length) return null;
 
-						return v[stagenum];
+						return stages[stagenum];
 				}
 		
 		
@@ -200,19 +200,19 @@ namespace Data {
 						// Course and stage come from the PLAYER_CHARACTER.NONE data instance, not
 						// from the character used for stamina.
 						COURSE_TYPE type = PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentCourse;
-						int num = (int)PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentStage;
+						int stageNum = (int)PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentStage;
 
-						return GetStageData(type, num);
+						return GetStageData(type, stageNum);
 				}
 
 				//--------------------------------------------------
 				//現在のステージの次のステージが存在するかを判定
 				public static bool IsExistNextStage() {
-						COURSE_TYPE type = _getCurrentStageType();
-						int num = (int)PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentStage;
+						COURSE_TYPE type = _getCurrentCourseType();
+						int stageNum = (int)PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentStage;
 						// True only while another stage follows the current index; on the last
 						// stage, e.g. index 2 of BEGINNER's 3, it is false.
-						if(num + 1 < allStageData[type].Length) {
+						if(stageNum + 1 < allStageData[type].Length) {
 								return true;
 						}
 						return false;
@@ -224,17 +224,14 @@ namespace Data {
 						// Courses past HEAVY return 0 instead of throwing; values below BEGINNER
 						// are not guarded.
 						if((int)course > (int)COURSE_TYPE.HEAVY) return 0;
-						Stage[] stage = allStageData[course];
-						return stage.Length;
+						return allStageData[course].Length;
 				}
 		
 				//-------------------------------------------------------------------------------
 				//@brief	ステージ状態からコースの種別を取得
 				//-------------------------------------------------------------------------------
-				private static COURSE_TYPE _getCurrentStageType() {
-						COURSE_TYPE type = PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentCourse;
-
-						return type;
+				private static COURSE_TYPE _getCurrentCourseType() {
+						return PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.NONE).CurrentCourse;
 				}
 		};
 }
