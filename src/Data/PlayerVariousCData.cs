@@ -24,42 +24,42 @@ namespace Data
 
 		static PlayerVariousCData()
 		{
-			Dictionary<PLAYER_CHARACTER, string> dictionary = new Dictionary<PLAYER_CHARACTER, string>();
-			dictionary.Add(PLAYER_CHARACTER.Cat01, "Player01SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Fox01, "EnemyFox01SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Cow01, "EnemyCow01SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Penguin01, "EnemyPenguin01SpriteSet");
-			PCtypeToFighterSpriteSet = dictionary;
-			dictionary = new Dictionary<PLAYER_CHARACTER, string>();
-			dictionary.Add(PLAYER_CHARACTER.Cat01, "PSupporter01SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Fox01, "ESupporter03SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Cow01, "ESupporter04SpriteSet");
-			dictionary.Add(PLAYER_CHARACTER.Penguin01, "ESupporter05SpriteSet");
-			PCtypeToSupporterSpriteSet = dictionary;
-			Dictionary<PLAYER_CHARACTER, SNSSimulator.eID> dictionary2 = new Dictionary<PLAYER_CHARACTER, SNSSimulator.eID>();
-			dictionary2.Add(PLAYER_CHARACTER.Cat01, SNSSimulator.eID.FighterCat);
-			dictionary2.Add(PLAYER_CHARACTER.Fox01, SNSSimulator.eID.FighterFox);
-			dictionary2.Add(PLAYER_CHARACTER.Cow01, SNSSimulator.eID.FighterCow);
-			dictionary2.Add(PLAYER_CHARACTER.Penguin01, SNSSimulator.eID.FighterPenguin);
-			PCtypeToFighterSNSCharaType = dictionary2;
-			dictionary2 = new Dictionary<PLAYER_CHARACTER, SNSSimulator.eID>();
-			dictionary2.Add(PLAYER_CHARACTER.Cat01, SNSSimulator.eID.SupporterJK);
-			dictionary2.Add(PLAYER_CHARACTER.Fox01, SNSSimulator.eID.SupporterMIKO);
-			dictionary2.Add(PLAYER_CHARACTER.Cow01, SNSSimulator.eID.SupporterCHEF);
-			dictionary2.Add(PLAYER_CHARACTER.Penguin01, SNSSimulator.eID.SupporterINUIT);
-			PCtypeToSupporterSNSCharaType = dictionary2;
-			Dictionary<PLAYER_CHARACTER, float> dictionary3 = new Dictionary<PLAYER_CHARACTER, float>();
-			dictionary3.Add(PLAYER_CHARACTER.Cat01, 1f);
-			dictionary3.Add(PLAYER_CHARACTER.Fox01, 1f);
-			dictionary3.Add(PLAYER_CHARACTER.Cow01, 1.5f);
-			dictionary3.Add(PLAYER_CHARACTER.Penguin01, 1f);
-			PCtypeToShadowScaleDiameter = dictionary3;
-			Dictionary<PLAYER_CHARACTER, int> dictionary4 = new Dictionary<PLAYER_CHARACTER, int>();
-			dictionary4.Add(PLAYER_CHARACTER.Cat01, 0);
-			dictionary4.Add(PLAYER_CHARACTER.Fox01, 0);
-			dictionary4.Add(PLAYER_CHARACTER.Cow01, 1);
-			dictionary4.Add(PLAYER_CHARACTER.Penguin01, 0);
-			PCtypeToSweatType = dictionary4;
+			Dictionary<PLAYER_CHARACTER, string> spriteSets = new Dictionary<PLAYER_CHARACTER, string>();
+			spriteSets.Add(PLAYER_CHARACTER.Cat01, "Player01SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Fox01, "EnemyFox01SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Cow01, "EnemyCow01SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Penguin01, "EnemyPenguin01SpriteSet");
+			PCtypeToFighterSpriteSet = spriteSets;
+			spriteSets = new Dictionary<PLAYER_CHARACTER, string>();
+			spriteSets.Add(PLAYER_CHARACTER.Cat01, "PSupporter01SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Fox01, "ESupporter03SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Cow01, "ESupporter04SpriteSet");
+			spriteSets.Add(PLAYER_CHARACTER.Penguin01, "ESupporter05SpriteSet");
+			PCtypeToSupporterSpriteSet = spriteSets;
+			Dictionary<PLAYER_CHARACTER, SNSSimulator.eID> snsTypes = new Dictionary<PLAYER_CHARACTER, SNSSimulator.eID>();
+			snsTypes.Add(PLAYER_CHARACTER.Cat01, SNSSimulator.eID.FighterCat);
+			snsTypes.Add(PLAYER_CHARACTER.Fox01, SNSSimulator.eID.FighterFox);
+			snsTypes.Add(PLAYER_CHARACTER.Cow01, SNSSimulator.eID.FighterCow);
+			snsTypes.Add(PLAYER_CHARACTER.Penguin01, SNSSimulator.eID.FighterPenguin);
+			PCtypeToFighterSNSCharaType = snsTypes;
+			snsTypes = new Dictionary<PLAYER_CHARACTER, SNSSimulator.eID>();
+			snsTypes.Add(PLAYER_CHARACTER.Cat01, SNSSimulator.eID.SupporterJK);
+			snsTypes.Add(PLAYER_CHARACTER.Fox01, SNSSimulator.eID.SupporterMIKO);
+			snsTypes.Add(PLAYER_CHARACTER.Cow01, SNSSimulator.eID.SupporterCHEF);
+			snsTypes.Add(PLAYER_CHARACTER.Penguin01, SNSSimulator.eID.SupporterINUIT);
+			PCtypeToSupporterSNSCharaType = snsTypes;
+			Dictionary<PLAYER_CHARACTER, float> shadowScales = new Dictionary<PLAYER_CHARACTER, float>();
+			shadowScales.Add(PLAYER_CHARACTER.Cat01, 1f);
+			shadowScales.Add(PLAYER_CHARACTER.Fox01, 1f);
+			shadowScales.Add(PLAYER_CHARACTER.Cow01, 1.5f);
+			shadowScales.Add(PLAYER_CHARACTER.Penguin01, 1f);
+			PCtypeToShadowScaleDiameter = shadowScales;
+			Dictionary<PLAYER_CHARACTER, int> sweatTypes = new Dictionary<PLAYER_CHARACTER, int>();
+			sweatTypes.Add(PLAYER_CHARACTER.Cat01, 0);
+			sweatTypes.Add(PLAYER_CHARACTER.Fox01, 0);
+			sweatTypes.Add(PLAYER_CHARACTER.Cow01, 1);
+			sweatTypes.Add(PLAYER_CHARACTER.Penguin01, 0);
+			PCtypeToSweatType = sweatTypes;
 		}
 
 		/// <summary>
@@ -68,13 +68,13 @@ namespace Data
 		/// </summary>
 		public static string GetFighterSpriteSetFullPath()
 		{
-			string text = string.Empty;
+			string spriteSet = string.Empty;
 			PLAYER_CHARACTER currentPlayerCharacter = PlayerDataManager.GetCurrentPlayerCharacter();
 			if (PCtypeToFighterSpriteSet.ContainsKey(currentPlayerCharacter))
 			{
-				text = PCtypeToFighterSpriteSet[currentPlayerCharacter];
+				spriteSet = PCtypeToFighterSpriteSet[currentPlayerCharacter];
 			}
-			return "Prefabs/BoxGame/SpriteSet/" + text;
+			return "Prefabs/BoxGame/SpriteSet/" + spriteSet;
 		}
 
 		/// <summary>
@@ -82,13 +82,13 @@ namespace Data
 		/// </summary>
 		public static string SuppoterSpriteSetFullPath()
 		{
-			string text = string.Empty;
+			string spriteSet = string.Empty;
 			PLAYER_CHARACTER currentPlayerCharacter = PlayerDataManager.GetCurrentPlayerCharacter();
 			if (PCtypeToSupporterSpriteSet.ContainsKey(currentPlayerCharacter))
 			{
-				text = PCtypeToSupporterSpriteSet[currentPlayerCharacter];
+				spriteSet = PCtypeToSupporterSpriteSet[currentPlayerCharacter];
 			}
-			return "Prefabs/BoxGame/SpriteSet/" + text;
+			return "Prefabs/BoxGame/SpriteSet/" + spriteSet;
 		}
 
 		/// <summary>
