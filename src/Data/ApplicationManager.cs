@@ -64,8 +64,7 @@ namespace Data
                 string[] token = versionName.Split(new char[] { '.' }, 3, System.StringSplitOptions.RemoveEmptyEntries);
                 // No version name (the editor, or a build other than Android) reads as version 0.
                 if (token.Length < 3) return 0;
-                int appVer = int.Parse(token[0]) * 10000 + int.Parse(token[1]) * 100 + int.Parse(token[2]);
-                return appVer;
+                return int.Parse(token[0]) * 10000 + int.Parse(token[1]) * 100 + int.Parse(token[2]);
             }
         }
         public string appVerStr

@@ -132,8 +132,7 @@ namespace Data
 		{
 			get
 			{
-				int time = m_Minute * 60 * 1000 + m_Second * 1000 + m_MilliSecond;
-				return time;
+				return m_Minute * 60 * 1000 + m_Second * 1000 + m_MilliSecond;
 			}
 			set
 			{
@@ -162,8 +161,7 @@ namespace Data
 		{
 			get
 			{
-				float time = m_Minute * 60.0f + m_Second * 1.0f + m_MilliSecond * 0.001f;
-				return time;
+				return m_Minute * 60.0f + m_Second * 1.0f + m_MilliSecond * 0.001f;
 			}
 			set
 			{
@@ -199,8 +197,7 @@ namespace Data
 				if(m_bWrong == true) return "押し間違い";
 				if(m_bTimeOver == true) return "時間切れ";
 				if(m_bCommunication == true) return "隠しスタンプ発見";
-				string time = m_Minute.ToString("00") + ':' + m_Second.ToString("00") + '.' + m_MilliSecond.ToString("000");
-				return time;
+				return m_Minute.ToString("00") + ':' + m_Second.ToString("00") + '.' + m_MilliSecond.ToString("000");
 			}
 		}
 	}
