@@ -24,8 +24,7 @@ namespace Analyze
 			if (s_bCreated) {
 				// The lookup is by name, so it returns null if the object was destroyed without
 				// going through DestroyInstance.
-				GameObject analyzerInstance = GameObject.Find( "Player Analyzer" );
-				return analyzerInstance;
+				return GameObject.Find( "Player Analyzer" );
 			}
 
 			GameObject newAnalyzer = new GameObject("Player Analyzer");
