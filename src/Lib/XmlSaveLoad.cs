@@ -64,8 +64,7 @@ namespace Lib
 			MemoryStream _ms = new MemoryStream(_StringToUTF8Array(xmlData));
 			_doc.Load(_ms);
 			// Only the first element with this tag is used. A tag that is absent gives null.
-			string _ret =_doc.GetElementsByTagName(tag)[0]?.InnerText;
-			return _ret;
+			return _doc.GetElementsByTagName(tag)[0]?.InnerText;
 		}
 
 		/// <summary>
@@ -194,9 +193,7 @@ namespace Lib
 			// BaseStream is the same _ms passed in above. The writer is not flushed here.
 			_ms = (MemoryStream)_xw.BaseStream;
 			
-			string _ret         = _UTF8ArrayToString( _ms.ToArray() );
-			
-			return _ret;
+			return _UTF8ArrayToString( _ms.ToArray() );
 		}
 		
 		object _Deserialize( string dataStr, Type type)
@@ -205,9 +202,7 @@ namespace Lib
 			
 			MemoryStream _ms	= new MemoryStream(_StringToUTF8Array(dataStr));
 			
-			object 	_ret = _s.Deserialize(_ms) ;
-			
-			return _ret;
+			return _s.Deserialize(_ms) ;
 		}
 		
 		string _Read(string filePath)
@@ -238,15 +233,13 @@ namespace Lib
 	    string _UTF8ArrayToString( byte[] characters)
 	    {			
 			UTF8Encoding encoding = new UTF8Encoding();
-	        string _ret = encoding.GetString(characters);
-	        return _ret;
+	        return encoding.GetString(characters);
 	    }
 
 		 byte[] _StringToUTF8Array( string str)
 		{
 			UTF8Encoding encoding = new UTF8Encoding();
-			byte[] _ret = encoding.GetBytes(str);
-			return _ret;
+			return encoding.GetBytes(str);
 		}
 		
 		string _EncryptRJ256(string key, string iv, string srcStr)
