@@ -485,32 +485,32 @@ namespace Lib
                 stBGM st = m_BGMList[i];
                 if (id == st.m_ID)
                 {
-                    stAudioPlayer char_st = m_BGMPlayerList[(int)channel];
+                    stAudioPlayer ch_st = m_BGMPlayerList[(int)channel];
 
-                    char_st.m_Source.clip = st.m_Clip;
-                    char_st.m_Source.loop = option.m_bLoop;
-                    char_st.m_Source.pitch = option.m_Pitch;
-                    char_st.m_FadeInTime = option.m_FadeInTime;
-                    char_st.m_FadeOutTime = option.m_FadeOutTime;
+                    ch_st.m_Source.clip = st.m_Clip;
+                    ch_st.m_Source.loop = option.m_bLoop;
+                    ch_st.m_Source.pitch = option.m_Pitch;
+                    ch_st.m_FadeInTime = option.m_FadeInTime;
+                    ch_st.m_FadeOutTime = option.m_FadeOutTime;
                     // A fade starts from silence, and Update ramps the volume up to m_MaxVolume.
                     // Without a fade, the start volume is m_Volume and does not include the master
                     // volume until the next fade or change.
-                    if (char_st.m_FadeInTime > 0)
+                    if (ch_st.m_FadeInTime > 0)
                     {
-                        char_st.m_Source.volume = 0;
-                        char_st.m_State = eState.FadeIn;
+                        ch_st.m_Source.volume = 0;
+                        ch_st.m_State = eState.FadeIn;
                     }
                     else
                     {
-                        char_st.m_Source.volume = option.m_Volume;
-                        char_st.m_State = eState.Play;
+                        ch_st.m_Source.volume = option.m_Volume;
+                        ch_st.m_State = eState.Play;
                     }
-                    char_st.m_MaxVolume = option.m_Volume;
+                    ch_st.m_MaxVolume = option.m_Volume;
 
 
-                    char_st.m_Source.Play();
+                    ch_st.m_Source.Play();
 
-                    m_BGMPlayerList[(int)channel] = char_st;
+                    m_BGMPlayerList[(int)channel] = ch_st;
                     bRet = true;
 
                     break;
@@ -556,29 +556,29 @@ namespace Lib
                 stBGM st = m_BGMList[i];
                 if (name == st.m_Name)
                 {
-                    stAudioPlayer char_st = m_BGMPlayerList[(int)channel];
+                    stAudioPlayer ch_st = m_BGMPlayerList[(int)channel];
 
-                    char_st.m_Source.clip = st.m_Clip;
-                    char_st.m_Source.loop = option.m_bLoop;
-                    char_st.m_Source.pitch = option.m_Pitch;
-                    char_st.m_FadeInTime = option.m_FadeInTime;
-                    char_st.m_FadeOutTime = option.m_FadeOutTime;
-                    if (char_st.m_FadeInTime > 0)
+                    ch_st.m_Source.clip = st.m_Clip;
+                    ch_st.m_Source.loop = option.m_bLoop;
+                    ch_st.m_Source.pitch = option.m_Pitch;
+                    ch_st.m_FadeInTime = option.m_FadeInTime;
+                    ch_st.m_FadeOutTime = option.m_FadeOutTime;
+                    if (ch_st.m_FadeInTime > 0)
                     {
-                        char_st.m_Source.volume = 0;
-                        char_st.m_State = eState.FadeIn;
+                        ch_st.m_Source.volume = 0;
+                        ch_st.m_State = eState.FadeIn;
                     }
                     else
                     {
-                        char_st.m_Source.volume = option.m_Volume;
-                        char_st.m_State = eState.Play;
+                        ch_st.m_Source.volume = option.m_Volume;
+                        ch_st.m_State = eState.Play;
                     }
-                    char_st.m_MaxVolume = option.m_Volume;
+                    ch_st.m_MaxVolume = option.m_Volume;
 
 
-                    char_st.m_Source.Play();
+                    ch_st.m_Source.Play();
 
-                    m_BGMPlayerList[(int)channel] = char_st;
+                    m_BGMPlayerList[(int)channel] = ch_st;
                     bRet = true;
 
                     break;
@@ -937,27 +937,27 @@ namespace Lib
                 stSE st = m_SEList[i];
                 if (id == st.m_ID)
                 {
-                    stAudioPlayer char_st = m_SEPlayerList[(int)channel];
-                    char_st.m_Source.clip = st.m_Clip;
-                    char_st.m_Source.loop = option.m_bLoop;
-                    char_st.m_Source.pitch = option.m_Pitch;
-                    char_st.m_FadeInTime = option.m_FadeInTime;
-                    char_st.m_FadeOutTime = option.m_FadeOutTime;
-                    if (char_st.m_FadeInTime > 0)
+                    stAudioPlayer ch_st = m_SEPlayerList[(int)channel];
+                    ch_st.m_Source.clip = st.m_Clip;
+                    ch_st.m_Source.loop = option.m_bLoop;
+                    ch_st.m_Source.pitch = option.m_Pitch;
+                    ch_st.m_FadeInTime = option.m_FadeInTime;
+                    ch_st.m_FadeOutTime = option.m_FadeOutTime;
+                    if (ch_st.m_FadeInTime > 0)
                     {
-                        char_st.m_Source.volume = 0;
-                        char_st.m_State = eState.FadeIn;
+                        ch_st.m_Source.volume = 0;
+                        ch_st.m_State = eState.FadeIn;
                     }
                     else
                     {
-                        char_st.m_Source.volume = option.m_Volume;
-                        char_st.m_State = eState.Play;
+                        ch_st.m_Source.volume = option.m_Volume;
+                        ch_st.m_State = eState.Play;
                     }
-                    char_st.m_MaxVolume = option.m_Volume;
+                    ch_st.m_MaxVolume = option.m_Volume;
 
-                    char_st.m_Source.Play();
+                    ch_st.m_Source.Play();
 
-                    m_SEPlayerList[(int)channel] = char_st;
+                    m_SEPlayerList[(int)channel] = ch_st;
                     bRet = true;
                     break;
                 }
@@ -999,27 +999,27 @@ namespace Lib
                 stSE st = m_SEList[i];
                 if (name == st.m_Name)
                 {
-                    stAudioPlayer char_st = m_SEPlayerList[(int)channel];
-                    char_st.m_Source.clip = st.m_Clip;
-                    char_st.m_Source.loop = option.m_bLoop;
-                    char_st.m_Source.pitch = option.m_Pitch;
-                    char_st.m_FadeInTime = option.m_FadeInTime;
-                    char_st.m_FadeOutTime = option.m_FadeOutTime;
-                    if (char_st.m_FadeInTime > 0)
+                    stAudioPlayer ch_st = m_SEPlayerList[(int)channel];
+                    ch_st.m_Source.clip = st.m_Clip;
+                    ch_st.m_Source.loop = option.m_bLoop;
+                    ch_st.m_Source.pitch = option.m_Pitch;
+                    ch_st.m_FadeInTime = option.m_FadeInTime;
+                    ch_st.m_FadeOutTime = option.m_FadeOutTime;
+                    if (ch_st.m_FadeInTime > 0)
                     {
-                        char_st.m_Source.volume = 0;
-                        char_st.m_State = eState.FadeIn;
+                        ch_st.m_Source.volume = 0;
+                        ch_st.m_State = eState.FadeIn;
                     }
                     else
                     {
-                        char_st.m_Source.volume = option.m_Volume;
-                        char_st.m_State = eState.Play;
+                        ch_st.m_Source.volume = option.m_Volume;
+                        ch_st.m_State = eState.Play;
                     }
-                    char_st.m_MaxVolume = option.m_Volume;
+                    ch_st.m_MaxVolume = option.m_Volume;
 
-                    char_st.m_Source.Play();
+                    ch_st.m_Source.Play();
 
-                    m_SEPlayerList[(int)channel] = char_st;
+                    m_SEPlayerList[(int)channel] = ch_st;
                     bRet = true;
                     break;
                 }
