@@ -328,7 +328,7 @@ namespace Data
 			while(true)
 			{
 				int min_time = non_time + 1;
-				int min_idx = -1;
+				int min_idx = ENTRY_IDX_NONE;
 				for(int i = 0; i < ENTRY_MAX; i++)
 				{
 					if(sort_entry[i] == eAthlete.None) continue;
