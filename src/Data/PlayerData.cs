@@ -141,11 +141,11 @@ namespace Data {
         /// </summary>
         private uint _flag;
         //キャラクター固有の能力補正
-        private int[] _FighterBasicParam = new int[4];
+        private int[] _FighterBasicParam = new int[(int)ABILITY_TYPE.NUM];
         //新規予約パラメータ
-        private int[] _NewParam = new int[4];
+        private int[] _NewParam = new int[(int)ABILITY_TYPE.NUM];
         //ブースト補正
-        private int[] _BoostParam = new int[4];
+        private int[] _BoostParam = new int[(int)ABILITY_TYPE.NUM];
 
         //PlayerData変数にアクセスしないでいい状態が望ましい
 
@@ -274,7 +274,7 @@ namespace Data {
 
             // The stage is checked against the course that was just chosen, so an out-of-range
             // stage resets to STAGE_01.
-            if ((int)_stage < (int)(StageCData.GetTotalStageNum(_CurrentCourse))) {
+            if ((int)_stage < StageCData.GetTotalStageNum(_CurrentCourse)) {
                 this._CurrentStage = _stage;
             } else {
                 this._CurrentStage = STAGE_TYPE.STAGE_01;
@@ -356,7 +356,7 @@ namespace Data {
                 // to STAGE_01, which IsCourseClear reports as a course clear.
                 _battleResult.IsNextStageExist = StageCData.IsExistNextStage();
                 if(_battleResult.IsNextStageExist) {
-                    this._CurrentStage = (STAGE_TYPE)(this._CurrentStage + 1);
+                    this._CurrentStage = this._CurrentStage + 1;
                 } else {
                     this._CurrentStage = STAGE_TYPE.STAGE_01;
                 }
@@ -532,20 +532,20 @@ namespace Data {
         /// プレイヤーのアイテム所有数を増減させます
         /// </summary>
         public void MoveItemStockNum(ITEM_TYPE itype, int movenum) {
-            int tmp = this._sData._ItemStock[(int)itype];
+            int stock = this._sData._ItemStock[(int)itype];
             // Stock is clamped to 0..9999; a change that goes past either bound sets the stock to
             // that bound instead of rejecting it.
-            if (tmp + movenum > ITEMSTOCKMAX) {
-                tmp = ITEMSTOCKMAX;
+            if (stock + movenum > ITEMSTOCKMAX) {
+                stock = ITEMSTOCKMAX;
             } else
-                if (tmp + movenum < 0) {
-                    tmp = 0;
+                if (stock + movenum < 0) {
+                    stock = 0;
                 }
                 else {
-                    tmp += movenum;
+                    stock += movenum;
                 }
 
-            this._sData._ItemStock[(int)itype] = tmp;
+            this._sData._ItemStock[(int)itype] = stock;
         }
 
 
@@ -581,12 +581,12 @@ namespace Data {
         /// </summary>
         public int GetCourseChallengeNum(COURSE_TYPE course) {
             //ステージ数を集計して変数に登録
-            int tmp = 0;
+            int challengeNum = 0;
             // Sums over the stage count for the requested course.
             for (int i = 0; i < StageCData.GetTotalStageNum(course); i++) {
-                tmp += this._sData._StageChallengeNum[GetNumOfArray((int)course, i)];
+                challengeNum += this._sData._StageChallengeNum[GetNumOfArray((int)course, i)];
             }
-            return tmp;
+            return challengeNum;
         }
 
 
@@ -615,8 +615,7 @@ namespace Data {
         /// ステージが開放されているかどうか
         /// </summary>
         public bool StageOpenCheck(COURSE_TYPE course, STAGE_TYPE stage) {
-            bool tmp = this.CourseOpenCheck(course);
-            if (!tmp) {
+            if (!this.CourseOpenCheck(course)) {
                 return false; //未開放コースだったらfalse
             }
             //ステージが一つ前のステージをクリアしていればtrue（最初のステージはtrue）
@@ -713,21 +712,21 @@ namespace Data {
         /// セーブデータから自分のキャラのプレイヤー情報をロードする
         /// </summary>
         public void UpdateLoad() {
-            SaveLoadManager tmp = SaveLoadManager.GetInstance();
+            SaveLoadManager saveLoadMgr = SaveLoadManager.GetInstance();
             switch (this._ManagedCharacter) {
                 case PLAYER_CHARACTER.Cat01:
                     // The save object is shared by reference with SaveLoadManager, so later
                     // changes here show up in it directly.
-                    this._sData = tmp.PlayerData;
+                    this._sData = saveLoadMgr.PlayerData;
                     break;
                 case PLAYER_CHARACTER.Fox01:
-                    this._sData = tmp.AnotherPlayerData_Fox01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Fox01;
                     break;
                 case PLAYER_CHARACTER.Cow01:
-                    this._sData = tmp.AnotherPlayerData_Cow01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Cow01;
                     break;
                 case PLAYER_CHARACTER.Penguin01:
-                    this._sData = tmp.AnotherPlayerData_Penguin01;
+                    this._sData = saveLoadMgr.AnotherPlayerData_Penguin01;
                     break;
             }
         }
@@ -736,20 +735,20 @@ namespace Data {
         /// セーブデータに自分のキャラクターのプレイ情報をセーブする
         /// </summary>
         public void UpdateSave(){
-            SaveLoadManager tmp = SaveLoadManager.GetInstance();
+            SaveLoadManager saveLoadMgr = SaveLoadManager.GetInstance();
             switch (this._ManagedCharacter)
             {
                 case PLAYER_CHARACTER.Cat01:
-                    tmp.PlayerData = this._sData;
+                    saveLoadMgr.PlayerData = this._sData;
                     break;
                 case PLAYER_CHARACTER.Fox01:
-                    tmp.AnotherPlayerData_Fox01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Fox01 = this._sData;
                     break;
                 case PLAYER_CHARACTER.Cow01:
-                    tmp.AnotherPlayerData_Cow01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Cow01 = this._sData;
                     break;
                 case PLAYER_CHARACTER.Penguin01:
-                    tmp.AnotherPlayerData_Penguin01 = this._sData;
+                    saveLoadMgr.AnotherPlayerData_Penguin01 = this._sData;
                     break;
             }
         }
@@ -784,11 +783,11 @@ namespace Data {
         /// 現在の星の獲得数を返す
         /// </summary>
         private int _GetTotalStarNum() {
-            int tmp = 0;
+            int totalStarNum = 0;
             for(int i = 0; i < this._sData._StageStarNum.Length; i++) {
-                tmp += this._sData._StageStarNum[i];
+                totalStarNum += this._sData._StageStarNum[i];
             }
-            return tmp;
+            return totalStarNum;
         }
 
 
@@ -797,12 +796,11 @@ namespace Data {
         /// </summary>
         private int _UpdateStarNum(PlayerBattleResult result) {
             //星を使用状態から引っ張ってくる
-            int tmpStarNum = 0;
-            tmpStarNum = this._EvaluationStarNum(result);
+            int starNum = this._EvaluationStarNum(result);
 
             // Only a better result raises the stored best star count for the stage.
-            if (this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] < tmpStarNum) {
-                this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] = tmpStarNum; 
+            if (this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] < starNum) {
+                this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)] = starNum; 
             }
 
             return this._sData._StageStarNum[GetNumOfArray(this._CurrentCourse, this._CurrentStage)];
@@ -816,7 +814,7 @@ namespace Data {
         private int _EvaluationStarNum(PlayerBattleResult result) {
 
             int starNum = 0;
-            int evalTmp = 0;
+            int penalty = 0;
             //負けなら星なし
             if (result.IsWin == false) {
                 return 0;
@@ -825,13 +823,13 @@ namespace Data {
             //最速クリア（2ラウンド以下優先）を優先しつつ、ダウンもなしで星がつくように
 
             //2ラウンド以上使うと一つ。
-            evalTmp += result.EndRound - 1;
+            penalty += result.EndRound - 1;
             //ダウン1回につき二つ
-            evalTmp += result.PlayerDownCount * 2;
+            penalty += result.PlayerDownCount * 2;
 
-            if (evalTmp <= 1) {
+            if (penalty <= 1) {
                 starNum = 3;
-            } else if (evalTmp <= 4) {
+            } else if (penalty <= 4) {
                 starNum = 2;
             } else {
                 starNum = 1;
@@ -870,13 +868,13 @@ namespace Data {
             // Out-of-range input returns -1, which throws IndexOutOfRangeException when used as an
             // array index.
             if (course < 0) { return -1; }
-            if (course >= 32) { return -1; }
+            if (course >= (int)COURSE_TYPE.NUM) { return -1; }
             if (stage < 0) { return -1; }
-            if (stage >= 16) { return -1; }
+            if (stage >= (int)STAGE_TYPE.NUM) { return -1; }
 
             // Flattens the pair into 32 courses of 16 stages, for example course 2 stage 3 gives
             // 35; this matches the 512-element arrays.
-            return (course) * 16 + stage;
+            return (course) * (int)STAGE_TYPE.NUM + stage;
         }
 
 
@@ -979,10 +977,10 @@ namespace Data {
         /// </summary>
         public int ExpForLevelUp {
             get {
-                int _tmp = this._GetLevel();
+                int level = this._GetLevel();
                 // Level is the count of thresholds already passed, so index Level is the next
                 // threshold; at level 40 this returns -1.
-                if (_tmp < _expForLevelUp.Length) {
+                if (level < _expForLevelUp.Length) {
                     return _expForLevelUp[this._GetLevel()];
                 }else{
                     return -1;
@@ -1007,8 +1005,8 @@ namespace Data {
             get {
                 // A new array every call, combining base values, character modifiers and boost;
                 // writing to it changes nothing stored.
-                int[] total = new int[4];
-                for (int i = 0; i < 4; i++) {
+                int[] total = new int[(int)ABILITY_TYPE.NUM];
+                for (int i = 0; i < (int)ABILITY_TYPE.NUM; i++) {
                     total[i] = this._sData._PlayerParam[i];
                     total[i] += this._FighterBasicParam[i];
                     total[i] += this._BoostParam[i];
@@ -1036,8 +1034,7 @@ namespace Data {
         /// </summary>
         public int MaxSP {
             get {
-                int retVal = _initialMaxSP;
-                return retVal;
+                return _initialMaxSP;
             }
         }
 
@@ -1074,8 +1071,7 @@ namespace Data {
         /// </summary>
         public int BaseDefenceP {
             get {
-                int retVal = _initialDefeceP;
-                return retVal;
+                return _initialDefeceP;
             }
         }
         
@@ -1155,8 +1151,8 @@ namespace Data {
             get {
                 // Covers all 32 course slots that GetNumOfArray supports, whether or not each
                 // course exists.
-                int[] retVal = new int[32];
-                for (int i = 0; i < 32; i++) {
+                int[] retVal = new int[(int)COURSE_TYPE.NUM];
+                for (int i = 0; i < (int)COURSE_TYPE.NUM; i++) {
                     retVal[i] = this._GetBossDefeatNum((COURSE_TYPE)i);
                 }
                 return retVal;
@@ -1256,14 +1252,14 @@ namespace Data {
         /// Array sizes match the indexing limits used above: 128 event IDs, 32 x 16 stage slots and
         /// 64 item types.
         /// </summary>
-        public bool[] _CheckedEvent = new bool[128];
-        public int[] _PlayerParam = new int[4];
+        public bool[] _CheckedEvent = new bool[(int)EVENT_TYPE.NUM];
+        public int[] _PlayerParam = new int[(int)ABILITY_TYPE.NUM];
         public int[] _StageClearNum = new int[512];
         public int[] _StageChallengeNum = new int[512];
         public int[] _StageStarNum = new int[512];
-        public int[] _ItemStock = new int[64];
+        public int[] _ItemStock = new int[(int)ITEM_TYPE.NUM];
 
-        public int[] _EquippedSkillID = new int[4];
+        public int[] _EquippedSkillID = new int[(int)EQUIP_TYPE.NUM];
 
         //スタミナ計測系
         public int _CurrentStamina;
