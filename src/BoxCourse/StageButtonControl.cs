@@ -64,7 +64,7 @@ namespace BoxCourse
 			{ StageCData.ENEMY_TYPE.Cat02, 			"nekopan_course_frame_enemy7" }
 		};
 
-		static readonly Dictionary<COURSE_TYPE, string> CoursetypeToEnemyPicture = new Dictionary<COURSE_TYPE, string>()
+		static readonly Dictionary<COURSE_TYPE, string> CoursetypeToButtonPicture = new Dictionary<COURSE_TYPE, string>()
 		{
 			{ COURSE_TYPE.BEGINNER,	"nekopan_course_btn_beginner"},
 			{ COURSE_TYPE.LIGHT,		"nekopan_course_btn_light"},
@@ -187,17 +187,17 @@ namespace BoxCourse
 			{
 				Debug_Log_OnScreen.PushLog("_updateBtn" + _displayCourse + _displayStage, LOGOUTPUT);
 
-				string pressedButtonState;
+				string buttonSpriteName;
 			
 				// The last stage uses the boss frame. For example, with 5 stages, stage index 4
 				// gives 4 + 1 == 5. Other stages use the frame for their course.
-				if(StageCData.GetTotalStageNum(_displayCourse) == (int)(_displayStage + 1))	pressedButtonState = "nekopan_course_btn_boss";
-				else							pressedButtonState = CoursetypeToEnemyPicture[_displayCourse];
+				if(StageCData.GetTotalStageNum(_displayCourse) == (int)(_displayStage + 1))	buttonSpriteName = "nekopan_course_btn_boss";
+				else							buttonSpriteName = CoursetypeToButtonPicture[_displayCourse];
 				
-				btnCtrl.defaultSprite = TextureResource.LoadAtlas("Designs/BoxCourse/Textures/nekopan_course_btn",pressedButtonState);
+				btnCtrl.defaultSprite = TextureResource.LoadAtlas("Designs/BoxCourse/Textures/nekopan_course_btn",buttonSpriteName);
 				// The pushed sprite name is the default name plus "_pressed", so the atlas must
 				// hold both names.
-				btnCtrl.pushedSprite = TextureResource.LoadAtlas("Designs/BoxCourse/Textures/nekopan_course_btn",pressedButtonState + "_pressed");
+				btnCtrl.pushedSprite = TextureResource.LoadAtlas("Designs/BoxCourse/Textures/nekopan_course_btn",buttonSpriteName + "_pressed");
 
 				Stage stageData = StageCData.GetStageData(_displayCourse, (int)_displayStage);
 				
