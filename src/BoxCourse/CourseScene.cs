@@ -502,7 +502,7 @@ namespace BoxCourse
 		private void _SetAllParts (COURSE_TYPE course)
 		{
 			// 表示するコース名を指定
-			if (course < 0 || (int)course > 3) {
+			if (course < 0 || course > COURSE_TYPE.END) {
 				course = COURSE_TYPE.BEGINNER;
 			}
 
@@ -592,9 +592,9 @@ namespace BoxCourse
 			}
 
 			// ビギナーで猫の場合は、スタミナ消費なしのテキストを表示
-			if( (int)COURSE_TYPE.BEGINNER == (int)course )
+			if( COURSE_TYPE.BEGINNER == course )
 			{
-				if( (int)PLAYER_CHARACTER.Cat01 == (int)Data.PlayerDataManager.GetCurrentPlayerCharacter() )
+				if( PLAYER_CHARACTER.Cat01 == Data.PlayerDataManager.GetCurrentPlayerCharacter() )
 				{
 					tm_array [(int)TEXTMESH.StaminaHelp].text = StaminaHelp_Beginner;
 				}else{
@@ -623,7 +623,7 @@ namespace BoxCourse
 			displayCourse++;
 			
 			// 未定義のコースの場合は、挑戦できる最初のコースに切り替える
-			if ((int)displayCourse > 3)
+			if (displayCourse > COURSE_TYPE.END)
 				displayCourse = COURSE_TYPE.BEGINNER;
 			// The redraw is deferred to Update's WAIT step instead of calling _SetAllParts here,
 			// because the sprite swaps do not take effect when called directly from the input
