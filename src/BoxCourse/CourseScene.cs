@@ -296,7 +296,7 @@ namespace BoxCourse
 			if (null != _dialogMgr)
 			{
 				// 休憩して回復しました！
-				string tempTxt = "ゆっくり休息して\n" +
+				string restTxt = "ゆっくり休息して\n" +
 								"<color=#ff4324>" + paramName + "</color>" +
 								"が大幅アップしたよ！\n" + 
 								"<color=#803939>" + 
@@ -304,7 +304,7 @@ namespace BoxCourse
 								"</color>";
 				
 				// 休息後のコールバック
-				_dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, tempTxt , _AfterPlayMoviePU_CB);
+				_dialogMgr.GetComponent<DialogManager>().Generate(DialogManager.DIALOG_TYPE.OK_NORMAL, restTxt , _AfterPlayMoviePU_CB);
 			}
 		}
 
@@ -508,8 +508,8 @@ namespace BoxCourse
 
 			// 表示コースのコース名活性
 			UnityEngine.GameObject course_name   = UnityEngine.GameObject.Find ("Icon/CourseName");
-			Draw.SpriteChanger gos = course_name.GetComponent<Draw.SpriteChanger> ();
-			gos.ChangeSprite ((int)course);
+			Draw.SpriteChanger nameChanger = course_name.GetComponent<Draw.SpriteChanger> ();
+			nameChanger.ChangeSprite ((int)course);
 			
 			// 勝利ベルトの活性
 			if (0 < Data.PlayerDataManager.GetDataInstance (PLAYER_CHARACTER.NONE).CourseClearNum [(int)course]) {
@@ -526,25 +526,25 @@ namespace BoxCourse
 			this.StageBtnCtrl_array [(int)StageBtnController.GoStage3].ChangeBtnData (course, STAGE_TYPE.STAGE_03);
 			this.StageBtnCtrl_array [(int)StageBtnController.GoStage4].ChangeBtnData (course, STAGE_TYPE.STAGE_04);
 
-			UI.Button DisableBtn;
+			UI.Button arrowBtn;
 			
 			// ビギナーの時は前のコースへの矢印を無効
 			if (course == COURSE_TYPE.BEGINNER) {
 				
-				DisableBtn = UnityEngine.GameObject.Find ("Btn/BtnPrevCourseBase/BtnCourse").GetComponent<UI.Button> ();
-				DisableBtn.touchable = false;
+				arrowBtn = UnityEngine.GameObject.Find ("Btn/BtnPrevCourseBase/BtnCourse").GetComponent<UI.Button> ();
+				arrowBtn.touchable = false;
 
 				// 左矢印は非表示
-				DisableBtn.visible = false;
+				arrowBtn.visible = false;
 				Flick_array [(int)FlickBtnController.PrevCourse].enabledOnFlick = false;
 				
 			}else
 			{
-				DisableBtn = UnityEngine.GameObject.Find ("Btn/BtnPrevCourseBase/BtnCourse").GetComponent<UI.Button> ();
-				DisableBtn.touchable = true;
+				arrowBtn = UnityEngine.GameObject.Find ("Btn/BtnPrevCourseBase/BtnCourse").GetComponent<UI.Button> ();
+				arrowBtn.touchable = true;
 
 				// 左矢印の表示はON
-				DisableBtn.visible = true;
+				arrowBtn.visible = true;
 				Flick_array [(int)FlickBtnController.PrevCourse].enabledOnFlick = true;
 				
 			}
@@ -554,11 +554,11 @@ namespace BoxCourse
 				true == Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).CourseOpenCheck (course + 1) 
 			  )
 			{
-				DisableBtn = UnityEngine.GameObject.Find ("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button> ();
-				DisableBtn.touchable = true;
+				arrowBtn = UnityEngine.GameObject.Find ("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button> ();
+				arrowBtn.touchable = true;
 
 				// 右矢印とフリックを有効
-				DisableBtn.visible = true;
+				arrowBtn.visible = true;
 				Flick_array [(int)FlickBtnController.NextCourse].enabledOnFlick = true;
 
 				// 初めての時はNew!を表示
@@ -576,11 +576,11 @@ namespace BoxCourse
 			}
 			else 
 			{
-				DisableBtn = UnityEngine.GameObject.Find ("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button> ();
-				DisableBtn.touchable = false;
+				arrowBtn = UnityEngine.GameObject.Find ("Btn/BtnNextCourseBase/BtnCourse").GetComponent<UI.Button> ();
+				arrowBtn.touchable = false;
 
 				// ボタンと矢印の表示を無効
-				DisableBtn.visible = false;
+				arrowBtn.visible = false;
 				Flick_array [(int)FlickBtnController.NextCourse].enabledOnFlick = false;
 
 				// 非表示なのでNew!も偽に
