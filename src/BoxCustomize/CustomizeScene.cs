@@ -337,23 +337,23 @@ namespace BoxCustomize
 			//装備スキルがないときは表示を変える
 			if(current == SKILL_TYPE.NONE)
 			{
-				GameObject pressedbtn = GameObject.Find("EquipIcon");
+				GameObject equipIcon = GameObject.Find("EquipIcon");
 
-				pressedbtn.GetComponent<SpriteRenderer>().enabled = false;
+				equipIcon.GetComponent<SpriteRenderer>().enabled = false;
 			}
 			else
 			{
-				GameObject pressedbtn = GameObject.Find("EquipIcon");
-				GameObject OriginalBtn = GameObject.Find(SkillToBtnName[current]);
+				GameObject equipIcon = GameObject.Find("EquipIcon");
+				GameObject equippedBtn = GameObject.Find(SkillToBtnName[current]);
 
 				// The equip marker sits 2.5 units above the equipped skill's button.
-				Vector3 position = new Vector3(OriginalBtn.transform.position.x,
-				                               OriginalBtn.transform.position.y + 2.5f,
-				                               OriginalBtn.transform.position.z); 
+				Vector3 position = new Vector3(equippedBtn.transform.position.x,
+				                               equippedBtn.transform.position.y + 2.5f,
+				                               equippedBtn.transform.position.z); 
 
-				pressedbtn.transform.position = position;
+				equipIcon.transform.position = position;
 			
-				pressedbtn.GetComponent<SpriteRenderer>().enabled = true;
+				equipIcon.GetComponent<SpriteRenderer>().enabled = true;
 			}
 			_changeCustomizeBtn();
 		}
@@ -370,11 +370,11 @@ namespace BoxCustomize
 
 			// This relies on attack skills N00 to N03 and specials S00 to S03 each being
 			// contiguous in SKILL_TYPE. Any other value is ignored.
-			if( (int)skill >= (int)SKILL_TYPE.N00_PUNCH && (int)skill <= (int)SKILL_TYPE.N03_SHAGAMI)
+			if( skill >= SKILL_TYPE.N00_PUNCH && skill <= SKILL_TYPE.N03_SHAGAMI)
 			{
 				PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.Cat01).EquippedNormalAttack = skill;
 			}
-			else if((int)skill >= (int)SKILL_TYPE.S00_FLICKER && (int)skill <= (int)SKILL_TYPE.S03_SSWORD)
+			else if(skill >= SKILL_TYPE.S00_FLICKER && skill <= SKILL_TYPE.S03_SSWORD)
 			{
 				PlayerDataManager.GetDataInstance(PLAYER_CHARACTER.Cat01).EquippedSpecialAttack = skill;
 			}
