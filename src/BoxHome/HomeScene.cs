@@ -351,10 +351,10 @@ namespace BoxHome
 				= Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).BattleTotalNum + "戦 " + 
 				  Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).BattleWinTotalNum + "勝";
 			tm_array[(int)TEXTMESH.PARAM1].text = "ちから　　:" + 
-				Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[0] ;
-			tm_array[(int)TEXTMESH.PARAM2].text = "たいりょく:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[1] ;
-			tm_array[(int)TEXTMESH.PARAM3].text = "せいしん　:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[2] ;
-			tm_array[(int)TEXTMESH.PARAM4].text = "きあい　　:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[3] ;
+				Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[(int)Data.ABILITY_TYPE.POW] ;
+			tm_array[(int)TEXTMESH.PARAM2].text = "たいりょく:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[(int)Data.ABILITY_TYPE.VIT] ;
+			tm_array[(int)TEXTMESH.PARAM3].text = "せいしん　:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[(int)Data.ABILITY_TYPE.SPR] ;
+			tm_array[(int)TEXTMESH.PARAM4].text = "きあい　　:" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability[(int)Data.ABILITY_TYPE.KAI] ;
 
 			string	exp = string.Empty ;
 			
@@ -653,7 +653,7 @@ namespace BoxHome
 			if( Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
 				GetEventCheck( Data.EVENT_TYPE.AskReview_LightCourse )  == false 
 				&& Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
-				CourseClearNum[1] == 1)
+				CourseClearNum[(int)Data.COURSE_TYPE.LIGHT] == 1)
 			{	
 				ask = true ;
 				Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
@@ -662,7 +662,7 @@ namespace BoxHome
 			if( Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
 				GetEventCheck( Data.EVENT_TYPE.AskReview_MiddleCourse )  == false 
 				&& Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
-				CourseClearNum[2] == 1)
+				CourseClearNum[(int)Data.COURSE_TYPE.MIDDLE] == 1)
 			{	
 				ask = true ;	
 				Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
@@ -671,7 +671,7 @@ namespace BoxHome
 			if( Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
 				GetEventCheck( Data.EVENT_TYPE.AskReview_HeavyCourse )  == false 
 				&& Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
-				CourseClearNum[3] == 1)
+				CourseClearNum[(int)Data.COURSE_TYPE.HEAVY] == 1)
 			{	
 				ask = true ;	
 				Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).
