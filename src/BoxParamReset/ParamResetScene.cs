@@ -307,18 +307,17 @@ namespace BoxParamReset
             {
                 restFlashON = restPoint.ToString();
             }
-            string tmp = "LV" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Level + " 残りポイント" + restFlashON;
-            uitext_array[(int)UI_TEXT.LVandRestParamNum].text = tmp;
+            uitext_array[(int)UI_TEXT.LVandRestParamNum].text = "LV" + Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Level + " 残りポイント" + restFlashON;
 
-            string texturl = PistonIAPManager.GetInstance().GetPriceText(ItemParamReset_ProductID);
+            string priceText = PistonIAPManager.GetInstance().GetPriceText(ItemParamReset_ProductID);
             // An empty price string falls back to the "有料" label.
-            if (texturl == string.Empty)
+            if (priceText == string.Empty)
             {
                 uitext_array[(int)UI_TEXT.Price].text = "有料";
             }
             else
             {
-                uitext_array[(int)UI_TEXT.Price].text = texturl;
+                uitext_array[(int)UI_TEXT.Price].text = priceText;
             }
 
             // Buy is enabled only when the edit passes validation and differs from the stored
@@ -340,12 +339,12 @@ namespace BoxParamReset
         private string makeNewParamText(Data.ABILITY_TYPE atype)
         {
             string ans;
-            int[] tmparr = Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability;
-            if (newPlayerParam[(int)atype] > tmparr[(int)atype])
+            int[] current_ability = Data.PlayerDataManager.GetDataInstance(Data.PLAYER_CHARACTER.NONE).Ability;
+            if (newPlayerParam[(int)atype] > current_ability[(int)atype])
             {
                 ans = "<color=#88D9FF>" + newPlayerParam[(int)atype] + "</color>";
             }
-            else if (newPlayerParam[(int)atype] < tmparr[(int)atype])
+            else if (newPlayerParam[(int)atype] < current_ability[(int)atype])
             {
                 ans = "<color=#FFB4A0>" + newPlayerParam[(int)atype] + "</color>";
             }
@@ -362,12 +361,12 @@ namespace BoxParamReset
         /// </summary>
         private int getParamSum()
         {
-            int temp = 0;
+            int sum = 0;
             for (int i = 0; i < 4; i++)
             {
-                temp += newPlayerParam[i];
+                sum += newPlayerParam[i];
             }
-            return temp;
+            return sum;
         }
 
         /// <summary>
