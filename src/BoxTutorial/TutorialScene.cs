@@ -273,8 +273,8 @@ namespace BoxTutorial {
 				return;
 			}
 			
-	        BoxCollider2D[] SclickCollider = gameObject.transform.Find("Main Frame").GetComponents<BoxCollider2D>();
-            foreach (BoxCollider2D it in SclickCollider)
+	        BoxCollider2D[] clickColliders = gameObject.transform.Find("Main Frame").GetComponents<BoxCollider2D>();
+            foreach (BoxCollider2D it in clickColliders)
             {
                 if (Common.InputCheck.GetInput(it) == Common.InputCheck.eType.OK)
                 {
@@ -381,16 +381,12 @@ namespace BoxTutorial {
 				// On the last page the next button shows the end sprites, because pressing it
 				// leaves the tutorial.
 				if( m_Page == TUTORIAL_PAGE_NUM[(int)m_Type] - 1 ){
-					Sprite defSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_DefEnd");
-					NextButton.defaultSprite = defSprite;
-					Sprite pushSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_PushEnd");
-					NextButton.pushedSprite = pushSprite;
+					NextButton.defaultSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_DefEnd");
+					NextButton.pushedSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_PushEnd");
 				}
 				else{
-					Sprite defSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_DefNext");
-					NextButton.defaultSprite = defSprite;
-					Sprite pushSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_PushNext");
-					NextButton.pushedSprite = pushSprite;
+					NextButton.defaultSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_DefNext");
+					NextButton.pushedSprite = Draw.TextureResource.LoadAtlas("Designs/Tutorial/Textures/TutorialIcon","TutorialIcon_PushNext");
 				}
 				NextButton.touchable = true;
 			}
