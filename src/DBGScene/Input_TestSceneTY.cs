@@ -346,7 +346,7 @@ namespace DBGScene
 			for (int cnt = 0; cnt < entryRevenger.Count; ++cnt)
 			{
 				// Entries stop at 8, so any further revengers are left out.
-				if (count >= 8)
+				if (count >= Data.AthleteList.ENTRY_MAX)
 				{
 					break;
 				}
@@ -356,7 +356,7 @@ namespace DBGScene
 				count++;
 			}
 
-			for (; count < 8; count++)
+			for (; count < Data.AthleteList.ENTRY_MAX; count++)
 			{
 				athlist.Entry(mob, count);
 				debugMsg = "EntryNo: " + count + "氏名: " + athlist.charaProvider.GetName(count) + " 顔IDX:" + athlist.charaProvider.GetFaceIdx(count).ToString();
@@ -364,9 +364,9 @@ namespace DBGScene
 			}
 
 			//指定した順位になるようタイム設定する
-			Data.PastTime[] past = new Data.PastTime[8];
+			Data.PastTime[] past = new Data.PastTime[Data.AthleteList.ENTRY_MAX];
 			// One PastTime per slot; the same eight are reused for every race below.
-			for (int cnt = 0; cnt < 8; ++cnt)
+			for (int cnt = 0; cnt < Data.AthleteList.ENTRY_MAX; ++cnt)
 			{
 				past[cnt] = new Data.PastTime(); 
 			}
