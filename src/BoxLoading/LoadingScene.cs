@@ -261,7 +261,7 @@ namespace BoxLoading
 
                         // 次のシーンを開始する処理
                         //      引数 string nextSceneName : ロードしたいシーン名
-                        //           f_startTimeLimit     : 何秒後にシーン開始
+                        //           waitTime             : 何秒後にシーン開始
                         _GoNextSceneAsync("BoxingGame", 4.5f);
 
                         // プレイヤーの変更点をセーブする
