@@ -10,7 +10,7 @@ public class ItemElementBase : MonoBehaviour {
     public void SetItemInfo( int itemNo, string name, string imageFile, string explain, bool eternal ) {
         mItemNo = itemNo;
         this.transform.Find( "TextName" ).GetComponent<Text>().text = name;
-        Sprite sprite = (Sprite)Resources.Load<Sprite>( "Images/Shop/Items/" + imageFile );
+        Sprite sprite = Resources.Load<Sprite>( "Images/Shop/Items/" + imageFile );
         this.transform.Find( "ImageItem" ).GetComponent< Image >().sprite = sprite;
         this.transform.Find( "ImageEternal" ).GetComponent< Image >().enabled = eternal;
         this.transform.Find( "TextExplain" ).GetComponent<Text>().text = explain;

@@ -38,7 +38,7 @@ namespace Common
 		public static int ConvertDipToPxWidth(float dp)
 		{
 			float sacle = _GetScale();
-			float px = (float)dp * sacle;
+			float px = dp * sacle;
 			int retPx = (int)(px + 0.5f);
 			return retPx;
 		}
@@ -64,7 +64,7 @@ namespace Common
 		public static int ConvertDipToPxHeight(float dp)
 		{
 			float sacle = _GetScale();
-			float px = (float)dp * sacle;
+			float px = dp * sacle;
 			int retPx = (int)(px + 0.5f);
 			return retPx;
 		}
@@ -90,8 +90,7 @@ namespace Common
 		/// <param name="px">Pixel.</param>
 		public static int ConvertPxToDipWidth(float px)
 		{
-			float width = (float)px;
-			float dp = width / _GetScale();
+			float dp = px / _GetScale();
 			int retDp = (int)(dp + 0.5f);
 			return retDp;
 		}
@@ -116,8 +115,7 @@ namespace Common
 		/// <param name="px">Pixel.</param>
 		public static int ConvertPxToDipHeight(float px)
 		{
-			float height = (float)px;
-			float dp = height / _GetScale();
+			float dp = px / _GetScale();
 			int retDp = (int)(dp + 0.5f);
 			return retDp;
 		}

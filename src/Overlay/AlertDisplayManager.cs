@@ -228,14 +228,14 @@ public class AlertDisplayManager : MonoBehaviour {
 		// Rows are cleared first so text from a previous, longer message does not linger.
 		for (int i = 0; i < (int)TEXTMESH.NUM; ++i)
 		{
-			((TextMesh)tm_array[i]).text = string.Empty;
+			tm_array[i].text = string.Empty;
 		}
 		Msg.MsgUnit msgUnit = new Msg.MsgUnit();
 		msgUnit.SetMsg(_str, MAX_WORD_LINE, MAX_WORD_WIDTH, MAIN_FONT_SIZE);
 		// Fills rows from the top; msgUnit.msgLine must not exceed the number of text rows.
 		for (int max = 0; max < msgUnit.msgLine; ++max)
 		{
-			((TextMesh)tm_array[max]).text = msgUnit[max];
+			tm_array[max].text = msgUnit[max];
 		}
 
 		// BGOnly hides the window sprite and skips the open animation and sound, leaving only the
