@@ -30,11 +30,11 @@ namespace Common
 		public float validityFlickMaxDistance;
 		public int validityFlickDegRange;
 		
-		public FlickSensitivity( float x, float y, float z, int q){
-			validityFlickTime = x;
-			validityFlickMinDistance = y;
-			validityFlickMaxDistance = z;
-			validityFlickDegRange = q;
+		public FlickSensitivity( float time, float minDistance, float maxDistance, int degRange){
+			validityFlickTime = time;
+			validityFlickMinDistance = minDistance;
+			validityFlickMaxDistance = maxDistance;
+			validityFlickDegRange = degRange;
 		}
 	}	
 	
@@ -182,27 +182,27 @@ namespace Common
 		
 		// フリックの向き判定
 		bool ValidateFlickDeg( int ruleDeg, int deg){
-			int a = ruleDeg - validityFlickDegRange;
-			int b = ruleDeg + validityFlickDegRange;
+			int min = ruleDeg - validityFlickDegRange;
+			int max = ruleDeg + validityFlickDegRange;
 			
-			if( a <= deg && deg <= b) { return true; }
+			if( min <= deg && deg <= max) { return true; }
 			
 			// Shifting by 360 catches ranges that cross 0, e.g. rule 0 with range 20 accepts 350.
-			a = a + 360;
-			b = b + 360;
-			return (a <= deg && deg <= b);
+			min = min + 360;
+			max = max + 360;
+			return (min <= deg && deg <= max);
 		}
 		
-		int getDeg(Vector2 a, Vector2 b){
+		int getDeg(Vector2 start, Vector2 end){
 			// Adding 180 puts the result in 0 to 360.
-			return Mathf.RoundToInt( 180 + Mathf.Atan2( a.x - b.x , a.y - b.y ) * Mathf.Rad2Deg);
+			return Mathf.RoundToInt( 180 + Mathf.Atan2( start.x - end.x , start.y - end.y ) * Mathf.Rad2Deg);
 		}
 		
 		// 指定したdegを持つCallbackを差し替える
 		public void SetCallback( int _deg, FlickCallBackRule. Callback _cb ){
-			foreach( FlickCallBackRule x in rules ){
+			foreach( FlickCallBackRule rule in rules ){
 				// Replaces only the first rule with this degree.
-				if( x.deg == _deg){ x.callbackFunction = _cb; break; }
+				if( rule.deg == _deg){ rule.callbackFunction = _cb; break; }
 			}
 		}
 	}
