@@ -101,8 +101,7 @@ public class AlertDisplayManager : MonoBehaviour {
 	{
 		if (s_bCreated)
 		{
-			GameObject obj = GameObject.Find("AlertDisplayManager");
-			return obj;
+			return GameObject.Find("AlertDisplayManager");
 		}
 		GameObject newObj = new GameObject("AlertDisplayManager");
 		newObj.AddComponent< AlertDisplayManager >();
@@ -233,9 +232,9 @@ public class AlertDisplayManager : MonoBehaviour {
 		Msg.MsgUnit msgUnit = new Msg.MsgUnit();
 		msgUnit.SetMsg(_str, MAX_WORD_LINE, MAX_WORD_WIDTH, MAIN_FONT_SIZE);
 		// Fills rows from the top; msgUnit.msgLine must not exceed the number of text rows.
-		for (int max = 0; max < msgUnit.msgLine; ++max)
+		for (int line = 0; line < msgUnit.msgLine; ++line)
 		{
-			tm_array[max].text = msgUnit[max];
+			tm_array[line].text = msgUnit[line];
 		}
 
 		// BGOnly hides the window sprite and skips the open animation and sound, leaving only the
