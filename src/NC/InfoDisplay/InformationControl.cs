@@ -35,14 +35,14 @@ namespace NC.InfoDisplay
         void WWWSuccess(JSONObject json)
         {
             sLastList = json;
-            var array = json.GetArray("Information");
-            if (array == null)
+            var infoList = json.GetArray("Information");
+            if (infoList == null)
             {
                 return;
             }
 
             int no = 0;
-            foreach (var v in array)
+            foreach (var entry in infoList)
             {
                 if (no >= BannerNames.Length)
                 {
@@ -54,7 +54,7 @@ namespace NC.InfoDisplay
                     continue;
                 }
 
-                string moveUrl = v.Obj.GetString("moveUrl");
+                string moveUrl = entry.Obj.GetString("moveUrl");
                 Button button = banner.GetComponent<Button>();
                 button.onClick.RemoveAllListeners();
                 button.onClick.AddListener(() => Application.OpenURL(moveUrl));
@@ -69,7 +69,7 @@ namespace NC.InfoDisplay
                 timeout.SuccessActionTex = delegate(Texture2D tex2d) {
                     image.sprite = Sprite.Create(tex2d, new Rect(0, 0, tex2d.width, tex2d.height), Vector2.zero);
                 };
-                timeout.SetURL(v.Obj.GetString("imageUrl"));
+                timeout.SetURL(entry.Obj.GetString("imageUrl"));
             }
         }
     }

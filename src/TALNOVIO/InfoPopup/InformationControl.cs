@@ -34,10 +34,10 @@ namespace TALNOVIO.InfoPopup
         {
             mInformationMap.Clear ();
 
-            var array = json.GetArray ("Information");
+            var infoList = json.GetArray ("Information");
 
             // 情報がないので終了
-            if(array == null)
+            if(infoList == null)
             {
                 if(this.EndInfoAction != null)
                 {
@@ -46,9 +46,9 @@ namespace TALNOVIO.InfoPopup
                 return;
             }
 
-            foreach (var v in array)
+            foreach (var entry in infoList)
             {
-                var jsonInfo = v.Obj;
+                var jsonInfo = entry.Obj;
 
                 //id取得
                 System.Int32 id = (System.Int32)jsonInfo.GetNumber ("id");
@@ -89,19 +89,19 @@ namespace TALNOVIO.InfoPopup
         public void _ShowNotLookInformation(int             readNo,
                                             System.Action<int> endInfoAction)
         {
-            var flg = false;
-            foreach (var v in mInformationMap)
+            var shown = false;
+            foreach (var pair in mInformationMap)
             {
-                if(v.Key > readNo)
+                if(pair.Key > readNo)
                 {
-                    this._ShowInformationPU (v.Key, endInfoAction);
-                    flg = true;
+                    this._ShowInformationPU (pair.Key, endInfoAction);
+                    shown = true;
                     break;
                 }
             }
 
             // 表示する情報がないので終了
-            if(flg == false &&
+            if(shown == false &&
                endInfoAction != null)
             {
                 endInfoAction.Invoke(-1);
@@ -127,9 +127,9 @@ namespace TALNOVIO.InfoPopup
 
         void _OnCloseInfoDialog (int closeInfoId)
         {
-            foreach (var v in mInformationMap)
+            foreach (var pair in mInformationMap)
             {
-                var nextId = v.Key;
+                var nextId = pair.Key;
                 if(nextId > closeInfoId)
                 {
                     GameObject dialogHandle = GameObject.Find ("DialogManager");
