@@ -57,19 +57,17 @@ namespace Common
         void Awake () 
         {
         	// 初期化
-            Camera uci = GetComponent<Camera>();
+            Camera cam = GetComponent<Camera>();
 			// The viewport is set in Awake and again each frame, so a change in screen size or
 			// aspect fields takes effect on the next Update.
-			Rect rect = calcAspect(m_x_aspect, m_y_aspect);
-			uci.rect = rect;
+			cam.rect = calcAspect(m_x_aspect, m_y_aspect);
         }
 
         // Update is called once per frame
 		void Update ()
         {
-			Camera uci = GetComponent<Camera>();
-			Rect rect = calcAspect(m_x_aspect, m_y_aspect);
-			uci.rect = rect;
+			Camera cam = GetComponent<Camera>();
+			cam.rect = calcAspect(m_x_aspect, m_y_aspect);
 
 			// Shake is skipped on frames with zero delta, so while time is paused the camera stays
 			// still and the shake does not run down.
@@ -90,36 +88,36 @@ namespace Common
             if (doZoom)
             {
             	// サイズ.
-                if (targetOrthographicSize > uci.orthographicSize)
+                if (targetOrthographicSize > cam.orthographicSize)
                 {
                     // Size moves 150 units per second toward the target and is clamped on
                     // overshoot; with a 60 fps frame that is 2.5 units.
-                    uci.orthographicSize += ZoomSpeed * Time.deltaTime;
+                    cam.orthographicSize += ZoomSpeed * Time.deltaTime;
 
-                    if (targetOrthographicSize < uci.orthographicSize)
+                    if (targetOrthographicSize < cam.orthographicSize)
                     {
-                        uci.orthographicSize = targetOrthographicSize;
+                        cam.orthographicSize = targetOrthographicSize;
                         doZoomSize = false;
                     }
                 }
 
                 // Tested after the grow branch, so a clamp there makes this branch a no-op in the
                 // same frame.
-                if (targetOrthographicSize < uci.orthographicSize)
+                if (targetOrthographicSize < cam.orthographicSize)
                 {
-                    uci.orthographicSize -= ZoomSpeed * Time.deltaTime;
+                    cam.orthographicSize -= ZoomSpeed * Time.deltaTime;
                     
-                    if (targetOrthographicSize > uci.orthographicSize)
+                    if (targetOrthographicSize > cam.orthographicSize)
                     {
-                        uci.orthographicSize = targetOrthographicSize;
+                        cam.orthographicSize = targetOrthographicSize;
                         doZoomSize = false;
                     }
                 }
 
             	// 座標.
-                if (targetPositionY > uci.transform.position.y)
+                if (targetPositionY > cam.transform.position.y)
                 {
-                    float y = uci.transform.position.y + ZoomSpeed * Time.deltaTime;
+                    float y = cam.transform.position.y + ZoomSpeed * Time.deltaTime;
 
                     if (targetPositionY < y)
                     {
@@ -129,12 +127,12 @@ namespace Common
 
                     // X is forced to the horizontal centre of the play area (24) and Z to -10
                     // whenever Y moves.
-                    uci.transform.position = new Vector3((Define.RIGHT_EDGE_X + Define.LEFT_EDGE_X) / 2, y, -10.0f);
+                    cam.transform.position = new Vector3((Define.RIGHT_EDGE_X + Define.LEFT_EDGE_X) / 2, y, -10.0f);
                 }
 
-                if (targetPositionY < uci.transform.position.y)
+                if (targetPositionY < cam.transform.position.y)
                 {
-                    float y = uci.transform.position.y - ZoomSpeed * Time.deltaTime;
+                    float y = cam.transform.position.y - ZoomSpeed * Time.deltaTime;
 
                     if (targetPositionY > y)
                     {
@@ -142,12 +140,12 @@ namespace Common
                         doZoomPosition = false;
                     }
                     
-                    uci.transform.position = new Vector3((Define.RIGHT_EDGE_X + Define.LEFT_EDGE_X) / 2, y, -10.0f);
+                    cam.transform.position = new Vector3((Define.RIGHT_EDGE_X + Define.LEFT_EDGE_X) / 2, y, -10.0f);
                 }
 
                 // A size or height already on its target has nothing left to zoom.
-                if (targetOrthographicSize == uci.orthographicSize) doZoomSize = false;
-                if (targetPositionY == uci.transform.position.y) doZoomPosition = false;
+                if (targetOrthographicSize == cam.orthographicSize) doZoomSize = false;
+                if (targetPositionY == cam.transform.position.y) doZoomPosition = false;
             }
         }
 
@@ -254,15 +252,15 @@ namespace Common
                 return;
             }
 
-            Camera uci = GetComponent<Camera>();
+            Camera cam = GetComponent<Camera>();
 
             targetOrthographicSize = Define.DISPLAY_HEIGHT * 0.5f;
             targetPositionY        = Define.DISPLAY_HEIGHT * 0.5f;
 
             // When already at the default size and height, no zoom is started.
-            if (targetOrthographicSize == uci.orthographicSize)
+            if (targetOrthographicSize == cam.orthographicSize)
             {
-                if (targetPositionY == uci.transform.position.y)
+                if (targetPositionY == cam.transform.position.y)
                 {
                     return;
                 }
