@@ -12,19 +12,17 @@ namespace Common
 		private float m_FPSValue;
 		private float m_Accumulated;
 		private int m_UpdateCount;
-		private float m_RestTime = 0.5f;
+		private float m_RestTime = COUNT_INTERVAL;
 
 		static public int	Value(int value)
 		{
 			// Scales a per-frame amount tuned for 60 fps by the real frame time; the int form
 			// truncates, so 1 at 30 fps gives 2 but at 120 fps gives 0.
-			int	time = (int)( value * 60 * Time.deltaTime );
-			return time;
+			return (int)( value * 60 * Time.deltaTime );
 		}
 		static public float	Value(float value)
 		{
-			float	time = value * 60 * Time.deltaTime;
-			return time;
+			return value * 60 * Time.deltaTime;
 		}
 
 		public void	Awake()
