@@ -27,7 +27,7 @@ public class StaminaDisplayControl : MonoBehaviour
 	/// <summary>
 	/// Indexed by TEXTMESH.
 	/// </summary>
-	TextMesh[] tm_array = new TextMesh[2];
+	TextMesh[] tm_array = new TextMesh[(int)TEXTMESH.NUM];
 	
 	/// <summary>
 	/// One gauge image per stamina point, found as ImgGuage1 to ImgGuage4.
@@ -43,8 +43,8 @@ public class StaminaDisplayControl : MonoBehaviour
 		
 		// スプライトチェンジャーを配列に
 		for ( int i = 0; i < schanger_array.Length; i++ ){
-			string na = "ImgGuage" + (i+1);
-			schanger_array[i] = GameObject.Find( na ).GetComponent<Draw.SpriteChanger>();
+			string gaugeName = "ImgGuage" + (i+1);
+			schanger_array[i] = GameObject.Find( gaugeName ).GetComponent<Draw.SpriteChanger>();
 		}
 		addstamina_rend = GameObject.Find ( "ImgAddStamina").GetComponent<SpriteRenderer>();
 		addstamina_btn = GameObject.Find ( "BGBtn").GetComponent<Button>();
