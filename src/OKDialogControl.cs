@@ -16,7 +16,7 @@ public class OKDialogControl : MonoBehaviour {
 	/// <summary>
 	/// Only OK_NORMAL is mapped; any other manager type throws in SetDialogData.
 	/// </summary>
-	static readonly Dictionary<DialogManager.DIALOG_TYPE, DIALOG_TYPE> ConvDialogTypeYesNo = new Dictionary<DialogManager.DIALOG_TYPE, DIALOG_TYPE>()
+	static readonly Dictionary<DialogManager.DIALOG_TYPE, DIALOG_TYPE> ConvDialogTypeOK = new Dictionary<DialogManager.DIALOG_TYPE, DIALOG_TYPE>()
 	{
 		{ DialogManager.DIALOG_TYPE.OK_NORMAL, DIALOG_TYPE.OK_Normal },
 	};
@@ -96,7 +96,7 @@ public class OKDialogControl : MonoBehaviour {
 		_OnCloseDialogAction = OnClose;
 		
 		// ダイアログの画像を変更する
-		_SetType( ConvDialogTypeYesNo[_DialogData.Type ] );
+		_SetType( ConvDialogTypeOK[_DialogData.Type ] );
 		// ダイアログのテキストを変更する
 		_SetText( _DialogData.Text );
 	}
