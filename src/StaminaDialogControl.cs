@@ -100,9 +100,9 @@ public class StaminaDialogControl : MonoBehaviour {
         _Audio.PlaySE((int)SE_ID.CommonSubmit, Lib.Audio.eSEChannel.All, Lib.Audio.stOption.SEDefault());
 
         // 購入ボタン押した直後はSleepが入っているので、触れなくなるようにパネルを閉じるまでオペレーションガードを敷く
-        GameObject OperationGuard = GameObject.Instantiate(this.OperationGuard) as GameObject;
+        GameObject operationGuard = GameObject.Instantiate(this.OperationGuard) as GameObject;
         // Copying the name keeps the "(Clone)" suffix that Unity adds off the instance.
-        OperationGuard.name = this.OperationGuard.name;
+        operationGuard.name = this.OperationGuard.name;
 
         // 気力回復処理
         PistonIAPManager.GetInstance().OnPurchaseClicked(StaminaDialogControl.ItemStamina_ProductID);
