@@ -42,12 +42,12 @@ namespace UI
 		public void Awake()
 		{
 			// 子オブジェクトに Extend.SpriteRend コンポーネントがあれば削除
-			Extend.SpriteRend sprite = transform.gameObject.transform.GetComponent<Extend.SpriteRend>();
+			Extend.SpriteRend spriteRend = transform.gameObject.transform.GetComponent<Extend.SpriteRend>();
 			// Any Extend.SpriteRend already on this object is removed before a fresh one is added,
 			// so repeated Awake calls leave exactly one.
-			if( sprite != null )
+			if( spriteRend != null )
 			{
-				DestroyImmediate( sprite );
+				DestroyImmediate( spriteRend );
 			}
 			
 			// 描画キャッシュ用の自作コンポーネント
