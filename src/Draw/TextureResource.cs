@@ -18,8 +18,7 @@ namespace Draw {
 		public static Sprite Load( string file_name){
 			// file_name is a path under a Resources folder without extension; null comes back when
 			// nothing matches.
-			Sprite sp = Resources.Load<Sprite>(file_name);
-			return sp;
+			return Resources.Load<Sprite>(file_name);
 		}
 		/// <summary>
 		/// Loadeds the specified file_name.
@@ -33,8 +32,7 @@ namespace Draw {
 			}
 			// Frames are found by name, e.g. "hero" with index 3 looks for "hero_3".
 			var name = file_name + "_" + sprite_idx.ToString ();
-			Sprite sp = LoadAtlas(file_name,name);
-			return sp;
+			return LoadAtlas(file_name,name);
 		}
 		/// <summary>
 		/// Loadeds the specified file_name.
@@ -46,9 +44,8 @@ namespace Draw {
 
 			// Every sprite in the file is loaded on each call; null is returned when no name
 			// matches exactly.
-			Sprite[] sp = Resources.LoadAll<Sprite>( file_name );
-			Sprite img = System.Array.Find(sp,sprite => sprite.name.Equals(sprite_name));
-			return img;
+			Sprite[] sprites = Resources.LoadAll<Sprite>( file_name );
+			return System.Array.Find(sprites,sprite => sprite.name.Equals(sprite_name));
 		}
 	}
 }
