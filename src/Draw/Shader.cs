@@ -8,10 +8,8 @@ namespace Draw
 		void Start()
 		{
 			// 画面サイズにGUITextureを合わせる
-            float x = Screen.width;
-            float y = Screen.height; 
 			// Sized once at Start, so later screen size changes are not followed.
-			GetComponent<GUITexture>().pixelInset = new Rect(0f, 0f, x, y);
+			GetComponent<GUITexture>().pixelInset = new Rect(0f, 0f, Screen.width, Screen.height);
 			transform.position = new Vector3(0f, 0f, 0f);
 		}
 	}
